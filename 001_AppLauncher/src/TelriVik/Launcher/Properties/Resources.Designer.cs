@@ -1,0 +1,60 @@
+namespace TelriVik.Launcher.Properties
+{
+    [global::System.Diagnostics.DebuggerNonUserCode]
+    [global::System.CodeDom.Compiler.GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    internal class Resources
+    {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        internal Resources()
+        {
+        }
+
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (object.ReferenceEquals(resourceMan, null))
+                {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(global::AppLauncher.StringTable.GetText016(), typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture
+        {
+            get
+            {
+                return resourceCulture;
+            }
+            set
+            {
+                resourceCulture = value;
+            }
+        }
+
+        internal static global::System.Drawing.Icon AppLauncher
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject(global::AppLauncher.StringTable.GetText015(), resourceCulture);
+                return ((global::System.Drawing.Icon)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Icon AppLauncher2
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject(global::AppLauncher.StringTable.GetText014(), resourceCulture);
+                return ((global::System.Drawing.Icon)(obj));
+            }
+        }
+    }
+}

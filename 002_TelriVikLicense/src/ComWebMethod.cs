@@ -1,0 +1,72 @@
+using System;
+using System.Net;
+
+using NorreRa.Initialize;
+using NorreRa.Localize;
+using NorreRa.EllerenExcept;
+using NorreRa.XmlParam.EllerenProxy;
+
+namespace TelriVik.License
+{
+	class ComWebMethod
+	{
+		private string i_className = "ComWebMethod";
+
+		public ComWebMethod()
+		{
+		}
+
+		/// <summary>
+		/// Web呼出インスタンス取得
+		/// </summary>
+		/// <returns></returns>
+		public elleren.elleren GetEllerenInstance()
+		{
+			WebProxy        proxy = null;
+			XmlParamProxy   xmlParamProxy = null;
+			elleren.elleren           ellerenInstance = null;
+			elleren.elleren           objElleren = null;
+
+
+			EllerenException      ellerenException = new EllerenException(i_className + "(GetEllerenInstance)");
+
+			try
+			{
+				ellerenException.NtLogOut(1, "Start--->");
+
+				ellerenInstance = new elleren.elleren();
+				xmlParamProxy = InitData.Instance.ParamProxyInstance;
+
+				if (xmlParamProxy.propUse == true)
+				{
+					proxy = xmlParamProxy.GetProxyInfo();
+
+					if (proxy == null)
+					{
+						ellerenException.SetParameter(EllerenException.OUT_MODE_ERROUT, "Can not get proxy server info.");
+						throw ellerenException;
+					}
+
+					ellerenInstance.Proxy = proxy;
+				}
+
+				objElleren = ellerenInstance;
+			}
+			catch (EllerenException ellerenEx)
+			{
+				ellerenEx.NtOutwithMode();
+			}
+			catch (Exception ex)
+			{
+				ellerenException.SetParameter(ex.Message);
+				ellerenException.NtErrOutWithDialog();
+			}
+			finally
+			{
+				ellerenException.NtLogOut(1, "End <---");
+			}
+
+			return objElleren;
+		}
+	}
+}

@@ -1,0 +1,183 @@
+using NorreRa.ComConst;
+namespace NorreRa.Properties.Resource
+{
+    /// <summary>
+    /// Holds the setting key names, not the stored licence values. Every field is copied once from
+    /// AbComConst when the single instance is built and never changes after that, so a change to a
+    /// constant takes effect only on the next process start.
+    /// </summary>
+    public class PropResourceDef
+    {
+
+        /// <summary>
+        /// インスタンス保持用変数
+        /// </summary>
+        private static PropResourceDef _instance;
+
+        /// <summary>
+        /// 製品No
+        /// </summary>
+        private string ProductNo;
+
+        /// <summary>
+        /// RIPバージョン
+        /// </summary>
+        private string RipVersion;
+
+        /// <summary>
+        /// 認証日数
+        /// </summary>
+        private string AuthDate;
+
+        /// <summary>
+        /// シリアルキー
+        /// </summary>
+        private string SerialKey;
+
+        /// <summary>
+        /// PC-ID
+        /// </summary>
+        private string PcID;
+
+        /// <summary>
+        /// キャンセルキー
+        /// </summary>
+        private string CancelKey;
+
+        /// <summary>
+        /// ロケールID
+        /// </summary>
+        private string LocaleID;
+        /// <summary>
+        /// 認証形式
+        /// </summary>
+        private string AuthMode;
+        /// <summary>
+        /// 認証キー有効期間
+        /// </summary>
+        private string ExpityDate;
+
+        /// <summary>
+        /// 使用期間
+        /// </summary>
+        private string UsageDate; 
+
+        /// <summary>
+        /// コンストラクター
+        /// </summary>
+        private PropResourceDef()
+        {
+            // The fields have no setters, so this constructor is the only place where the key
+            // names are assigned.
+            ProductNo = AbComConst.INI_PRODUCTNO;
+            RipVersion = AbComConst.INI_RIPVERSION;
+            AuthDate = AbComConst.INI_AUTHDATE;
+            SerialKey = AbComConst.INI_SERIALKEY;
+            PcID = AbComConst.INI_PCID;
+            // Takes its value from AbComConst.INI_CANCELLEY; the constant name must stay spelled
+            // this way while AbComConst defines it so.
+            CancelKey = AbComConst.INI_CANCELLEY;
+            LocaleID = AbComConst.INI_LOCALID;
+            AuthMode = AbComConst.INI_AUTHMODE;
+            // Reads the key-validity key name from AbComConst.INI_EXPITYDATE. The field name
+            // follows the constant's spelling.
+            ExpityDate = AbComConst.INI_EXPITYDATE;
+            UsageDate = AbComConst.INI_USAGEDATE;
+        }
+
+        /// <summary>
+        /// 静的コンストラクター
+        /// </summary>
+        static PropResourceDef()
+        {
+        }
+
+        public static PropResourceDef Instance
+        {
+            // Creates the instance on first access and returns the same one afterwards. There is
+            // no lock, so two threads reading this at the same moment could each build an
+            // instance; both would hold identical key names.
+            get { return _instance = _instance ?? new PropResourceDef(); }
+        }
+
+        /// <summary>
+        /// 製品Noのプロパティ
+        /// </summary>
+        public string propProductNo
+        {
+            get { return ProductNo; }
+        }
+
+        /// <summary>
+        /// RIPバージョンのプロパティ
+        /// </summary>
+        public string propRipVersion
+        {
+            get { return RipVersion; }
+        }
+
+        /// <summary>
+        /// 認証日数のプロパティ
+        /// </summary>
+        public string propAuthDate
+        {
+            get { return AuthDate; }
+        }
+
+        /// <summary>
+        /// シリアルキーのプロパティ
+        /// </summary>
+        public string propSerialKey
+        {
+            get { return SerialKey; }
+        }
+
+        /// <summary>
+        /// PC-IDのプロパティ
+        /// </summary>
+        public string propPcID
+        {
+            get { return PcID; }
+        }
+
+        /// <summary>
+        /// キャンセルキーのプロパティ
+        /// </summary>
+        public string propCancelKey
+        {
+            get { return CancelKey; }
+        }
+
+        /// <summary>
+        /// ロケールIDのプロパティ
+        /// </summary>
+        public string propLocaleID
+        {
+            get { return LocaleID; }
+        }
+
+        /// <summary>
+        /// 認証形式のプロパティ
+        /// </summary>
+        public string propAuthMode
+        {
+            get { return AuthMode; }
+        }
+
+        /// <summary>
+        /// 認証キー有効期間のプロパティ
+        /// </summary>
+        public string propExpityDate
+        {
+            get { return ExpityDate; }
+        }
+
+        /// <summary>
+        /// 使用期間のプロパティ
+        /// </summary>
+        public string propUsageDate
+        {
+            get { return UsageDate; }
+        }
+    }
+}
