@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using System;
 
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.Initialize;
 using NorreRa.ComConst;
 using NorreRa.Network.WinNetworkCtrl;

@@ -3,7 +3,7 @@ using System.Net;
 
 using NorreRa.Initialize;
 using NorreRa.Localize;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.XmlParam.EllerenProxy;
 
 namespace TelriVik.License

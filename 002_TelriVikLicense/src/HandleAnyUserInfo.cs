@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.ComConst;
 using NorreRa.Localize;
 using NorreRa.Code;

@@ -1,6 +1,6 @@
 using System;
 using NorreRa.ComConst;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.Localize;
 using NorreRa.Code;
 using NorreRa.Properties.Resource;

@@ -9,20 +9,13 @@ using NorreRa.MiwsExcept;
 using NorreRa.ConsoleLog;
 using NorreRa.Localize;
 using BelroRa.InstanceMainForm;
-using NorreRa.Network.BandServerMes;
 using NorreRa.Properties.Resource;
-using NorreRa.Env.SvrEnv;
 using NorreRa.Network.WinNetworkCtrl;
 using NorreRa.NtComDll;	// LIs040_004 2012-07-24 Add for Block of Startup.
 using NorreRa.Code;
 using NorreRa.License.Confirm;
-using NorreRa.License.Authenticate;
-using NorreRa.License.CheckExpires;
-using NorreRa.License.ActivationSpe;
-using NorreRa.MessageGui;
 using NorreRa.RegFile;
 using NorreRa.ComConst;
-using BelroRa.AbstractMainForm;			//LIs040_012 2012-08-20 Add
 
 namespace TelriVik.License
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using NorreRa;
 using NorreRa.MiwsExcept;
 using NorreRa.Localize;
-using NorreRa.Fonts;
 using BelroRa;
 
 namespace TelriVik.License

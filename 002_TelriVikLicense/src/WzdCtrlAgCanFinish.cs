@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using NorreRa;
 using NorreRa.Localize;
-using NorreRa.Fonts;
 using NorreRa.Initialize;
 using NorreRa.Properties;
 using NorreRa.Properties.Resource;

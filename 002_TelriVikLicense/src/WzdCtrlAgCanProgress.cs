@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using BelroRa;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;

@@ -1,6 +1,6 @@
 using System;
 using BelroRa;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.Localize;
 using NorreRa.XmlParam;
 using NorreRa.XmlParam.License;

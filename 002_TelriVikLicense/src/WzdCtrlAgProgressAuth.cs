@@ -7,15 +7,13 @@ using NorreRa.Localize;
 using NorreRa.Properties.Resource;
 using NorreRa.ComConst;
 using NorreRa.NtComDll;
-using NorreRa.File;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.Initialize;
 using NorreRa.Code;
 using BelroRa;
 
 
 using NorreRa.Properties;
-using NorreRa.Xsl;
 using NorreRa.XmlParam;
 using NorreRa.XmlParam.License;
 

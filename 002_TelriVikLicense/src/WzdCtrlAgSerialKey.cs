@@ -7,15 +7,13 @@ using NorreRa.Localize;
 using NorreRa.Properties.Resource;
 using NorreRa.Initialize;
 using NorreRa.ComConst;
-using NorreRa.File;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.NtComDll;
 using NorreRa.Code;
 using BelroRa;
 
 
 using NorreRa.Properties;
-using NorreRa.Xsl;
 
 namespace TelriVik.License
 {

@@ -3,7 +3,7 @@ using System;
 using System.Windows.Forms;
 
 using BelroRa;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.Localize;
 using NorreRa.Code;
 using NorreRa.ComConst;

@@ -3,7 +3,7 @@ using System;
 using NorreRa;
 using NorreRa.ComConst;
 using NorreRa.Localize;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.Initialize;
 using NorreRa.XmlParam.License;
 using NorreRa.Code;

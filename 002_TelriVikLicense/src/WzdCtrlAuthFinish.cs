@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using BelroRa;
 using NorreRa.ComConst;
 using NorreRa.Localize;
-using NorreRa.Log;
 using NorreRa.MiwsExcept;
 using NorreRa.Initialize;
 using NorreRa.Properties.Resource;

@@ -2,7 +2,7 @@ using System;
 using NorreRa;
 using NorreRa.ComConst;
 using NorreRa.Localize;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.Initialize;
 using NorreRa.Properties.Resource;
 using BelroRa;

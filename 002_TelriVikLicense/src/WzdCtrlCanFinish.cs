@@ -1,10 +1,8 @@
 using System;
 using NorreRa.Properties;
 using NorreRa.Localize;
-using NorreRa.Logger;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.Initialize;
-using NorreRa.Social.DataIO;
 
 using NorreRa.Properties.Resource;
 

@@ -7,8 +7,6 @@ using NorreRa.MiwsExcept;
 using NorreRa.Initialize;
 using NorreRa.Properties.Resource;
 using NorreRa.NtComDll;
-using NorreRa.License.Common;
-using NorreRa.License.CheckSN;
 using NorreRa.License.Confirm;
 using NorreRa.Code;
 

@@ -1,11 +1,9 @@
 using System;
 using NorreRa.Properties.Resource;
-using BelroRa.AbstractMainForm;
 using NorreRa.NtComDll;
 using NorreRa.Network.WinNetworkCtrl;
 using NorreRa.ComConst;
 using NorreRa.MiwsExcept;
-using NorreRa.Network.BandServerMes;	// LIs040_012 2012-08-29 Mod.
 using NorreRa.Localize;
 using BelroRa.InstanceMainForm;
 using NorreRa.Code;			// LIs040_012 2012-08-29 Add.

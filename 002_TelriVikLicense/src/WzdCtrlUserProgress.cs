@@ -6,7 +6,7 @@ namespace TelriVik.License
     using System.ComponentModel;  // BackgroundWorker
 
     using NorreRa;
-    using NorreRa.EllerenExcept;
+    using EllerenException = NorreRa.MiwsExcept.MiwsException;
     using NorreRa.ComConst;
     using NorreRa.Properties.Resource;
     using NorreRa.Localize;

@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 
-using NorreRa.MiwsComm;
 using NorreRa.MiwsExcept;
-using NorreRa.MiwsSession;
 
 namespace BelroRa {
 /// <summary>

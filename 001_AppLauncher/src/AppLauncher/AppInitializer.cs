@@ -63,7 +63,7 @@ namespace AppLauncher
             // The module name is cut at the first dot. For example, a module named A.B.exe gives
             // A.
             arrTemp = strModuleName.Split(new char[] { '.' });
-            this.__nc5383d74e734367e19be43f8 = arrTemp[0];
+            this.i_ModuleName = arrTemp[0];
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using NorreRa.NtCmnData;
 using NorreRa.ComConst;
 using NorreRa.MiwsExcept;
 using NorreRa.Initialize;

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 using NorreRa;
 using NorreRa.Code;
-using NorreRa.Dialog.Alert;
-using NorreRa.Dialog.Guidance;
 using NorreRa.License;
 using NorreRa.Properties.Resource;
 using NorreRa.Launcher;

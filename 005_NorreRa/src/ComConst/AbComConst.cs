@@ -844,5 +844,42 @@ namespace NorreRa.ComConst {
         /// RLPチェックモード　該当するユーザー
         /// </summary>
         public static int RLP_ADMIN_CHECK_USERS = 3;
+
+        /// <summary>
+        /// RLP起動モード CAMLINK2
+        /// </summary>
+        public static string MODE_CAMLINK2EXE = "CamLink2";
+        /// <summary>
+        /// RLP起動モード CAMLINK2 ライセンス
+        /// </summary>
+        public static string MODE_CAMLINK2_LICENSE = "cl2License";
+        /// <summary>
+        /// RLP起動モード CAMLINK2 アンインストール
+        /// </summary>
+        public static string MODE_CAMLINK2_UNINST_LICENSE = "cl2uninstLicense";
+
+        /// <summary>
+        /// パスの区切り
+        /// </summary>
+        public static string PATH_DELIMITER = "\\";
+        /// <summary>
+        /// XMLファイル書込み先パスの接頭辞
+        /// </summary>
+        public static string C_DIR_SIGN = "";
+        /// <summary>
+        /// ログ出力レベル　デバッグ
+        /// </summary>
+        public static int LOG_LEVEL_DEBUG = 3;
+        /// <summary>
+        /// XmlParamIO ログ文字列
+        /// </summary>
+        public static string REG_XMLPARAMIO = "XmlParamIO";
+        public static string MT_EXEC_LOADXMLPARAM = ".ExecLoadXmlParam";
+        public static string MT_EXEC_SAVEXMLPARAM = ".ExecSaveXmlParam";
+        public static string REG_ST_LOG = "Start--->";
+        public static string REG_FI_LOG = "End <---";
+        public static string MSG_TITLE_ERR_NOTFILE = "[ERROR] The file ";
+        public static string MSG_ERROR_SCRIPT = " does not exist.";
+        public static string C_SET_SERVERROR_OTHER = "[ERROR] Failed to read the XML parameter file.";
     }
 }

@@ -13,7 +13,7 @@ using NorreRa.NtLogDll;
 using NorreRa.Properties.Resource;
 using NorreRa.RegFile;
 using NorreRa.XmlParam;
-using NorreRa.XmlParam.MiwsProxy;
+using NorreRa.XmlParam.EllerenProxy;
 using NorreRa.Env.Locale;
 using NorreRa.Code;
 using NorreRa.Localize;
@@ -34,6 +34,8 @@ namespace NorreRa.Initialize
 		private int						_logLevel;
 		/// <summary>Galtenex programsのフォルダパス</summary>
 		protected String				_zenravikProgsPath;
+		/// <summary>モジュール名（setModuleNameで設定）</summary>
+		protected string				i_ModuleName;
 
 		/// <summary>
 		/// モジュール名をセットする

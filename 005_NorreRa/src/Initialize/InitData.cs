@@ -1,7 +1,7 @@
 using NorreRa.ComConst;
 using System.IO;
 using NorreRa.Localize;
-using NorreRa.XmlParam.MiwsProxy;
+using NorreRa.XmlParam.EllerenProxy;
 using NorreRa.XmlParam.Firmware;
 using NorreRa.XmlParam;
 
@@ -29,7 +29,7 @@ namespace NorreRa.Initialize
             _xmlParamUndoInfo = new XmlParamUndoInfo();
             // Only the drive root of the program-files folder is kept, so "C:\Program Files" gives
             // "C:\" and the product folder sits directly under it.
-            string xDriStr = Path.GetPathRoot(System.Environment.GetEnvironmentVariable(NorreRa.ActionInfo.ApplicationCast["$M$sys_program_files"]));
+            string xDriStr = Path.GetPathRoot(System.Environment.GetEnvironmentVariable(NorreRa.ActionInfo.ApplicationCast.Items["$M$sys_program_files"]));
             _galtenexProductsPath = Path.Combine(xDriStr, NorreRa.ComConst.AbComConst.GALTENEX_PRODUCTS_NAME);
         }
 
@@ -93,6 +93,10 @@ namespace NorreRa.Initialize
         {
             get { return _argModeMiws; }
             set { _argModeMiws = value; }
+        }
+        public string ModeElleren
+        {
+            get { return _argModeMiws; }
         }
 
 

@@ -33,7 +33,7 @@ namespace NorreRa.Localize
                 {
                     // Thrown only to reach the catch below, which logs the message and closes the
                     // document; it never leaves Load.
-                    throw new ArgumentException(NorreRa.ActionInfo.ApplicationCast["$B$exl_to_sheetIsNone"]);
+                    throw new ArgumentException(NorreRa.ActionInfo.ApplicationCast.Items["$B$exl_to_sheetIsNone"]);
                 }
 
                 // The sheet's Id is a relationship id in the workbook part, not the sheet name, so
@@ -43,9 +43,9 @@ namespace NorreRa.Localize
             catch (Exception ex)
             {
                 Console.WriteLine(
-                    NorreRa.ActionInfo.ApplicationCast["$M$exl_to_Failed"]
+                    NorreRa.ActionInfo.ApplicationCast.Items["$M$exl_to_Failed"]
                 + ex.Message
-                + NorreRa.ActionInfo.ApplicationCast["$B$exl_to_failed_last"]);
+                + NorreRa.ActionInfo.ApplicationCast.Items["$B$exl_to_failed_last"]);
 
                 // After this the document is closed but workbookPart may still be set, so callers
                 // can't tell success from failure by the return.
@@ -111,13 +111,13 @@ namespace NorreRa.Localize
                                 // The stored value is compared with a configured text, and
                                 // anything else, including an unexpected value, becomes the false
                                 // text.
-                                if (value != null && value == NorreRa.ActionInfo.ApplicationCast["$M$sheet_true"])
+                                if (value != null && value == NorreRa.ActionInfo.ApplicationCast.Items["$M$sheet_true"])
                                 {
-                                    value = NorreRa.ActionInfo.ApplicationCast["$M$str_true"];
+                                    value = NorreRa.ActionInfo.ApplicationCast.Items["$M$str_true"];
                                 }
                                 else
                                 {
-                                    value = NorreRa.ActionInfo.ApplicationCast["$M$str_false"];
+                                    value = NorreRa.ActionInfo.ApplicationCast.Items["$M$str_false"];
                                 }
                                 break;
                             // For numeric cells, just return the value.
@@ -132,9 +132,9 @@ namespace NorreRa.Localize
             catch (Exception ex)
             {
                 Console.WriteLine(
-                    NorreRa.ActionInfo.ApplicationCast["$M$exl_to_Failed"]
+                    NorreRa.ActionInfo.ApplicationCast.Items["$M$exl_to_Failed"]
                 + ex.Message
-                + NorreRa.ActionInfo.ApplicationCast["$B$exl_to_failed_last"]);
+                + NorreRa.ActionInfo.ApplicationCast.Items["$B$exl_to_failed_last"]);
 
                 // A failed lookup closes the whole document, so every later read on this instance
                 // fails too.
@@ -189,13 +189,13 @@ namespace NorreRa.Localize
                             // Boolean values must be converted to the proper C# 
                             // values, TRUE or FALSE.
                             case CellValues.Boolean:
-                                if (value != null && value == NorreRa.ActionInfo.ApplicationCast["$M$sheet_true"])
+                                if (value != null && value == NorreRa.ActionInfo.ApplicationCast.Items["$M$sheet_true"])
                                 {
-                                    value = NorreRa.ActionInfo.ApplicationCast["$M$str_true"];
+                                    value = NorreRa.ActionInfo.ApplicationCast.Items["$M$str_true"];
                                 }
                                 else
                                 {
-                                    value = NorreRa.ActionInfo.ApplicationCast["$M$str_false"];
+                                    value = NorreRa.ActionInfo.ApplicationCast.Items["$M$str_false"];
                                 }
                                 break;
                         }
@@ -205,9 +205,9 @@ namespace NorreRa.Localize
             catch (Exception ex)
             {
                 Console.WriteLine(
-                    NorreRa.ActionInfo.ApplicationCast["$M$exl_to_Failed"]
+                    NorreRa.ActionInfo.ApplicationCast.Items["$M$exl_to_Failed"]
                 + ex.Message
-                + NorreRa.ActionInfo.ApplicationCast["$B$exl_to_failed_last"]);
+                + NorreRa.ActionInfo.ApplicationCast.Items["$B$exl_to_failed_last"]);
 
                 xmlDoc.Close();
             }

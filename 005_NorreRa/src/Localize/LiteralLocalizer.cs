@@ -16,7 +16,7 @@ namespace NorreRa.Localize
         {
             // The path is taken from a configured message text, so it has to exist before this
             // constructor runs.
-            _literalPath = NorreRa.ActionInfo.ApplicationCast["$M$lit_sys_path_col"]; // ローカライズ用XMLが格納されているパス
+            _literalPath = NorreRa.ActionInfo.ApplicationCast.Items["$M$lit_sys_path_col"]; // ローカライズ用XMLが格納されているパス
             _stringLocalizer = new AbStrLocalizer();
 
             // 現在OSの言語情報を取得

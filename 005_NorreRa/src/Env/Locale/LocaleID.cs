@@ -11,7 +11,7 @@ using NorreRa;
 using NorreRa.ComConst;
 using NorreRa.Initialize;
 using NorreRa.NtComDll;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 
 namespace NorreRa.Env.Locale
 {

@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using NorreRa.ComConst;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.Initialize;
 using NorreRa.Network.WinNetworkCtrl;
 using NorreRa.Localize;

@@ -31,6 +31,10 @@ namespace NorreRa.Properties.Resource
         /// assigns it. It is protected so subclasses can write it directly.
         /// </summary>
         protected string formatVersion;
+        /// <summary>
+        /// 派生クラス名（派生クラスのコンストラクタで設定）
+        /// </summary>
+        protected string ar;
 
         #endregion
 

@@ -6,13 +6,8 @@ namespace NorreRa.Properties.Resource
     /// AbComConst when the single instance is built and never changes after that, so a change to a
     /// constant takes effect only on the next process start.
     /// </summary>
-    public class PropResourceDef
+    public partial class PropResourceDef
     {
-
-        /// <summary>
-        /// インスタンス保持用変数
-        /// </summary>
-        private static PropResourceDef _instance;
 
         /// <summary>
         /// 製品No
@@ -63,41 +58,10 @@ namespace NorreRa.Properties.Resource
         private string UsageDate; 
 
         /// <summary>
-        /// コンストラクター
-        /// </summary>
-        private PropResourceDef()
-        {
-            // The fields have no setters, so this constructor is the only place where the key
-            // names are assigned.
-            ProductNo = AbComConst.INI_PRODUCTNO;
-            RipVersion = AbComConst.INI_RIPVERSION;
-            AuthDate = AbComConst.INI_AUTHDATE;
-            SerialKey = AbComConst.INI_SERIALKEY;
-            PcID = AbComConst.INI_PCID;
-            // Takes its value from AbComConst.INI_CANCELLEY; the constant name must stay spelled
-            // this way while AbComConst defines it so.
-            CancelKey = AbComConst.INI_CANCELLEY;
-            LocaleID = AbComConst.INI_LOCALID;
-            AuthMode = AbComConst.INI_AUTHMODE;
-            // Reads the key-validity key name from AbComConst.INI_EXPITYDATE. The field name
-            // follows the constant's spelling.
-            ExpityDate = AbComConst.INI_EXPITYDATE;
-            UsageDate = AbComConst.INI_USAGEDATE;
-        }
-
-        /// <summary>
         /// 静的コンストラクター
         /// </summary>
         static PropResourceDef()
         {
-        }
-
-        public static PropResourceDef Instance
-        {
-            // Creates the instance on first access and returns the same one afterwards. There is
-            // no lock, so two threads reading this at the same moment could each build an
-            // instance; both would hold identical key names.
-            get { return _instance = _instance ?? new PropResourceDef(); }
         }
 
         /// <summary>

@@ -5,37 +5,11 @@ namespace NorreRa.Properties.Resource
     /// <summary>
     /// Acess class for CutSettingFile.
     /// </summary>
-    public class PropRipCut
+    public partial class PropRipCut
     {
         private string mMyFormatVersion;
-        private static PropRipCut _instance;
         private string _cancelKey;
         private string _formatVersion;
-
-        private PropRipCut()
-        {
-            this.mMyFormatVersion = ActionInfo.u.iy();
-            this._cancelKey = AbComConst.INI_CANCELLEY;
-            this._formatVersion = mMyFormatVersion;
-        }
-
-        //--------Define methods
-        #region Method
-
-        public static PropRipCut Instance
-        {
-            get
-            {
-                // Lazy creation with no lock; concurrent first calls can construct more than one
-                // instance.
-                if (_instance == null)
-                {
-                    _instance = new PropRipCut();
-                }
-                return _instance;
-            }
-        }
-        #endregion
 
         //--------Define property
         public string propCancelKey

@@ -10,7 +10,7 @@ namespace NorreRa.Properties.Resource
     /// PropRipCut
     /// RipCutプロパティ設定クラス
     /// </summary>
-    public class PropRipCut : AbPropResouece
+    public partial class PropRipCut : AbPropResouece
     {
         /// <summary>自クラス名</summary>
         private String CLASS_NAME = ActionInfo.u.ji();
@@ -22,6 +22,9 @@ namespace NorreRa.Properties.Resource
         {
             // Only the class name is passed to the base; all behaviour is inherited.
             ar = CLASS_NAME;
+            this.mMyFormatVersion = ActionInfo.u.iy();
+            this._cancelKey = AbComConst.INI_CANCELLEY;
+            this._formatVersion = mMyFormatVersion;
         }
 
         #region Singleton処理

@@ -9,7 +9,7 @@ namespace NorreRa.Properties.Resource
     /// <summary>
     /// RipPrnプロパティ設定クラス
     /// </summary>
-    public class PropRipPrn : AbPropResouece
+    public partial class PropRipPrn : AbPropResouece
     {
         /// <summary>自クラス名</summary>
         private String CLASS_NAME = ActionInfo.u.jh();
@@ -21,6 +21,8 @@ namespace NorreRa.Properties.Resource
         {
             // The class adds nothing beyond naming itself to the base through ar.
             ar = CLASS_NAME;
+            this.mMyFormatVersion = ActionInfo.u.iy();
+            this.formatVersion = mMyFormatVersion;
         }
 
         #region Singleton処理

@@ -2,7 +2,7 @@ using NorreRa.ActionInfo;
 using NorreRa.ComConst;
 using NorreRa.Network.WinNetworkCtrl;
 using NorreRa.NtComDll;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.XmlCtrl;
 using System;
 using System.Collections;

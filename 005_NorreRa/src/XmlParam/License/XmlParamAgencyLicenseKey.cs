@@ -2,7 +2,7 @@ using System;
 using NorreRa.ActionInfo;
 using NorreRa;
 using NorreRa.Network.WinNetworkCtrl;
-using NorreRa.EllerenExcept;
+using EllerenException = NorreRa.MiwsExcept.MiwsException;
 using NorreRa.XmlCtrl;
 using NorreRa.ComConst;
 using System.Collections;

@@ -4,13 +4,13 @@ using System.Windows.Forms;
 
 using NorreRa.Initialize;
 
-namespace NorreRa.EllerenExcept
+namespace NorreRa.MiwsExcept
 {
     /// <summary>
     /// Serves both as a per-method log writer and as the exception that is thrown. OutMode decides
     /// how a caught instance reports itself.
     /// </summary>
-    public class EllerenException : System.Exception
+    public class MiwsException : System.Exception
     {
         /// <summary>
         /// Output modes read by NtOutwithMode. Any other value is treated like OUT_MODE_LOGOUT.
@@ -31,25 +31,25 @@ namespace NorreRa.EllerenExcept
         private MessageBoxButtons MessageBoxButtons;
         private MessageBoxDefaultButton MessageBoxDefaultButton;
 
-        public EllerenException(string MethodName)
+        public MiwsException(string MethodName)
         {
             this.methodName = MethodName;
         }
 
-        public EllerenException(string message, string MethodName)
+        public MiwsException(string message, string MethodName)
         {
             this.message = message;
             this.methodName = MethodName;
         }
 
-        public EllerenException(int outMode, string message, string MethodName)
+        public MiwsException(int outMode, string message, string MethodName)
         {
             this.outMode = outMode;
             this.message = message;
             this.methodName = MethodName;
         }
 
-        public EllerenException(string message, string MethodName, 
+        public MiwsException(string message, string MethodName, 
                               MessageBoxButtons buttons, MessageBoxDefaultButton defaultButton)
         {
             this.message = message;
@@ -58,7 +58,7 @@ namespace NorreRa.EllerenExcept
             this.MessageBoxDefaultButton = defaultButton;
         }
 
-        public EllerenException(int outMode, string message, string MethodName,
+        public MiwsException(int outMode, string message, string MethodName,
                               MessageBoxButtons buttons, MessageBoxDefaultButton defaultButton)
         {
             this.outMode = outMode;
