@@ -1,7 +1,25 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Linq;
+using System.Text;
+using Ionic.Zip;
+using NorreRa.Archive;
+using NorreRa.Code;
 using NorreRa.ComConst;
 using NorreRa.ConsoleLog;
+using NorreRa.FileFolder.Confirm;
+using NorreRa.Initialize;
+using NorreRa.License.Confirm;
+using NorreRa.Localize;
+using NorreRa.MiwsExcept;
+using NorreRa.NtComDll;
+using NorreRa.NtLogDll;
+using NorreRa.Properties.Resource;
+using NorreRa.RegFile;
+using NorreRa.XmlParam;
+using NorreRa.XmlParam.EllerenProxy;
+using NorreRa.XmlParam.License;
 using Xunit;
 
 namespace Tests
@@ -13,7 +31,7 @@ namespace Tests
         public void SetLogFile_SendsConsoleOutputToTheLogFile()
         {
             TextWriter before = Console.Out;
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            string dir = Library.NewFolder();
             string cwd = Directory.GetCurrentDirectory();
             try
             {
@@ -32,6 +50,265 @@ namespace Tests
                 Console.SetOut(before);
                 Directory.SetCurrentDirectory(cwd);
             }
+        }
+
+        [Fact]
+        public void CodeString_DecryptsWhatItEncrypted_AndEachFlagHasItsOwnKey()
+        {
+            Library.Start();
+            string network, param, plain;
+            Assert.True(CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, "serial-0123", out network));
+            Assert.True(CodeCtrl.CodeString(true, AbComConst.CODE_FLG3_PARAM, "serial-0123", out param));
+            Assert.NotEqual(network, param);
+            Assert.True(CodeCtrl.CodeString(false, AbComConst.CODE_FLG3_PARAM, param, out plain));
+            Assert.Equal("serial-0123", plain);
+            // An empty input is refused without a dialog.
+            Assert.False(CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, "", out plain));
+            Assert.Null(plain);
+            Assert.Empty(Dialogs.Shown);
+        }
+
+        [Fact]
+        public void EncryParam2NW_TurnsAParameterCipherIntoANetworkCipher_AndBack()
+        {
+            Library.Start();
+            string param, network = null, plain = null, again = null;
+            CodeCtrl.CodeString(true, AbComConst.CODE_FLG3_PARAM, "user", out param);
+            Assert.True(CodeCtrl.EncryParam2NW(param, "init", ref network));
+            Assert.True(CodeCtrl.DecryNW2Param(network, ref plain, ref again));
+            Assert.Equal("user", plain);
+            Assert.Equal(param, again);
+            // The input equal to its initial value is refused.
+            Assert.False(CodeCtrl.EncryParam2NW("init", "init", ref network));
+            Assert.Null(network);
+        }
+
+        [Fact]
+        public void LicenceRecords_SavedThroughPropResourceIO_LoadBack()
+        {
+            Library.Start();
+            PropResourceIO io = new PropResourceIO();
+            PropCopyCat cat = PropResource.propCopyCat;
+            cat.propSerialKey = "S-0"; cat.propAuthDate = "20260101"; cat.propUserid = "u1"; cat.propAddress = "1 Street\nTown";
+            Assert.True(io.SavePropCopyCat(AbComConst.MODE_SIMPLEPOPEXE));
+            // A save outside the simple-pop modes writes the licence fields and keeps the user's.
+            cat.propSerialKey = "S-1"; cat.propUserid = "not saved";
+            Assert.True(io.SavePropCopyCat(AbComConst.MODE_MPMEXE));
+            PropResource.propRipPrn.propSerialKey = "P-1";
+            PropResource.propRipCut.propCancelKey = "C-1";
+            Assert.True(io.SavePropRipPrn(InitData.Instance.RegRLP));
+            Assert.True(io.SavePropRipCut(InitData.Instance.RegRLP));
+            Assert.True(File.Exists(Path.Combine(Library.ProductInfo, "PrnInfo.dat")));
+
+            cat.propSerialKey = cat.propAuthDate = cat.propUserid = cat.propAddress = "x";
+            PropResource.propRipPrn.propSerialKey = PropResource.propRipCut.propCancelKey = "x";
+            Assert.True(io.SetupPropCopyCat(AbComConst.MODE_LICENSE));
+            Assert.Equal("S-1", cat.propSerialKey);
+            Assert.Equal("20260101", cat.propAuthDate);
+            Assert.Equal("x", cat.propUserid);
+            Assert.True(io.SetupPropCopyCat(AbComConst.MODE_SIMPLEPOP_LICENSE));
+            Assert.Equal("u1", cat.propUserid);
+            Assert.Equal("1 Street\nTown", cat.propAddress);
+            Assert.True(io.SetupPropRipPrn(InitData.Instance.RegRLP));
+            Assert.Equal("P-1", PropResource.propRipPrn.propSerialKey);
+            Assert.True(io.SetupPropRipCut(InitData.Instance.RegRLP));
+            Assert.Equal("C-1", PropResource.propRipCut.propCancelKey);
+            // The printer record belongs to the key it was saved for.
+            Assert.False(io.SetupPropRipPrn(InitData.Instance.RegRLP + "X"));
+        }
+
+        [Fact]
+        public void NoLicenceOnThisMachine_IsLicenseFalse_CheckLicenseAppAuthenticating()
+        {
+            Library.Start();
+            new PropResourceIO().SetupPropCopyCat(InitData.Instance.ModeMiws);
+            Assert.False(new ConfirmLicense().IsLicense());
+            Assert.Equal(AbComConst.APP_LICENSE_AUTHENTICATING, new ConfirmLicense().CheckLicenseApp());
+        }
+
+        [Fact]
+        public void RegFileAccess_ValueWrittenThroughTheRegistryReadsBack()
+        {
+            Library.Start();
+            RegFileAccess reg = new RegFileAccess();
+            string key = InitData.Instance.RegRLP;
+            Assert.Equal(AbComConst.NT_SUCCESS, reg.SetSzEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "USERID", "abc"));
+            string text;
+            Assert.Equal(AbComConst.NT_SUCCESS, reg.GetSzEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "USERID", out text));
+            Assert.Equal("abc", text);
+            Assert.Equal(AbComConst.NT_SUCCESS, reg.SetDWordEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "MEDIA_CNT", 7));
+            uint count;
+            Assert.Equal(AbComConst.NT_SUCCESS, reg.GetDWordEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "MEDIA_CNT", out count));
+            Assert.Equal(7u, count);
+            Assert.True(reg.IsExistEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "USERID"));
+            Assert.Equal(AbComConst.NT_SUCCESS, reg.DelEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "USERID"));
+            Assert.NotEqual(AbComConst.NT_SUCCESS, reg.GetSzEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "USERID", out text));
+        }
+
+        [Fact]
+        public void LogLines_LandInTheLogFile_ByLevel()
+        {
+            Library.Start();
+            string mark = Guid.NewGuid().ToString("N");
+            MiwsException log = new MiwsException("NorreRaTests.Log");
+            log.NtLogOut(1, "kept " + mark);
+            log.NtLogOut(3, "dropped " + mark);
+            log.SetParameter(MiwsException.OUT_MODE_ERROUT, "error " + mark);
+            log.NtOutwithMode();
+            string text = File.ReadAllText(Path.Combine(NtLogDllCtrl.LogFolder, "NtWebClient" + AbComConst.NT_LOG_ST_LISE + ".log"));
+            Assert.Contains("[L1] NorreRaTests.Log: kept " + mark, text);
+            Assert.Contains("[ERR] NorreRaTests.Log: error " + mark, text);
+            Assert.DoesNotContain("dropped " + mark, text);
+        }
+
+        [Fact]
+        public void ProxyParameters_SavedByXmlParamIO_LoadBack_CodedAndPlain()
+        {
+            Library.Start();
+            string dir = Library.NewFolder();
+            foreach (bool coded in new[] { true, false })
+            {
+                XmlParamProxy saved = new XmlParamProxy();
+                Assert.True(saved.Init(dir, false));
+                saved.propUse = true; saved.propAddress = "proxy.local"; saved.propPortNumber = 3128;
+                saved.propAccount = true; saved.propUser = "me"; saved.propPassword = "secret";
+                Assert.Equal(AbComConst.RET_XMLPM_SUCCESS, InitData.Instance.XmlParmIOInstance.SaveXmlParam(saved, coded));
+                Assert.Equal(coded, !File.ReadAllText(saved.propFilePath).Contains("secret"));
+
+                AbXmlParam loaded = new XmlParamProxy();
+                ((XmlParamProxy)loaded).Init(dir, false);
+                int count = 0;
+                Assert.Equal(AbComConst.RET_XMLPM_SUCCESS, InitData.Instance.XmlParmIOInstance.LoadXmlParam(ref loaded, ref count, coded));
+                XmlParamProxy proxy = (XmlParamProxy)loaded;
+                Assert.Equal(7, count);
+                Assert.True(proxy.propUse);
+                Assert.Equal("proxy.local", proxy.propAddress);
+                Assert.Equal(3128, proxy.propPortNumber);
+                Assert.True(proxy.propAccount);
+                Assert.Equal("me", proxy.propUser);
+                Assert.Equal("secret", proxy.propPassword);
+            }
+            AbXmlParam missing = new XmlParamProxy();
+            ((XmlParamProxy)missing).Init(Library.NewFolder(), false);
+            int none = 0;
+            Assert.Equal(AbComConst.RET_XMLPM_NOTFILE, InitData.Instance.XmlParmIOInstance.LoadXmlParam(ref missing, ref none, true));
+        }
+
+        [Fact]
+        public void Start_CreatesTheProxyParameterFileWithDefaults_WithAndWithoutHKLM()
+        {
+            AbAppInitialize app = Library.Start();
+            string parent = Directory.GetParent(Path.GetDirectoryName(typeof(InitData).Assembly.Location)).FullName;
+            Assert.True(File.Exists(Path.Combine(parent, AbComConst.PARAM_PROXY_FILE)));
+
+            string install = Library.NewFolder();
+            NtComDllCtrl.SetSzEntry(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegWeb, AbComConst.REG_KEY_INSTALLDIR, install);
+            InitData.Instance.AcsHKLM = true;
+            try
+            {
+                Assert.True(app.InitilizeClientApp());
+            }
+            finally
+            {
+                InitData.Instance.AcsHKLM = false;
+            }
+            string file = Path.Combine(install, AbComConst.PARAM_PROXY_FILE);
+            Assert.True(File.Exists(file));
+            AbXmlParam loaded = new XmlParamProxy();
+            ((XmlParamProxy)loaded).Init(install, false);
+            int count = 0;
+            InitData.Instance.XmlParmIOInstance.LoadXmlParam(ref loaded, ref count, true);
+            Assert.False(((XmlParamProxy)loaded).propUse);
+            Assert.Equal(8080, ((XmlParamProxy)loaded).propPortNumber);
+        }
+
+        [Fact]
+        public void AgencyFiles_SaveAndLoadTheirElements()
+        {
+            Library.Start();
+            string dir = Library.NewFolder();
+            XmlParamAgencyAuth auth = new XmlParamAgencyAuth { SerialKey = "s", PcID = "p", LocaleID = "l", ProductNo = "n" };
+            XmlParamAgencyAuthUser user = new XmlParamAgencyAuthUser();
+            foreach (string tag in user.propElementData.Keys.Cast<string>().ToList())
+            {
+                user.propElementData[tag] = tag + "-value";
+            }
+            XmlParamAgencyLicenseKey key = new XmlParamAgencyLicenseKey { SerialKey = "s", AuthDate = "d", CancelKey = "c", UserId = "u", MediaCnt = "3", BrokenCnt = "0", ExpiryDate = "20261231" };
+            XmlParamAgencyCancel cancel = new XmlParamAgencyCancel();
+            foreach (string tag in cancel.propElementData.Keys.Cast<string>().ToList())
+            {
+                cancel.propElementData[tag] = tag + "-value";
+            }
+            foreach (AbXmlParam saved in new AbXmlParam[] { auth, user, key, cancel })
+            {
+                saved.propFilePath = Path.Combine(dir, saved.GetType().Name + ".xml");
+                Assert.Equal(AbComConst.RET_XMLPM_SUCCESS, InitData.Instance.XmlParmIOInstance.SaveXmlParam(saved, false));
+                AbXmlParam loaded = (AbXmlParam)Activator.CreateInstance(saved.GetType());
+                loaded.propFilePath = saved.propFilePath;
+                int count = 0;
+                Assert.Equal(AbComConst.RET_XMLPM_SUCCESS, InitData.Instance.XmlParmIOInstance.LoadXmlParam(ref loaded, ref count, false));
+                Assert.Equal(saved.propElementDataCount, count);
+                foreach (DictionaryEntry e in saved.propElementData)
+                {
+                    Assert.Equal(e.Value, loaded.propElementData[e.Key]);
+                }
+            }
+            Assert.Equal("20261231", key.ExpiryDate);
+        }
+
+        [Fact]
+        public void Workbook_GivesLiteralsAndMessages_AndTheMarkerForWhatItLacks()
+        {
+            Library.Start();
+            Assert.Equal("Next >", PropLocalize.propLiteral.getString("btnNext"));
+            Assert.Equal("Enter the {0}.", PropLocalize.propMessage.getString("WLISE:012"));
+            Assert.Equal("[Undefined character]", PropLocalize.propMessage.getString("NO:SUCH:KEY"));
+
+            AbStrLocalizer missing = new AbStrLocalizer();
+            Assert.False(missing.setLocalizeID(Path.Combine(Library.NewFolder(), "none.xlsx"), "kz"));
+            Assert.Equal("[Undefined character]", missing.getString("WLISE:012"));
+            AbStrLocalizer noSheet = new AbStrLocalizer();
+            Assert.False(noSheet.setLocalizeID(new AbStrLocalizer().getFilePath(), "NoSuchSheet"));
+            Assert.Equal("[Undefined character]", noSheet.getString("WLISE:012"));
+        }
+
+        [Fact]
+        public void UnCompress_rlarp_Unpacks_AndRefusesAnEntryOutsideTheFolder()
+        {
+            Library.Start();
+            string dir = Library.NewFolder();
+            string good = Path.Combine(dir, "good.zip");
+            using (ZipFile zip = new ZipFile())
+            {
+                zip.AddEntry("prog/app.txt", "app");
+                zip.Save(good);
+            }
+            string unpacked = null;
+            Assert.True(RLArchive.UnCompress_rlarp(good, Path.Combine(dir, "out"), ref unpacked));
+            Assert.Equal("app.txt", unpacked);
+            Assert.Equal("app", File.ReadAllText(Path.Combine(dir, "out", "prog", "app.txt")));
+
+            string evil = Path.Combine(dir, "evil.zip");
+            using (ZipFile zip = new ZipFile())
+            {
+                zip.AddEntry("../escaped.txt", "x");
+                zip.Save(evil);
+            }
+            Assert.False(RLArchive.UnCompress_rlarp(evil, Path.Combine(dir, "out2")));
+            Assert.False(File.Exists(Path.Combine(dir, "escaped.txt")));
+            Assert.Single(Dialogs.Shown);
+        }
+
+        [Fact]
+        public void ConfirmFileFolder_ChecksASelectedPath()
+        {
+            Library.Start();
+            string dir = Library.NewFolder();
+            ConfirmFileFolder confirm = new ConfirmFileFolder();
+            Assert.True(confirm.ConfirmFileSelect(Path.Combine(dir, "new.xml"), MiwsException.OUT_MODE_ERROUT));
+            Assert.False(confirm.ConfirmFileSelect(dir, MiwsException.OUT_MODE_ERROUT));
+            Assert.False(confirm.ConfirmFileSelect(Path.Combine(dir, "none", "new.xml"), MiwsException.OUT_MODE_ERROUT));
+            Assert.False(confirm.IsFileExist(Path.Combine(dir, "new.xml"), MiwsException.OUT_MODE_ERROUT));
         }
     }
 }

@@ -174,7 +174,7 @@ namespace NorreRa.Localize
 
                                 if (stringTable != null)
                                 {
-                                    SharedStringItem ssii = stringTable.SharedStringTable
+                                    SharedStringItem ssii = (SharedStringItem)stringTable.SharedStringTable
                                     .ElementAt(int.Parse(value));
 
                                     // FirstChild is null for an item with no children, and the

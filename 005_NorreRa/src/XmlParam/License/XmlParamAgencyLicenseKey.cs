@@ -32,6 +32,8 @@ namespace NorreRa.XmlParam.License
         public const string XML_TAG_BROKENCNT = "bc";
         // 最大使用メディア数	
         public const string XML_TAG_MEDIACNT = "Media";
+        // 有効期限
+        public const string XML_TAG_EXPIRYDATE = "ed";
 
         /////////////////////////////////////////////////////////////////
         // 各種フィールド	
@@ -118,6 +120,7 @@ namespace NorreRa.XmlParam.License
             // setDefNode is public, but calling it a second time on the same table throws.
             // Hashtable.Add rejects keys that already exist.
             XmlHashTable.Add(XML_TAG_BROKENCNT, szVal_BrokenCnt);
+            XmlHashTable.Add(XML_TAG_EXPIRYDATE, null);
 
         }
 
@@ -203,6 +206,20 @@ namespace NorreRa.XmlParam.License
             get
             {
                 return (String)XmlHashTable[XML_TAG_BROKENCNT];
+            }
+        }
+        /// <summary>
+        /// 有効期限
+        /// </summary>
+        public String ExpiryDate
+        {
+            set
+            {
+                XmlHashTable[XML_TAG_EXPIRYDATE] = value;
+            }
+            get
+            {
+                return (String)XmlHashTable[XML_TAG_EXPIRYDATE];
             }
         }
 

@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using NorreRa.ComConst;
+using NorreRa.Initialize;
+
+namespace Tests
+{
+    /// <summary>
+    /// Starts NorreRa once in the test process the way the programs do: an AbAppInitialize
+    /// subclass as the log instance, the arguments without HKLM access and with a product-info
+    /// folder, then the client initialisation.
+    /// </summary>
+    public static class Library
+    {
+        private class Application : AbAppInitialize
+        {
+            public override void setModuleName()
+            {
+                i_ModuleName = "Tests";
+            }
+        }
+
+        private static AbAppInitialize app;
+
+        /// <summary>The product-info folder the start names (the printer and cutter records live there).</summary>
+        public static string ProductInfo
+        {
+            get { return Path.Combine(Directory.GetCurrentDirectory(), "productinfo"); }
+        }
+
+        public static AbAppInitialize Start()
+        {
+            if (app == null)
+            {
+                Dialogs.Clear();
+                Directory.CreateDirectory(ProductInfo);
+                app = new Application();
+                app.setModuleName();
+                InitData.Instance.LogOutInstance = app;
+                if (!app.ArgNativeInitilize(AbComConst.NT_LOG_ST_LISE, new[] { "/nohklm", "/prodinfo=" + ProductInfo }) || !app.InitilizeClientApp())
+                {
+                    throw new InvalidOperationException("NorreRa did not start: " + string.Join(" // ", Dialogs.Shown));
+                }
+            }
+            Dialogs.Clear();
+            return app;
+        }
+
+        /// <summary>A new empty folder under the test machine.</summary>
+        public static string NewFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Directory.GetCurrentDirectory(), "t" + Guid.NewGuid().ToString("N"))).FullName;
+        }
+    }
+}
