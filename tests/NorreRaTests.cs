@@ -56,6 +56,7 @@ namespace Tests
         public void CodeString_DecryptsWhatItEncrypted_AndEachFlagHasItsOwnKey()
         {
             Library.Start();
+            Dialogs.Clear();
             string network, param, plain;
             Assert.True(CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, "serial-0123", out network));
             Assert.True(CodeCtrl.CodeString(true, AbComConst.CODE_FLG3_PARAM, "serial-0123", out param));
@@ -276,6 +277,7 @@ namespace Tests
         public void UnCompress_rlarp_Unpacks_AndRefusesAnEntryOutsideTheFolder()
         {
             Library.Start();
+            Dialogs.Clear();
             string dir = Library.NewFolder();
             string good = Path.Combine(dir, "good.zip");
             using (ZipFile zip = new ZipFile())

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using NorreRa.ComConst;
 using NorreRa.Initialize;
+using NorreRa.NtLogDll;
 
 namespace Tests
 {
@@ -32,6 +33,8 @@ namespace Tests
         {
             if (app == null)
             {
+                // The machine of this run: HOME is its home folder.
+                Directory.SetCurrentDirectory(Path.GetDirectoryName(Environment.GetEnvironmentVariable("HOME")));
                 Dialogs.Clear();
                 Directory.CreateDirectory(ProductInfo);
                 app = new Application();
@@ -42,7 +45,12 @@ namespace Tests
                     throw new InvalidOperationException("NorreRa did not start: " + string.Join(" // ", Dialogs.Shown));
                 }
             }
-            Dialogs.Clear();
+            // A program run in this process ends the log and takes over the log instance.
+            InitData.Instance.LogOutInstance = app;
+            if (NtLogDllCtrl.LogFolder == null)
+            {
+                app.ArgNativeInitilize(AbComConst.NT_LOG_ST_LISE, new[] { "/nohklm", "/prodinfo=" + ProductInfo });
+            }
             return app;
         }
 

@@ -81,7 +81,7 @@ namespace AppLauncher
                     try
                     {
                         LogStart((object)mwe, 1, (string)StringTable.GetText002());
-                        ((AbAppExecute)x).W();
+                        ((AbAppExecute)x).ZenravikWebInfoExecute();
 
                         // Joined by plain concatenation, so separators must come from the settings
                         // path and the middle text.

@@ -57,7 +57,7 @@ namespace TelriVik.Launcher
          * @param noWindow: コンソールウィンドウを表示しないならばtrue, 表示するならばfalse
          * @return 0:エラー, 1:正常終了（終了を待つ場合は終了コード）
          */
-        protected virtual int RunProcess(string fp, string argument, string workingdir, bool waitExit, bool noWindow)
+        protected internal virtual int RunProcess(string fp, string argument, string workingdir, bool waitExit, bool noWindow)
         {
             // Stays 0 when anything throws, so callers that do not wait can tell a failed start
             // (0) from a launched one (1).
