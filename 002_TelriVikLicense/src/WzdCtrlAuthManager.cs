@@ -191,7 +191,7 @@ namespace TelriVik.License
             {
                 ellerenEx.NtLogOut(1, "Start--->");
                 //現在のウィザードコントローラー取得
-                wzdCtrl = getCurrentPanelPage();
+                wzdCtrl = getPanelRoute();
                 //前処理実行
                 if (wzdCtrl.preProcessing())
                 {

@@ -16,11 +16,15 @@ namespace BelroRa
     {
         private String moduleName;           //モジュール名
 
-        protected UserControl panelPage;     //ウィザード用パネルページ
+        protected UserControl objUserControl;     //ウィザード用パネルページ
         /// <summary>
         /// -1 means the page has no number assigned yet. Subclasses are expected to set it.
         /// </summary>
-        protected int iPanelPageNo = -1;     //ウィザードページ識別番号
+        protected int wzdPnlPageNo = -1;     //ウィザードページ識別番号
+        /// <summary>
+        /// The page's default next page; initWzdCtrl starts iNextPanelPageNo from it.
+        /// </summary>
+        protected int wzdPnlPangeNextNo = -1; //既定の次ページ番号
         /// <summary>
         /// -1 leaves navigation to the default page order. Any other value sends the wizard to that
         /// page instead.
@@ -28,20 +32,20 @@ namespace BelroRa
         protected int iNextPanelPageNo = -1; //次ページ番号(指定しないとデフォルトのページ遷移処理)
 
         protected bool isLastPanel = false; //最終パネルかどうか
-        protected bool isBackgroundProc = false; //バックグラウンド処理かどうか
+        protected bool isBackground = false; //バックグラウンド処理かどうか
 
         //ウィザードフォーム上のボタン操作用インスタンス
+        /// <summary>
+        /// The is*Button flags control whether a shown button can be clicked. The is*BtnVisible
+        /// flags control whether a button is shown.
+        /// </summary>
         protected bool isNextButton = true;             //"次へ"ボタンが有効か
         protected bool isBackButton = true;             //"戻る"ボタンが有効か
         protected bool isCancelButton = true;           //"閉じる"ボタンが有効か
 
-        /// <summary>
-        /// The is*Button flags control whether a button is shown. These *Enabled flags control
-        /// whether a shown button can be clicked.
-        /// </summary>
-        protected bool isNextButtonEnabled = false;     //"次へ"ボタンを利用可能にするか
-        protected bool isBackButtonEnabled = false;     //"戻る"ボタンを利用可能にするか
-        protected bool isCancelButtonEnabled = false;   //"閉じる"ボタンを利用可能にするか
+        protected bool isNextBtnVisible = false;     //"次へ"ボタンを表示するか
+        protected bool isBackBtnVisible = false;     //"戻る"ボタンを表示するか
+        protected bool isCancelBtnVisible = false;   //"閉じる"ボタンを表示するか
 
         /// <summary>
         /// An empty label is the initial value for all three buttons.
@@ -51,6 +55,16 @@ namespace BelroRa
         protected String nameCancelButton = "";         //"閉じる"ボタンのラベル
 
         protected bool isDisplayBackCtrl = true; // "戻る"ボタンの表示制御
+
+        // The option pages' own names for the page number, the default next page, the page
+        // control and the button labels, and their settings that nothing reads.
+        protected int MyselfPageNo { set { wzdPnlPageNo = value; } }
+        protected int Next_BackPageNo { set { wzdPnlPangeNextNo = value; } }
+        protected UserControl WzdPagePanel { get { return objUserControl; } set { objUserControl = value; } }
+        protected String ButtonNextName { set { nameNextButton = value; } }
+        protected String ButtonBackName { set { nameBackButton = value; } }
+        protected String ButtonCancelName { set { nameCancelButton = value; } }
+        protected bool NotUseBrLicInfo, NotUseUpdInfo, NotUseDefaultDir, NotUseRevInfo, NotUseSelectDir, NotUseSelectFile, WzdLocalFlag, WzdLibOnlyMode, flgIndependentWindows;
 
         /// <summary>
         /// コンストラクタ
@@ -77,17 +91,20 @@ namespace BelroRa
                 // block.
                 mex.NtLogOut(1, "Start");
 
+                // The page goes on to its default next page unless its processing picks another.
+                this.iNextPanelPageNo = this.wzdPnlPangeNextNo;
+
                 //ウィザードページに初期化処理がある場合は処理されます。
-                if (!this.bxeBE())
+                if (!this.createPanelPage())
                 {
-                    // When bxeBE fails, N is never run.
+                    // When createPanelPage fails, initPanelPage is never run.
                     bRtc = false; //エラー発生
                 }
                 else
                 {
-                    // The result of initWzdCtrl is whatever N returns, and only once bxeBE has
-                    // succeeded.
-                    bRtc = N();
+                    // The result of initWzdCtrl is whatever initPanelPage returns, and only once
+                    // createPanelPage has succeeded.
+                    bRtc = initPanelPage();
                 }
             }
             catch (MiwsException mexh)
@@ -124,10 +141,10 @@ namespace BelroRa
         public abstract bool postProcessing();
 
         /// <summary>
-        /// Second initialization step, run only after bxeBE succeeds. The default does nothing
-        /// extra and returns true.
+        /// Second initialization step, run only after createPanelPage succeeds. The default does
+        /// nothing extra and returns true.
         /// </summary>
-        protected virtual Boolean N()
+        protected virtual Boolean initPanelPage()
         {
             return true;
         }
@@ -140,9 +157,9 @@ namespace BelroRa
         /// <returns>次遷移先のユーザコントロールインスタンス</returns>
         public virtual UserControl getPanelPageInstance()
         {
-            // May be overridden to return a page other than panelPage, for example when
+            // May be overridden to return a page other than objUserControl, for example when
             // initialization was cancelled before it finished.
-            return panelPage;
+            return objUserControl;
         }
 
         /// <summary>
@@ -169,7 +186,7 @@ namespace BelroRa
         /// <summary>
         /// 初期化処理
         /// </summary>
-        protected abstract bool bxeBE();
+        protected abstract bool createPanelPage();
 
         /// <summary>
         /// フォームのボタンを変更する。
@@ -183,8 +200,8 @@ namespace BelroRa
         /// </summary>
         public Boolean IsProcBackgound() 
         {
-            // Read-only here. Only subclasses can change isBackgroundProc.
-            return isBackgroundProc;
+            // Read-only here. Only subclasses can change isBackground.
+            return isBackground;
         }
 
         /// <summary>
@@ -193,7 +210,7 @@ namespace BelroRa
         public int propPanelPageNo
         {
             // Read-only from outside. The number is set by the subclass.
-            get { return this.iPanelPageNo; }
+            get { return this.wzdPnlPageNo; }
         }
 
         /// <summary>
@@ -218,8 +235,8 @@ namespace BelroRa
         //以下、ボタン操作用プロパティアクセッサ
         public bool propIsNextButton
         {
-            set { this.isNextButton = value; }
-            get { return this.isNextButton; }
+            set { this.isNextBtnVisible = value; }
+            get { return this.isNextBtnVisible; }
         }
 
         /// <summary>
@@ -227,8 +244,8 @@ namespace BelroRa
         /// </summary>
         public bool propIsBackButton
         {
-            set { this.isBackButton = value; }
-            get { return this.isBackButton; }
+            set { this.isBackBtnVisible = value; }
+            get { return this.isBackBtnVisible; }
         }
 
         /// <summary>
@@ -236,8 +253,8 @@ namespace BelroRa
         /// </summary>
         public bool propIsCancelButton
         {
-            set { this.isCancelButton = value; }
-            get { return this.isCancelButton; }
+            set { this.isCancelBtnVisible = value; }
+            get { return this.isCancelBtnVisible; }
         }
 
         /// <summary>
@@ -245,8 +262,8 @@ namespace BelroRa
         /// </summary>
         public bool propIsNextButtonEnabled
         {
-            set { this.isNextButtonEnabled = value; }
-            get { return this.isNextButtonEnabled; }
+            set { this.isNextButton = value; }
+            get { return this.isNextButton; }
         }
 
         /// <summary>
@@ -254,8 +271,8 @@ namespace BelroRa
         /// </summary>
         public bool propIsBackButtonEnabled
         {
-            set { this.isBackButtonEnabled = value; }
-            get { return this.isBackButtonEnabled; }
+            set { this.isBackButton = value; }
+            get { return this.isBackButton; }
         }
 
         /// <summary>
@@ -263,8 +280,8 @@ namespace BelroRa
         /// </summary>
         public bool propIsCancelButtonEnabled
         {
-            set { this.isCancelButtonEnabled = value; }
-            get { return this.isCancelButtonEnabled; }
+            set { this.isCancelButton = value; }
+            get { return this.isCancelButton; }
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ public abstract class AbWzdCtrlManager
     /// 各ウィザード制御クラスのインスタンス生成
     /// </summary>
     /// <returns>true:成功 false:失敗</returns>
-    protected abstract bool createWzdCtrlInstance();
+    protected abstract bool createWzdCtrl();
 
     /// <summary>
     /// ウィザードの生成処理
@@ -63,7 +63,7 @@ public abstract class AbWzdCtrlManager
             alWzdCtrl = new ArrayList();
 
             alWzdCtrl.Clear();
-            if (!createWzdCtrlInstance())
+            if (!createWzdCtrl())
             {
                 me.SetParameter(MiwsException.OUT_MODE_ERROUT, "t`p3elohikleh`mte3hbdbb~com3t`dl3bolipfgpan`pg");
 
@@ -152,7 +152,7 @@ public abstract class AbWzdCtrlManager
     /// </summary>
     /// <param name="wzcCtrl">ウィザード制御クラス</param>
     /// <returns>true:成功 false:失敗（メソッド定義）</returns>
-    protected virtual bool setWzdCtrl(AbWzdCtrl wzcCtrl)
+    protected virtual bool registerWzdCtrls(AbWzdCtrl wzcCtrl)
     {
         bool         rtn     = false;
         MiwsException  me        = new MiwsException(classPath + "fele~jlk|gk)|f`gjhle|iml`pgm|fgctltgro|h+|enFldT}oli;9GYHEKCXG@@DGEMEMABLOM");
@@ -213,7 +213,7 @@ public abstract class AbWzdCtrlManager
             {
                 // The step's page number is formatted into the error text so the log shows which
                 // step failed.
-                msg = String.Format("q`msextl-z{cpb}lbpicr", wzcCtrl.propPanelPageNo);
+                msg = String.Format("q`msextl-z{{cpb}}lbpicr", wzcCtrl.propPanelPageNo);
                 me.SetParameter(MiwsException.OUT_MODE_ERROUT, msg);
 
                 throw me;
@@ -258,7 +258,7 @@ public abstract class AbWzdCtrlManager
 
             if (!wzcCtrl.postProcessing())
             {
-                msg = String.Format("q`msextl-d|}phem`kd<", wzcCtrl.propPanelPageNo);
+                msg = String.Format("q`msextl-d|}}phem`kd<", wzcCtrl.propPanelPageNo);
                 me.SetParameter(MiwsException.OUT_MODE_ERROUT, msg);
 
                 throw me;

@@ -262,7 +262,7 @@ namespace BelroRa
             //  wzdCreatePanel
             //    インスタンスの生成
             //*************************L
-            protected override bool wzdCreatePanel()
+            protected override bool createPanelPage()
             {
                 //************************
                 //  返り値
@@ -358,7 +358,7 @@ namespace BelroRa
             //    パネル表示用文字列を
             //    取得する.
             //*************************
-            protected override bool wzdLocalize()
+            protected override bool initPanelPage()
             {
                 //************************
                 //  返り値

@@ -16,15 +16,21 @@ class Program
             ?? Path.Combine(Path.GetTempPath(), "launched.txt");
         string[] started = Environment.GetCommandLineArgs();
         string line = started[0] + " " + string.Join(" ", args.Select(a => "[" + a + "]")) + Environment.NewLine;
-        // Programs started together write one after another.
+        // Programs started together write one after another: the lock file is made only when
+        // it does not exist yet.
+        string lockFile = record + ".lock";
         for (int tries = 0; ; tries++)
         {
             try
             {
-                File.AppendAllText(record, line);
+                using (new FileStream(lockFile, FileMode.CreateNew))
+                {
+                    File.AppendAllText(record, line);
+                }
+                File.Delete(lockFile);
                 break;
             }
-            catch (IOException) when (tries < 50)
+            catch (IOException) when (tries < 100)
             {
                 System.Threading.Thread.Sleep(20);
             }

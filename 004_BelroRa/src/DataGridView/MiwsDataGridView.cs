@@ -181,6 +181,9 @@ namespace BelroRa.DataGridView
             // The click handler looks this column up by the fixed Name "link", so only one such
             // column should be added.
             link.Name = "link";
+            // Added before its text is set: Mono's link column updates its grid's cells when the
+            // text changes and fails while it has no grid.
+            Columns.Add(link); // DataGridViewに追加         
             link.Text = linkword;
             link.LinkColor = LinkColor;
             // Every cell shows linkword, whatever value the cell holds.
@@ -188,7 +191,6 @@ namespace BelroRa.DataGridView
             link.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
             link.TrackVisitedState = true;
 
-            Columns.Add(link); // DataGridViewに追加         
         }
 
         /// <summary>
