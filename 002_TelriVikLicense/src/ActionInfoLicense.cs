@@ -36,6 +36,14 @@ namespace TelriVik.License
         public static int AGENCY_MODE_CAN_CREATE = 2;
 
         /// <summary>
+        /// 代理店認証のページ番号（WzdCtrlAuthManager の panelPageNo）
+        /// </summary>
+        public static int AGSTART = 5;
+        public static int AGAUTH = 6;
+        public static int AGLICENSE = 8;
+        public static int AGAUTH_USERINFO = 13;
+
+        /// <summary>
         /// The int fields below start at 0. For the auth mode that is AUTH_MODE_NOTSETTING, and for
         /// the agency mode it is AGENCY_MODE_AUTH_CREATE.
         /// </summary>

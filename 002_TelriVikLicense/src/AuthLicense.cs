@@ -73,7 +73,7 @@ public class AuthLicense: IFAuthLicense
 
 			//Web通信処理
 			ComWebMethod  webMethod = new ComWebMethod();
-			elleren.elleren objElleren = webMethod.GetEllerenInstance();
+			miws.miws objElleren = webMethod.GetEllerenInstance();
 
 			String enc_SerialKey = null;
 			CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, param.SerialKey, out enc_SerialKey);
@@ -298,7 +298,7 @@ public class AuthLicense: IFAuthLicense
 
 			//Web通信処理
 			ComWebMethod  webMethod = new ComWebMethod();
-			elleren.elleren objElleren = webMethod.GetEllerenInstance();
+			miws.miws objElleren = webMethod.GetEllerenInstance();
 
 			sRet = objElleren.athLicense(enc_SerialKey, enc_PcId, enc_Locale, out createDate, out miccode, out errResult);
 

@@ -20,12 +20,12 @@ namespace TelriVik.License
 		/// Web呼出インスタンス取得
 		/// </summary>
 		/// <returns></returns>
-		public elleren.elleren GetEllerenInstance()
+		public miws.miws GetEllerenInstance()
 		{
 			WebProxy        proxy = null;
 			XmlParamProxy   xmlParamProxy = null;
-			elleren.elleren           ellerenInstance = null;
-			elleren.elleren           objElleren = null;
+			miws.miws           ellerenInstance = null;
+			miws.miws           objElleren = null;
 
 
 			EllerenException      ellerenException = new EllerenException(i_className + "(GetEllerenInstance)");
@@ -34,7 +34,7 @@ namespace TelriVik.License
 			{
 				ellerenException.NtLogOut(1, "Start--->");
 
-				ellerenInstance = new elleren.elleren();
+				ellerenInstance = new miws.miws();
 				xmlParamProxy = InitData.Instance.ParamProxyInstance;
 
 				if (xmlParamProxy.propUse == true)

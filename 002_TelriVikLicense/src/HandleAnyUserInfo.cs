@@ -222,57 +222,56 @@ namespace TelriVik.License
                 //WebMethodへ渡すための暗号化をおこなう
                 //ロケール
                 CodeCtrl cc = new CodeCtrl();
-                cc.Initialize();
                 String locale;
-                cc.EncryptionString(AbComConst.CODE_FLG1_NW, licenseparam.Locale, out locale);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, licenseparam.Locale, out locale);
 
                 //シリアル
                 String serialkeyxml;
-                cc.EncryptionString(AbComConst.CODE_FLG3_PARAM, userinfoparam.SerialKey, out serialkeyxml);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG3_PARAM, userinfoparam.SerialKey, out serialkeyxml);
                 String serialkey;
-                cc.EncryptionString(AbComConst.CODE_FLG1_NW, serialkeyxml, out serialkey);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, serialkeyxml, out serialkey);
 
                 //ユーザーID
                 String userIdxml;
-                cc.EncryptionString(AbComConst.CODE_FLG3_PARAM, userinfoparam.UserId, out userIdxml);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG3_PARAM, userinfoparam.UserId, out userIdxml);
                 String userId;
-                cc.EncryptionString(AbComConst.CODE_FLG1_NW, userIdxml, out userId);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, userIdxml, out userId);
 
                 //メールアドレス
                 String mailxml;
-                cc.EncryptionString(AbComConst.CODE_FLG3_PARAM, userinfoparam.MailAddress, out mailxml);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG3_PARAM, userinfoparam.MailAddress, out mailxml);
                 String mail;
-                cc.EncryptionString(AbComConst.CODE_FLG1_NW, mailxml, out mail);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, mailxml, out mail);
 
                 //企業名
                 String companyxml;
-                cc.EncryptionString(AbComConst.CODE_FLG3_PARAM, userinfoparam.CompanyName, out companyxml);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG3_PARAM, userinfoparam.CompanyName, out companyxml);
                 String company;
-                cc.EncryptionString(AbComConst.CODE_FLG1_NW, companyxml, out company);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, companyxml, out company);
 
                 //部署名
                 String divisionxml;
-                cc.EncryptionString(AbComConst.CODE_FLG3_PARAM, userinfoparam.DivisionName, out divisionxml);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG3_PARAM, userinfoparam.DivisionName, out divisionxml);
                 String division;
-                cc.EncryptionString(AbComConst.CODE_FLG1_NW, divisionxml, out division);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, divisionxml, out division);
 
                 //住所
                 String addressxml;
-                cc.EncryptionString(AbComConst.CODE_FLG3_PARAM, userinfoparam.Address, out addressxml);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG3_PARAM, userinfoparam.Address, out addressxml);
                 String address;
-                cc.EncryptionString(AbComConst.CODE_FLG1_NW, addressxml, out address);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, addressxml, out address);
 
                 //印刷機
                 String prnplotterxml;
-                cc.EncryptionString(AbComConst.CODE_FLG3_PARAM, userinfoparam.PrinterProtter, out prnplotterxml);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG3_PARAM, userinfoparam.PrinterProtter, out prnplotterxml);
                 String prnplotter;
-                cc.EncryptionString(AbComConst.CODE_FLG1_NW, prnplotterxml, out prnplotter);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, prnplotterxml, out prnplotter);
 
                 //起動フラグ【booter専用】
                 String licensebootflagxml = "true";
 
                 String licensebootflag;
-                cc.EncryptionString(AbComConst.CODE_FLG1_NW, licensebootflagxml, out licensebootflag);
+                CodeCtrl.CodeString(true, AbComConst.CODE_FLG1_NW, licensebootflagxml, out licensebootflag);
 
                 //Web通信
                 String EllerenReturn       = null;
@@ -281,7 +280,7 @@ namespace TelriVik.License
                 String ktOutWk          = null;
 
                 ComWebMethod cwm        = new ComWebMethod();
-                elleren.elleren webservice    = cwm.GetEllerenInstance();
+                miws.miws webservice    = cwm.GetEllerenInstance();
                 // The call's return value and out code are both left null when the registration is
                 // accepted. Any non-null value is treated as a failure below.
                 EllerenReturn = webservice.athUserInfo(

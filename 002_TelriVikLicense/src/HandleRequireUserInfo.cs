@@ -245,7 +245,7 @@ namespace TelriVik.License
                 String ktOutWk          = null;
 
                 ComWebMethod cwm = new ComWebMethod();
-                elleren.elleren webservice = cwm.GetEllerenInstance();
+                miws.miws webservice = cwm.GetEllerenInstance();
                 EllerenReturn = webservice.athUserInfo(
                         locale,
                         serialkey,

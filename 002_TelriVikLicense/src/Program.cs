@@ -8,7 +8,7 @@ using NorreRa.Initialize;
 using NorreRa.MiwsExcept;
 using NorreRa.ConsoleLog;
 using NorreRa.Localize;
-using BelroRa.InstanceMainForm;
+using static BelroRa.InstanceMainForm;
 using NorreRa.Properties.Resource;
 using NorreRa.Network.WinNetworkCtrl;
 using NorreRa.NtComDll;	// LIs040_004 2012-07-24 Add for Block of Startup.
@@ -16,6 +16,7 @@ using NorreRa.Code;
 using NorreRa.License.Confirm;
 using NorreRa.RegFile;
 using NorreRa.ComConst;
+using ComConst = NorreRa.ComConst;
 
 namespace TelriVik.License
 {
@@ -108,7 +109,7 @@ namespace TelriVik.License
 				}
 
 				// 取得言語IDを設定。
-				LocaleID.programList type = LocaleID.programList.LIS;
+				LocaleID.programList type = LocaleID.programList.License;
                 ActionInfoLicense.Instance.LocaleID = LocaleID.getInstance.ConvertRocaleID(type);
 
                                     //LIs040_004 2012-07-24 Add.

@@ -286,7 +286,7 @@ namespace TelriVik.License
                 {
                     i_comMethod = new ComWebMethod();
                 }
-                i_webMethod = i_comMethod.GetMiwsInstance();
+                i_webMethod = i_comMethod.GetEllerenInstance();
 
                 // Executerの処理が終わるまで、進捗は90％の箇所で待機する。
                 // Executerがエラーとなった場合はWarningダイアログが呼出されるのでそれを待つ

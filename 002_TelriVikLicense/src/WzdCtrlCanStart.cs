@@ -260,8 +260,8 @@ namespace TelriVik.License
                 {
                     // オプションパック申請ボタン押下
                     this.propNextPanelPageNo = 3;
-                    // This moves on right away, without postProcessing, so isDeleteSerialkey is
-                    // not read from the checkbox on this path.
+                    // doNextEvent runs postProcessing first, which moves on by the AuthExecuteMode
+                    // that the page set before raising the event.
                     InstanceMainForm.WzdMainFormInterrupt.doNextEvent();
                 }
                 else if (eventID == WzdPanelPageStart.EVENTID_CLICK_OPT_ARGENCY)

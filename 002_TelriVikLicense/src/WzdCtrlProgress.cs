@@ -214,7 +214,7 @@ namespace TelriVik.License
                 {
                     this.i_comMethod = new ComWebMethod();
                 }
-                this.i_webMethod = this.i_comMethod.GetMiwsInstance();
+                this.i_webMethod = this.i_comMethod.GetEllerenInstance();
                 #region[execute processing start]
                 // The executer starts only after i_webMethod has been assigned. The licence calls
                 // reached from the executer depend on that instance.

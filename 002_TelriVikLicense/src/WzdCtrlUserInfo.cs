@@ -3,9 +3,10 @@ using NorreRa.Properties.Resource;
 using NorreRa.NtComDll;
 using NorreRa.Network.WinNetworkCtrl;
 using NorreRa.ComConst;
+using ComConst = NorreRa.ComConst;
 using NorreRa.MiwsExcept;
 using NorreRa.Localize;
-using BelroRa.InstanceMainForm;
+using static BelroRa.InstanceMainForm;
 using NorreRa.Code;			// LIs040_012 2012-08-29 Add.
 
 using System.Text.RegularExpressions;			//LIs040_012 2012-08-20 Add

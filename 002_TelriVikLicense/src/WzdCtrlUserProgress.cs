@@ -36,7 +36,7 @@ namespace TelriVik.License
         /// decides when the waiter ends.
         /// </summary>
         private bool i_IsbkWkExecuterRun = true;
-        private elleren.elleren i_webMethod;
+        private miws.miws i_webMethod;
         private ComWebMethod i_comMethod;
 
         private IFAuthLicense i_AuthLicense;

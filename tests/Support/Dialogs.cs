@@ -8,7 +8,8 @@ using System.Windows.Forms;
 namespace Tests
 {
     /// <summary>
-    /// Closes every message box that a path under test shows, and keeps "caption|text" of each.
+    /// Closes every message box that a path under test shows, and keeps "caption|text" of each;
+    /// answers a file dialog with FileName.
     /// </summary>
     public static class Dialogs
     {
@@ -29,6 +30,9 @@ namespace Tests
             }
         }
 
+        /// <summary>The path a file dialog is answered with (typed in and accepted).</summary>
+        public static string FileName { get; set; }
+
         /// <summary>What was shown since the last Clear.</summary>
         public static List<string> Shown
         {
@@ -43,7 +47,7 @@ namespace Tests
                 Form box = null;
                 try
                 {
-                    box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" || IsFileDialog(f));
                 }
                 catch (InvalidOperationException)
                 {
@@ -56,6 +60,17 @@ namespace Tests
                 {
                     box.Invoke((Action)(() =>
                     {
+                        if (IsFileDialog(box))
+                        {
+                            // The file name box is the one the user types in; the accept button saves or opens.
+                            All(box).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = FileName;
+                            ((Button)box.AcceptButton).PerformClick();
+                            lock (shown)
+                            {
+                                shown.Add(box.Text + "|" + FileName);
+                            }
+                            return;
+                        }
                         FieldInfo text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                         lock (shown)
                         {
@@ -66,6 +81,24 @@ namespace Tests
                 }
                 catch (Exception)
                 {
+                }
+            }
+        }
+
+        private static bool IsFileDialog(Form form)
+        {
+            return form.Visible && All(form).Any(c => c.GetType().Name == "MWFFileView");
+        }
+
+        /// <summary>The controls in the parent and in its children.</summary>
+        public static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in All(c))
+                {
+                    yield return child;
                 }
             }
         }

@@ -89,22 +89,7 @@ namespace Tests
                 args.Add("/mode=" + mode);
             }
             args.AddRange(extra);
-            TextWriter console = Console.Out;
-            try
-            {
-                exe.EntryPoint.Invoke(null, new object[] { args.ToArray() });
-            }
-            finally
-            {
-                // The program's console log stays open until its process ends; here it ends now.
-                TextWriter log = Console.Out;
-                Console.SetOut(console);
-                if (log != console)
-                {
-                    log.Dispose();
-                }
-                Library.Start();
-            }
+            Library.RunMain(exe, args.ToArray());
             return Records(record);
         }
     }

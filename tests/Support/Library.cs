@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using NorreRa.ComConst;
 using NorreRa.Initialize;
 using NorreRa.NtLogDll;
@@ -52,6 +53,27 @@ namespace Tests
                 app.ArgNativeInitilize(AbComConst.NT_LOG_ST_LISE, new[] { "/nohklm", "/prodinfo=" + ProductInfo });
             }
             return app;
+        }
+
+        /// <summary>Runs a program's Main in this process, then ends its console log and restarts NorreRa's.</summary>
+        public static void RunMain(Assembly exe, string[] args)
+        {
+            TextWriter console = Console.Out;
+            try
+            {
+                exe.EntryPoint.Invoke(null, new object[] { args });
+            }
+            finally
+            {
+                // The program's console log stays open until its process ends; here it ends now.
+                TextWriter log = Console.Out;
+                Console.SetOut(console);
+                if (log != console)
+                {
+                    log.Dispose();
+                }
+                Start();
+            }
         }
 
         /// <summary>A new empty folder under the test machine.</summary>

@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using BelroRa;
+using TelriVik.License;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs the licence program's Program.Main in the test process, without HKLM access, with the
+    /// product-info folder and a machine without licence records of its own, and drives its wizard
+    /// from another thread as a user would.
+    /// </summary>
+    public static class Wizard
+    {
+        private static readonly Assembly exe = typeof(WzdMainForm).Assembly;
+
+        /// <summary>Runs the program in the mode (null: none); drive gets the wizard once it shows. Returns the exit code.</summary>
+        public static int Run(string mode, Action<WzdMainForm> drive)
+        {
+            Library.Start();
+            NewMachine();
+            NorreRa.Initialize.InitData.Instance.ModeMiws = null;
+            Exception failure = null;
+            bool ended = false;
+            Thread driver = new Thread(() =>
+            {
+                WzdMainForm form = null;
+                try
+                {
+                    while (form == null && !ended)
+                    {
+                        Thread.Sleep(50);
+                        form = Application.OpenForms.OfType<WzdMainForm>().FirstOrDefault(f => f.IsHandleCreated);
+                    }
+                    if (form != null)
+                    {
+                        drive(form);
+                    }
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                    Console.Error.WriteLine("DRIVE: " + e);
+                    if (form != null)
+                    {
+                        form.Invoke((Action)Application.ExitThread);
+                    }
+                }
+            });
+            driver.IsBackground = true;
+            if (drive != null)
+            {
+                driver.Start();
+            }
+            string[] args = { "/nohklm", "/prodinfo=" + Library.ProductInfo + "/", "/mode=" + mode };
+            Library.RunMain(exe, mode == null ? args.Take(2).ToArray() : args);
+            int exitCode = Environment.ExitCode;
+            Environment.ExitCode = 0;
+            ended = true;
+            if (drive != null)
+            {
+                driver.Join();
+            }
+            if (failure != null)
+            {
+                throw new Exception("The drive failed", failure);
+            }
+            return exitCode;
+        }
+
+        /// <summary>
+        /// A machine without licence records: the records of this run live in a new folder, and
+        /// the registered main form of an earlier run is forgotten. The product-info folder holds
+        /// the product code and the RIP version.
+        /// </summary>
+        public static void NewMachine()
+        {
+            File.WriteAllText(Path.Combine(Library.ProductInfo, "ProductCode"), "RIPPRODUCT01");
+            File.WriteAllText(Path.Combine(Library.ProductInfo, "RipVersion"), "5");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Library.NewFolder());
+            typeof(InstanceMainForm).GetField("wzdMainFormInterrupt", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Dialogs.Clear();
+        }
+
+        /// <summary>Waits until the wizard shows a page of type T and no dialog, and returns it.</summary>
+        public static T Page<T>(WzdMainForm form) where T : Control
+        {
+            for (int i = 0; i < 400; i++)
+            {
+                // A page is ready when no dialog that its processing shows is open any more.
+                T page = (T)form.Invoke((Func<T>)(() => form.pnlPage.Controls.OfType<T>().FirstOrDefault()));
+                if (page != null && Enumerable.Range(0, 4).All(n => { Thread.Sleep(50); return Application.OpenForms.Count == 1; }))
+                {
+                    return page;
+                }
+                Thread.Sleep(50);
+            }
+            throw new TimeoutException("The wizard did not show " + typeof(T).Name);
+        }
+
+        /// <summary>Runs the step on the wizard's thread.</summary>
+        public static void Do(Control control, Action step)
+        {
+            control.Invoke(step);
+        }
+
+        /// <summary>The n-th control of type T on the page (or in its groups).</summary>
+        public static T Get<T>(Control page, int n = 0) where T : Control
+        {
+            return (T)page.Invoke((Func<T>)(() => Dialogs.All(page).OfType<T>().ElementAt(n)));
+        }
+
+        /// <summary>Clicks a link as the user does.</summary>
+        public static void Click(LinkLabel link)
+        {
+            Do(link, () => typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) }));
+        }
+
+        /// <summary>Presses the wizard's Next (or Finish) button.</summary>
+        public static void Next(WzdMainForm form)
+        {
+            Do(form, () => form.btnNext.PerformClick());
+        }
+
+        /// <summary>The text of every label on the page.</summary>
+        public static string Text(Control page)
+        {
+            return (string)page.Invoke((Func<string>)(() => string.Join("\n", Dialogs.All(page).OfType<Label>().Select(l => l.Text))));
+        }
+    }
+}
