@@ -73,6 +73,23 @@ namespace Tests
             Assert.Contains("CommandLine='setupGetText039GetText102GetText041GetText039GetText113'", dialog);
         }
 
+        [Theory]
+        [InlineData("manual")]
+        [InlineData("mpmLicense")]
+        [InlineData("smpopLicense")]
+        [InlineData("ripexe")]
+        [InlineData("mpm")]
+        [InlineData("SimplePop")]
+        public void LicenceGatedModes_RunTheLicenceProgram_AndStopAtItsAnswer(string mode)
+        {
+            // An installed product: its records hold the defaults, and no licence.
+            Library.Start();
+            PropResourceIO io = new PropResourceIO();
+            Assert.True(io.SavePropCopyCat() && io.SavePropRipPrn(InitData.Instance.RegRLP) && io.SavePropRipCut(InitData.Instance.RegRLP));
+            List<string> records = Launcher.Run(mode, "/bat=setup");
+            Assert.StartsWith(Launcher.ClientPath + "GetText011GetText031 ", Assert.Single(records));
+        }
+
         [Fact]
         public void UninstallModes_StartNothingWithoutALicence()
         {

@@ -9,7 +9,7 @@ namespace Tests
 {
     /// <summary>
     /// Closes every message box that a path under test shows, and keeps "caption|text" of each;
-    /// answers a file dialog with FileName.
+    /// answers a file dialog with FileName; closes the windows of programs it starts.
     /// </summary>
     public static class Dialogs
     {
@@ -44,6 +44,7 @@ namespace Tests
             while (true)
             {
                 Thread.Sleep(50);
+                OtherPrograms.Close();
                 Form box = null;
                 try
                 {

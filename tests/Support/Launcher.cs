@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -48,6 +49,12 @@ namespace Tests
             {
                 File.Copy(standIn, path, true);
             }
+            // The licence program itself, run under Mono, where the launcher starts it; its start is
+            // recorded as the stand-in records one.
+            string license = ClientPath + "GetText011GetText031";
+            File.WriteAllText(license, "#!/bin/sh\nline=\"$0\"; for a in \"$@\"; do line=\"$line [$a]\"; done; echo \"$line\" >> \"$LAUNCHED_RECORD\"\n"
+                + "exec mono \"" + typeof(TelriVik.License.WzdMainForm).Assembly.Location + "\" \"$@\"\n");
+            Process.Start("chmod", "+x \"" + license + "\"").WaitForExit();
             Directory.CreateDirectory(Library.ProductInfo);
             File.WriteAllText(Path.Combine(Library.ProductInfo, "GetText097"), RipPath);
             placed = true;
