@@ -18,11 +18,6 @@ namespace Tests
     /// </summary>
     public class LicenseTests
     {
-        private static string Message(string id)
-        {
-            return PropLocalize.propMessage.getString(id);
-        }
-
         [Fact]
         public void Activation_AnInvalidOrEmptyKey_KeepsTheSerialKeyPageWithItsWarning()
         {
@@ -36,7 +31,7 @@ namespace Tests
                     Wizard.Do(form, () => Wizard.Get<TextBox>(page).Text = key);
                     Wizard.Next(form);
                     Assert.Same(page, Wizard.Page<WzdPanelPageSerialKey>(form));
-                    Assert.Contains(Message("WLISE:008"), Wizard.Text(page));
+                    Assert.Contains(Dialogs.Message("WLISE:008"), Wizard.Text(page));
                     Assert.Equal(ActionInfoLicense.FINISH_MODE_RESETTING, ActionInfoLicense.Instance.FinishPanelPageMode);
                 }
                 Wizard.Do(form, form.Close);
@@ -85,7 +80,7 @@ namespace Tests
                 Dialogs.Clear();
                 Wizard.Next(form);
                 Assert.Same(page, Wizard.Page<WzdPanelPageUserInfo>(form));
-                Assert.Contains(Dialogs.Shown, d => d.EndsWith("|" + Message("WLISE:008")));
+                Assert.Contains(Dialogs.Shown, d => d.EndsWith("|" + Dialogs.Message("WLISE:008")));
                 Wizard.Do(form, () => privacy.Checked = false);
                 Assert.False(nextEnabled());
                 Wizard.Do(form, form.Close);
@@ -109,7 +104,7 @@ namespace Tests
             noAt.UserId = noAt.MailAddress = "user.example.com";
             Assert.False(required.IsCorrect(noAt));
             Assert.Equal(new[] {
-                string.Format(Message("WLISE:012"), PropLocalize.propLiteral.getString("AUTH_CompanyName")), Message("WLISE:014") },
+                string.Format(Dialogs.Message("WLISE:012"), PropLocalize.propLiteral.getString("AUTH_CompanyName")), Dialogs.Message("WLISE:014") },
                 Dialogs.Shown.Select(d => d.Substring(d.IndexOf('|') + 1)));
 
             UserInfoParam empty = new UserInfoParam { UserId = "", MailAddress = "", CompanyName = "", DivisionName = "", Address = "", PrinterProtter = "" };
@@ -208,7 +203,7 @@ namespace Tests
                 finish = Wizard.Text(Wizard.Page<WzdPanelPageFinish>(form));
                 Wizard.Do(form, form.Close);
             });
-            Assert.Contains(Dialogs.Shown, d => d.EndsWith("|" + Message("WLISE:009")));
+            Assert.Contains(Dialogs.Shown, d => d.EndsWith("|" + Dialogs.Message("WLISE:009")));
             Assert.Contains(PropLocalize.propLiteral.getString("AUTH_AgFinishErr2"), finish);
         }
 

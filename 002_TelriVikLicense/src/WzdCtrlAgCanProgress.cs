@@ -328,7 +328,7 @@ namespace TelriVik.License
             string sEncCancelKey = null;
             string sEncRipVersion = null;
             string sEncProductNo = null;
-            string sMediaCntDecode = null;
+            string sMediaCntDecode = "";
             string sLicenseStatus;
 
             EllerenException mwex = new EllerenException(i_className + "(bkWkExecuter_DoWork)");
@@ -349,7 +349,7 @@ namespace TelriVik.License
                 uint? dsMediaCnt = null;
 
                 // The media count is read only in MPM mode, and a missing value there is an error.
-                // In other modes it stays null, so MediaCnt is written as null.
+                // In other modes MediaCnt is written empty.
                 if (AbComConst.MODE_MPM_LICENSE == InitData.Instance.ModeElleren)
                 {
                     dsMediaCnt = ActionLicense.GetLocalMediaCnt();

@@ -33,6 +33,12 @@ namespace Tests
         /// <summary>The path a file dialog is answered with (typed in and accepted).</summary>
         public static string FileName { get; set; }
 
+        /// <summary>The text of a message of the workbook's message sheet.</summary>
+        public static string Message(string id)
+        {
+            return NorreRa.Localize.PropLocalize.propMessage.getString(id);
+        }
+
         /// <summary>What was shown since the last Clear.</summary>
         public static List<string> Shown
         {

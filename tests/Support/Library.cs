@@ -32,6 +32,14 @@ namespace Tests
 
         public static AbAppInitialize Start()
         {
+            // The licence records of this machine are in its home (a wizard test may have moved them).
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+            return Resume();
+        }
+
+        /// <summary>Starts NorreRa, or makes it the log instance again, on the records of now.</summary>
+        private static AbAppInitialize Resume()
+        {
             if (app == null)
             {
                 // The machine of this run: HOME is its home folder.
@@ -72,7 +80,7 @@ namespace Tests
                 {
                     log.Dispose();
                 }
-                Start();
+                Resume();
             }
         }
 

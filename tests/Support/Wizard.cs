@@ -21,6 +21,21 @@ namespace Tests
         /// <summary>Runs the program in the mode (null: none); drive gets the wizard once it shows. Returns the exit code.</summary>
         public static int Run(string mode, Action<WzdMainForm> drive)
         {
+            string[] args = { "/nohklm", "/prodinfo=" + Library.ProductInfo + "/", "/mode=" + mode };
+            return Drive(() => Library.RunMain(exe, mode == null ? args.Take(2).ToArray() : args), drive);
+        }
+
+        /// <summary>
+        /// Runs the cancellation wizard as Program runs it on a licensed PC, after the licence
+        /// check, on the records that set names (already coded as stored).
+        /// </summary>
+        public static void Cancel(Action set, Action<WzdMainForm> drive)
+        {
+            Drive(() => { set(); Application.Run(new WzdCancelMainForm()); }, drive);
+        }
+
+        private static int Drive(Action run, Action<WzdMainForm> drive)
+        {
             Library.Start();
             NewMachine();
             NorreRa.Initialize.InitData.Instance.ModeMiws = null;
@@ -44,7 +59,6 @@ namespace Tests
                 catch (Exception e)
                 {
                     failure = e;
-                    Console.Error.WriteLine("DRIVE: " + e);
                     if (form != null)
                     {
                         form.Invoke((Action)Application.ExitThread);
@@ -56,8 +70,7 @@ namespace Tests
             {
                 driver.Start();
             }
-            string[] args = { "/nohklm", "/prodinfo=" + Library.ProductInfo + "/", "/mode=" + mode };
-            Library.RunMain(exe, mode == null ? args.Take(2).ToArray() : args);
+            run();
             int exitCode = Environment.ExitCode;
             Environment.ExitCode = 0;
             ended = true;
@@ -74,8 +87,8 @@ namespace Tests
 
         /// <summary>
         /// A machine without licence records: the records of this run live in a new folder, and
-        /// the registered main form of an earlier run is forgotten. The product-info folder holds
-        /// the product code and the RIP version.
+        /// the registered main form and the licence resources of an earlier run are forgotten.
+        /// The product-info folder holds the product code and the RIP version.
         /// </summary>
         public static void NewMachine()
         {
@@ -83,6 +96,13 @@ namespace Tests
             File.WriteAllText(Path.Combine(Library.ProductInfo, "RipVersion"), "5");
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Library.NewFolder());
             typeof(InstanceMainForm).GetField("wzdMainFormInterrupt", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            // The licence resources of a new process: made again from their defaults when read.
+            Type resource = typeof(NorreRa.Properties.Resource.PropResource);
+            foreach (FieldInfo cache in resource.Assembly.GetTypes().Where(t => t.Namespace == resource.Namespace)
+                .SelectMany(t => t.GetFields(BindingFlags.NonPublic | BindingFlags.Static)).Where(f => f.FieldType.Namespace == resource.Namespace))
+            {
+                cache.SetValue(null, null);
+            }
             Dialogs.Clear();
         }
 
@@ -93,7 +113,7 @@ namespace Tests
             {
                 // A page is ready when no dialog that its processing shows is open any more.
                 T page = (T)form.Invoke((Func<T>)(() => form.pnlPage.Controls.OfType<T>().FirstOrDefault()));
-                if (page != null && Enumerable.Range(0, 4).All(n => { Thread.Sleep(50); return Application.OpenForms.Count == 1; }))
+                if (page != null && Enumerable.Range(0, 4).All(n => { Thread.Sleep(50); return !Application.OpenForms.Cast<Form>().Any(f => f != form && f.Visible); }))
                 {
                     return page;
                 }
