@@ -56,15 +56,22 @@ namespace Tests
             Assert.StartsWith(Path.Combine(Directory.GetCurrentDirectory(), "GetText119"), records[0]);
         }
 
+        // Starts the mode on an installed product (its records hold the defaults, and no licence)
+        // with the RIP setup's arguments.
+        private static List<string> RunInstalled(string mode)
+        {
+            Library.Start();
+            PropResourceIO io = new PropResourceIO();
+            Assert.True(io.SavePropCopyCat() && io.SavePropRipPrn(InitData.Instance.RegRLP) && io.SavePropRipCut(InitData.Instance.RegRLP));
+            return Launcher.Run(mode, "/bat=setup");
+        }
+
         [Theory]
         [InlineData("printermanager")]
         [InlineData("profilemanager")]
         public void Managers_StartTheRipWithoutTheLicenceGate(string mode)
         {
-            Library.Start();
-            PropResourceIO io = new PropResourceIO();
-            Assert.True(io.SavePropCopyCat() && io.SavePropRipPrn(InitData.Instance.RegRLP) && io.SavePropRipCut(InitData.Instance.RegRLP));
-            List<string> records = Launcher.Run(mode, "/bat=setup");
+            List<string> records = RunInstalled(mode);
             // The RIP setup's own file name comes from the batch argument, in a hidden syntax, so
             // the start goes to the RIP folder and stops there, with the command line it built.
             Assert.Empty(records);
@@ -82,11 +89,7 @@ namespace Tests
         [InlineData("SimplePop")]
         public void LicenceGatedModes_RunTheLicenceProgram_AndStopAtItsAnswer(string mode)
         {
-            // An installed product: its records hold the defaults, and no licence.
-            Library.Start();
-            PropResourceIO io = new PropResourceIO();
-            Assert.True(io.SavePropCopyCat() && io.SavePropRipPrn(InitData.Instance.RegRLP) && io.SavePropRipCut(InitData.Instance.RegRLP));
-            List<string> records = Launcher.Run(mode, "/bat=setup");
+            List<string> records = RunInstalled(mode);
             Assert.StartsWith(Launcher.ClientPath + "GetText011GetText031 ", Assert.Single(records));
         }
 

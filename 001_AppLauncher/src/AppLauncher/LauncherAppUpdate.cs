@@ -60,8 +60,6 @@ namespace AppLauncher {
                 if ( Directory.Exists( unzipPath ) ) {
                     Directory.Delete( unzipPath , true );
                 }
-            } catch( MiwsException wrexp ) {
-                wrexp.NtOutwithMode();
             } catch( Exception exp ) {
                 excep.SetParameter( exp.Message );
                 excep.NtErrOutWithDialog();
