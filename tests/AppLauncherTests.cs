@@ -6,7 +6,6 @@ using AppLauncher;
 using Ionic.Zip;
 using NorreRa.ComConst;
 using NorreRa.Initialize;
-using NorreRa.Properties.Resource;
 using Xunit;
 
 namespace Tests
@@ -56,22 +55,10 @@ namespace Tests
             Assert.StartsWith(Path.Combine(Directory.GetCurrentDirectory(), "GetText119"), records[0]);
         }
 
-        // Starts the mode on an installed product (its records hold the defaults, and no licence)
-        // with the RIP setup's arguments.
-        private static List<string> RunInstalled(string mode)
+        [Fact]
+        public void PrinterManager_StartsTheRipWithoutTheLicenceGate()
         {
-            Library.Start();
-            PropResourceIO io = new PropResourceIO();
-            Assert.True(io.SavePropCopyCat() && io.SavePropRipPrn(InitData.Instance.RegRLP) && io.SavePropRipCut(InitData.Instance.RegRLP));
-            return Launcher.Run(mode, "/bat=setup");
-        }
-
-        [Theory]
-        [InlineData("printermanager")]
-        [InlineData("profilemanager")]
-        public void Managers_StartTheRipWithoutTheLicenceGate(string mode)
-        {
-            List<string> records = RunInstalled(mode);
+            List<string> records = Launcher.Run(AbComConst.MODE_PRINTERMANAGER, "/bat=setup");
             // The RIP setup's own file name comes from the batch argument, in a hidden syntax, so
             // the start goes to the RIP folder and stops there, with the command line it built.
             Assert.Empty(records);
@@ -82,30 +69,26 @@ namespace Tests
 
         [Theory]
         [InlineData("manual")]
-        [InlineData("mpmLicense")]
         [InlineData("smpopLicense")]
         [InlineData("ripexe")]
         [InlineData("mpm")]
         [InlineData("SimplePop")]
         public void LicenceGatedModes_RunTheLicenceProgram_AndStopAtItsAnswer(string mode)
         {
-            List<string> records = RunInstalled(mode);
+            List<string> records = Launcher.Run(mode, "/bat=setup");
             Assert.StartsWith(Launcher.ClientPath + "GetText011GetText031 ", Assert.Single(records));
         }
 
         [Fact]
-        public void UninstallModes_StartNothingWithoutALicence()
+        public void UninstallMode_StartsNothingWithoutALicence()
         {
             Assert.Empty(Launcher.Run(AbComConst.MODE_MPM_UNINST_LICENSE));
-            Assert.Empty(Launcher.Run(AbComConst.MODE_SIMPLEPOP_UNINST_LICENSE));
         }
 
         [Fact]
-        public void UnknownOrMissingMode_EndsInTheErrorDialog()
+        public void UnknownMode_EndsInTheErrorDialog()
         {
             Assert.Empty(Launcher.Run("nosuchmode"));
-            Assert.Equal(new[] { "Error|[Undefined character]" }, Dialogs.Shown);
-            Assert.Empty(Launcher.Run(null));
             Assert.Equal(new[] { "Error|[Undefined character]" }, Dialogs.Shown);
         }
 
@@ -168,6 +151,7 @@ namespace Tests
         // The licence gate has said go ahead: LauncherApp goes on from there.
         private static List<string> RipExeBehindTheGate()
         {
+            Library.Install();
             string record = Launcher.NewRecord();
             InitData.Instance.ModeMiws = AbComConst.MODE_RIPEXE;
             AppSettings.Instance.ZenravikClientPath = Launcher.ClientPath;

@@ -210,8 +210,9 @@ namespace Tests
         [Fact]
         public void ConfirmMode_ShowsNoWizard_AndAnswersByTheLicenceState()
         {
-            Assert.Equal(0, Wizard.Run(AbComConst.MODE_CONFIRMLICENSE, null));
-            Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<WzdMainForm>());
+            bool shown = false;
+            Assert.Equal(0, Wizard.Run(AbComConst.MODE_CONFIRMLICENSE, form => { shown = true; Wizard.Do(form, form.Close); }));
+            Assert.False(shown);
         }
     }
 }

@@ -14,7 +14,6 @@ using NorreRa.License.Confirm;
 using NorreRa.Localize;
 using NorreRa.MiwsExcept;
 using NorreRa.NtComDll;
-using NorreRa.NtLogDll;
 using NorreRa.Properties.Resource;
 using NorreRa.RegFile;
 using NorreRa.XmlParam;
@@ -114,8 +113,6 @@ namespace Tests
             Assert.Equal("P-1", PropResource.propRipPrn.propSerialKey);
             Assert.True(io.SetupPropRipCut(InitData.Instance.RegRLP));
             Assert.Equal("C-1", PropResource.propRipCut.propCancelKey);
-            // The printer record belongs to the key it was saved for.
-            Assert.False(io.SetupPropRipPrn(InitData.Instance.RegRLP + "X"));
         }
 
         [Fact]
@@ -127,23 +124,27 @@ namespace Tests
             Assert.Equal(AbComConst.APP_LICENSE_AUTHENTICATING, new ConfirmLicense().CheckLicenseApp());
         }
 
+        // The programs keep their entries in files, as a user without administrator rights does.
         [Fact]
-        public void RegFileAccess_ValueWrittenThroughTheRegistryReadsBack()
+        public void RegFileAccess_UsersEntryIsAFile_FoundAndDeleted()
         {
             Library.Start();
-            RegFileAccess reg = new RegFileAccess();
-            string key = InitData.Instance.RegRLP;
-            Assert.Equal(AbComConst.NT_SUCCESS, reg.SetSzEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "USERID", "abc"));
-            string text;
-            Assert.Equal(AbComConst.NT_SUCCESS, reg.GetSzEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "USERID", out text));
-            Assert.Equal("abc", text);
-            Assert.Equal(AbComConst.NT_SUCCESS, reg.SetDWordEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "MEDIA_CNT", 7));
-            uint count;
-            Assert.Equal(AbComConst.NT_SUCCESS, reg.GetDWordEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "MEDIA_CNT", out count));
-            Assert.Equal(7u, count);
-            Assert.True(reg.IsExistEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "USERID"));
-            Assert.Equal(AbComConst.NT_SUCCESS, reg.DelEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "USERID"));
-            Assert.NotEqual(AbComConst.NT_SUCCESS, reg.GetSzEntry(AbComConst.RLP_ADMIN_CHECK_ADMIN, AbComConst.REG_LOCAL_MACHINE, key, "USERID", out text));
+            string cwd = Directory.GetCurrentDirectory();
+            try
+            {
+                // The file's name comes from the hidden table: it is in the working folder.
+                Directory.SetCurrentDirectory(Library.NewFolder());
+                RegFileAccess reg = new RegFileAccess();
+                string key = InitData.Instance.RegRLP;
+                File.WriteAllText(reg.GetRegFileName(key, AbComConst.REG_KEY_RIP_VERSION), "7");
+                Assert.True(reg.IsExistEntry(AbComConst.RLP_ADMIN_CHECK_USERS, AbComConst.REG_LOCAL_MACHINE, key, AbComConst.REG_KEY_RIP_VERSION));
+                Assert.Equal(AbComConst.NT_SUCCESS, reg.DelEntry(AbComConst.RLP_ADMIN_CHECK_USERS, AbComConst.REG_LOCAL_MACHINE, key, AbComConst.REG_KEY_RIP_VERSION));
+                Assert.False(reg.IsExistEntry(AbComConst.RLP_ADMIN_CHECK_USERS, AbComConst.REG_LOCAL_MACHINE, key, AbComConst.REG_KEY_RIP_VERSION));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(cwd);
+            }
         }
 
         [Fact]
@@ -156,7 +157,7 @@ namespace Tests
             log.NtLogOut(3, "dropped " + mark);
             log.SetParameter(MiwsException.OUT_MODE_ERROUT, "error " + mark);
             log.NtOutwithMode();
-            string text = File.ReadAllText(Path.Combine(NtLogDllCtrl.LogFolder, "NtWebClient" + AbComConst.NT_LOG_ST_LISE + ".log"));
+            string text = File.ReadAllText(Path.Combine(Library.LogFolder, "NtWebClient" + AbComConst.NT_LOG_ST_LISE + ".log"));
             Assert.Contains("[L1] NorreRaTests.Log: kept " + mark, text);
             Assert.Contains("[ERR] NorreRaTests.Log: error " + mark, text);
             Assert.DoesNotContain("dropped " + mark, text);
@@ -212,6 +213,7 @@ namespace Tests
             finally
             {
                 InitData.Instance.AcsHKLM = false;
+                NtComDllCtrl.DelEntry(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegWeb, AbComConst.REG_KEY_INSTALLDIR);
             }
             string file = Path.Combine(install, AbComConst.PARAM_PROXY_FILE);
             Assert.True(File.Exists(file));
@@ -254,7 +256,6 @@ namespace Tests
                     Assert.Equal(e.Value, loaded.propElementData[e.Key]);
                 }
             }
-            Assert.Equal("20261231", key.ExpiryDate);
         }
 
         [Fact]

@@ -14,13 +14,8 @@ namespace NorreRa.NtLogDll
         private const int MODE_REGISTRY = 1;
         private const int REG_LOCAL_MACHINE = 1;
 
-        private static string logFolder;
-
         /// <summary>Folder the entries are written to; null before Initialize.</summary>
-        public static string LogFolder
-        {
-            get { return logFolder; }
-        }
+        private static string logFolder;
 
         public static bool NtWebClientLog_Initialize(string regKeyOrFolder, int mode)
         {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using NorreRa.Initialize;
 
 namespace Tests
 {
@@ -55,16 +54,17 @@ namespace Tests
             File.WriteAllText(license, "#!/bin/sh\nline=\"$0\"; for a in \"$@\"; do line=\"$line [$a]\"; done; echo \"$line\" >> \"$LAUNCHED_RECORD\"\n"
                 + "exec mono \"" + typeof(TelriVik.License.WzdMainForm).Assembly.Location + "\" \"$@\"\n");
             Process.Start("chmod", "+x \"" + license + "\"").WaitForExit();
-            Directory.CreateDirectory(Library.ProductInfo);
-            File.WriteAllText(Path.Combine(Library.ProductInfo, "GetText097"), RipPath);
             placed = true;
         }
 
-        /// <summary>A new record file for the stand-in; the programs started from now on write to it.</summary>
+        /// <summary>
+        /// A new record file for the stand-in on the machine started last; the programs started
+        /// from now on write to it. The machine's product-info folder names the RIP folder.
+        /// </summary>
         public static string NewRecord()
         {
-            Library.Start();
             Place();
+            File.WriteAllText(Path.Combine(Library.ProductInfo, "GetText097"), RipPath);
             string record = Path.Combine(Library.NewFolder(), "launched.txt");
             Environment.SetEnvironmentVariable("LAUNCHED_RECORD", record);
             Dialogs.Clear();
@@ -85,11 +85,14 @@ namespace Tests
             return lines;
         }
 
-        /// <summary>Starts the launcher in the mode with the extra arguments; returns the records.</summary>
+        /// <summary>
+        /// Starts the launcher on an installed product (no licence) in the mode with the extra
+        /// arguments; returns the records.
+        /// </summary>
         public static List<string> Run(string mode, params string[] extra)
         {
+            Library.Install();
             string record = NewRecord();
-            InitData.Instance.ModeMiws = null;
             List<string> args = new List<string> { "/nohklm", "/prodinfo=" + Library.ProductInfo + "/" };
             if (mode != null)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -11,7 +10,7 @@ namespace Tests
 {
     /// <summary>
     /// Runs the licence program's Program.Main in the test process, without HKLM access, with the
-    /// product-info folder and a machine without licence records of its own, and drives its wizard
+    /// product-info folder, on a new machine without licence records, and drives its wizard
     /// from another thread as a user would.
     /// </summary>
     public static class Wizard
@@ -21,8 +20,11 @@ namespace Tests
         /// <summary>Runs the program in the mode (null: none); drive gets the wizard once it shows. Returns the exit code.</summary>
         public static int Run(string mode, Action<WzdMainForm> drive)
         {
-            string[] args = { "/nohklm", "/prodinfo=" + Library.ProductInfo + "/", "/mode=" + mode };
-            return Drive(() => Library.RunMain(exe, mode == null ? args.Take(2).ToArray() : args), drive);
+            return Drive(() =>
+            {
+                string[] args = { "/nohklm", "/prodinfo=" + Library.ProductInfo + "/", "/mode=" + mode };
+                Library.RunMain(exe, mode == null ? args.Take(2).ToArray() : args);
+            }, drive);
         }
 
         /// <summary>
@@ -37,8 +39,6 @@ namespace Tests
         private static int Drive(Action run, Action<WzdMainForm> drive)
         {
             Library.Start();
-            NewMachine();
-            NorreRa.Initialize.InitData.Instance.ModeMiws = null;
             Exception failure = null;
             bool ended = false;
             Thread driver = new Thread(() =>
@@ -70,6 +70,8 @@ namespace Tests
             {
                 driver.Start();
             }
+            // A run that sets no exit code answers -1.
+            Environment.ExitCode = -1;
             run();
             int exitCode = Environment.ExitCode;
             Environment.ExitCode = 0;
@@ -83,27 +85,6 @@ namespace Tests
                 throw new Exception("The drive failed", failure);
             }
             return exitCode;
-        }
-
-        /// <summary>
-        /// A machine without licence records: the records of this run live in a new folder, and
-        /// the registered main form and the licence resources of an earlier run are forgotten.
-        /// The product-info folder holds the product code and the RIP version.
-        /// </summary>
-        public static void NewMachine()
-        {
-            File.WriteAllText(Path.Combine(Library.ProductInfo, "ProductCode"), "RIPPRODUCT01");
-            File.WriteAllText(Path.Combine(Library.ProductInfo, "RipVersion"), "5");
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Library.NewFolder());
-            typeof(InstanceMainForm).GetField("wzdMainFormInterrupt", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            // The licence resources of a new process: made again from their defaults when read.
-            Type resource = typeof(NorreRa.Properties.Resource.PropResource);
-            foreach (FieldInfo cache in resource.Assembly.GetTypes().Where(t => t.Namespace == resource.Namespace)
-                .SelectMany(t => t.GetFields(BindingFlags.NonPublic | BindingFlags.Static)).Where(f => f.FieldType.Namespace == resource.Namespace))
-            {
-                cache.SetValue(null, null);
-            }
-            Dialogs.Clear();
         }
 
         /// <summary>Waits until the wizard shows a page of type T and no dialog, and returns it.</summary>
