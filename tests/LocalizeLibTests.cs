@@ -105,5 +105,13 @@ namespace Tests
             Assert.Equal("[Undefined character]", Text(localize, "missing"));
             Assert.Equal("", Text(Activator.CreateInstance(CoLocalize), "hello"));
         }
+
+        [Fact]
+        public void LoadSheet_ASheetTheWorkbookLacks_GivesNoTexts()
+        {
+            object localize = Activator.CreateInstance(CoLocalize);
+            CoLocalize.GetMethod("LoadSheet").Invoke(localize, new object[] { Workbook(), "NoSuchSheet", "en", "" });
+            Assert.Equal("[Undefined character]", Text(localize, "hello"));
+        }
     }
 }

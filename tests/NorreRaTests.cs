@@ -19,6 +19,7 @@ using NorreRa.RegFile;
 using NorreRa.XmlParam;
 using NorreRa.XmlParam.EllerenProxy;
 using NorreRa.XmlParam.License;
+using NorreRa.XmlParam.Notify;
 using Xunit;
 
 namespace Tests
@@ -226,7 +227,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AgencyFiles_SaveAndLoadTheirElements()
+        public void AgencyAndNotifyFiles_SaveAndLoadTheirElements()
         {
             Library.Start();
             string dir = Library.NewFolder();
@@ -242,7 +243,8 @@ namespace Tests
             {
                 cancel.propElementData[tag] = tag + "-value";
             }
-            foreach (AbXmlParam saved in new AbXmlParam[] { auth, user, key, cancel })
+            XmlParamNotify notify = new XmlParamNotify { Notify = "1", Interval = "24" };
+            foreach (AbXmlParam saved in new AbXmlParam[] { auth, user, key, cancel, notify })
             {
                 saved.propFilePath = Path.Combine(dir, saved.GetType().Name + ".xml");
                 Assert.Equal(AbComConst.RET_XMLPM_SUCCESS, InitData.Instance.XmlParmIOInstance.SaveXmlParam(saved, false));
@@ -290,6 +292,8 @@ namespace Tests
             Assert.True(RLArchive.UnCompress_rlarp(good, Path.Combine(dir, "out"), ref unpacked));
             Assert.Equal("app.txt", unpacked);
             Assert.Equal("app", File.ReadAllText(Path.Combine(dir, "out", "prog", "app.txt")));
+            // Unpacked again over the files of the first time.
+            Assert.True(RLArchive.UnCompress_rlarp(good, Path.Combine(dir, "out")));
 
             string evil = Path.Combine(dir, "evil.zip");
             using (ZipFile zip = new ZipFile())

@@ -10,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Xml;
 using System.Xml.Linq;
 using NorreRa.Code;
 using NorreRa.ComConst;
@@ -39,12 +40,20 @@ class Program
         while (true)
         {
             HttpListenerContext context = listener.GetContext();
-            XElement call;
-            using (StreamReader reader = new StreamReader(context.Request.InputStream))
+            XElement answer;
+            try
             {
-                call = XDocument.Parse(reader.ReadToEnd()).Descendants().First(e => e.Name.LocalName == "Body").Elements().First();
+                using (StreamReader reader = new StreamReader(context.Request.InputStream))
+                {
+                    answer = Refuse(XDocument.Parse(reader.ReadToEnd()).Descendants().First(e => e.Name.LocalName == "Body").Elements().First());
+                }
             }
-            XElement answer = Refuse(call);
+            catch (Exception e) when (e is XmlException || e is InvalidOperationException)
+            {
+                // A request without a SOAP body (a GET of the address, say) gets a fault, and the
+                // service goes on.
+                answer = Fault("The request is not a SOAP call.");
+            }
             context.Response.StatusCode = answer.Name.LocalName == "Fault" ? 500 : 200;
             context.Response.ContentType = "text/xml; charset=utf-8";
             XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/";
@@ -83,9 +92,7 @@ class Program
                 return new XElement(ns + "athUserInfoResponse",
                     new XElement(ns + "errorID", Coded(UnknownSerial)), new XElement(ns + "errorMsg", Coded(UnknownSerialText)));
             default:
-                XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/";
-                return new XElement(soap + "Fault", new XElement("faultcode", "soap:Client"),
-                    new XElement("faultstring", "This stand-in does not serve " + call.Name.LocalName + "."));
+                return Fault("This stand-in does not serve " + call.Name.LocalName + ".");
         }
         XElement response = new XElement(ns + (call.Name.LocalName + "Response"));
         for (int i = 0; i < values.Length; i += 2)
@@ -94,6 +101,12 @@ class Program
         }
         response.Add(new XElement(ns + "errorID", Coded(UnknownSerial)), new XElement(ns + "errorMsg", Coded(UnknownSerialText)));
         return response;
+    }
+
+    private static XElement Fault(string text)
+    {
+        XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/";
+        return new XElement(soap + "Fault", new XElement("faultcode", "soap:Client"), new XElement("faultstring", text));
     }
 
     private static string Coded(string value)

@@ -60,7 +60,7 @@ namespace NorreRa.Archive
                     {
                         throw new IOException(e.FileName);
                     }
-                    e.Extract(saveFolder);
+                    e.Extract(saveFolder, zip1.ExtractExistingFile);
 
                     // Cut extract file
                     strUnCompressName = Path.GetFileName(e.FileName);

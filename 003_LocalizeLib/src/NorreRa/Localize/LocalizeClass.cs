@@ -568,7 +568,8 @@ namespace NorreRa.Localize
         ///---------------------
         public void ExcelClose()
         {
-            document.Close();
+            // Disposing a document that an error path has already closed does nothing.
+            document.Dispose();
         }
 
         ///---------------------

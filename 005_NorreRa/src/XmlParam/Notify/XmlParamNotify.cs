@@ -15,8 +15,8 @@ namespace NorreRa.XmlParam.Notify
         /// <summary>XMLルート名</summary>
         public string XML_ROOTNAME;
         /// <summary>
-        /// The tag constants are only used as Hashtable keys. A tag appears in the file only after
-        /// its property has been set.
+        /// The tag constants are the Hashtable keys. setDefNode puts every tag in the table, so
+        /// each is written to the file and read back from it.
         /// </summary>
         public static string XML_TAG_NOTIFY = P_NOTIFY_XML_TAG_NOTIFY;
         public static string XML_TAG_INTERVAL = P_NOTIFY_XML_TAG_INTERVAL;
@@ -49,6 +49,14 @@ namespace NorreRa.XmlParam.Notify
         /// </summary>
         public void setDefNode()
         {
+            p_elementData.Add(XML_TAG_NOTIFY, "");
+            p_elementData.Add(XML_TAG_INTERVAL, "");
+            p_elementData.Add(XML_TAG_PROGRAM, "");
+            p_elementData.Add(XML_TAG_PROFILE, "");
+            p_elementData.Add(XML_TAG_PRF_TYPE, "");
+            p_elementData.Add(XML_TAG_STARTUP, "");
+            p_elementData.Add(XML_TAG_DATE, "");
+            p_elementData.Add(XML_TAG_PRF_DATE, "");
         }
 
         #region "プロパティ"
@@ -59,14 +67,12 @@ namespace NorreRa.XmlParam.Notify
         {
             get
             {
-                // The Hashtable indexer returns null for a missing key, so an unset or unloaded
-                // value reads as null.
+                // An unset or unloaded value reads as the empty text setDefNode put in.
                 return (string)p_elementData[XML_TAG_NOTIFY];
             }
             set
             {
-                // Setting through the indexer adds the key if it is absent. This is the only way
-                // keys enter this table.
+                // Setting through the indexer replaces the value setDefNode put in.
                 p_elementData[XML_TAG_NOTIFY] = value;
             }
         }
