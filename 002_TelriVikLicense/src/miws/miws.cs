@@ -1210,35 +1210,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class encryptCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal encryptCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -1252,35 +1225,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class decryptCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal decryptCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -1294,19 +1240,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class errorCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal errorCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
         }
     }
     
@@ -1320,19 +1255,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class maintenanceCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal maintenanceCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
     }
     
@@ -1346,43 +1270,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class getSystemTimeCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal getSystemTimeCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string systemTime {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[3]));
-            }
         }
     }
     
@@ -1396,43 +1285,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class chkLicenseKindCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal chkLicenseKindCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string bootPermitFlag {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[3]));
-            }
         }
     }
     
@@ -1446,59 +1300,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class getLicenseKindCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal getLicenseKindCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string productCode {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string demoLimit {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
-        }
-        
-        /// <remarks/>
-        public string bootPermitFlag {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[3]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[4]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[5]));
-            }
         }
     }
     
@@ -1512,35 +1315,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class chkSerialKeyCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal chkSerialKeyCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -1554,35 +1330,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class searchUserIdFromSerialCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal searchUserIdFromSerialCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -1596,35 +1345,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class setMediaCountCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal setMediaCountCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -1638,43 +1360,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class getMediaCountAndBrokenCountCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal getMediaCountAndBrokenCountCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public int brokenCnt {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[3]));
-            }
         }
     }
     
@@ -1688,43 +1375,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class athLicenseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal athLicenseCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string authData {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[3]));
-            }
         }
     }
     
@@ -1738,35 +1390,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class chkCancelKeyCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal chkCancelKeyCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -1780,35 +1405,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class creCancelKeyCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal creCancelKeyCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -1822,35 +1420,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class insLicenseDataCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal insLicenseDataCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -1864,35 +1435,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class cncLicenseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal cncLicenseCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -1906,35 +1450,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class delLicenseDataCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal delLicenseDataCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -1948,35 +1465,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class delForceLicenseDataCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal delForceLicenseDataCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -1990,35 +1480,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class athAgencyLicenseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal athAgencyLicenseCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -2032,35 +1495,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class cncAgencyLicenseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal cncAgencyLicenseCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
         }
     }
     
@@ -2074,179 +1510,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class getDeviceProfileCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal getDeviceProfileCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string[] Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] machineSubCD {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] machineInnerCD {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[2]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] inkVariationCD {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[3]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] colorSetCD {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[4]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] outputSettingCD {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[5]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] fileSize {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[6]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] infoUrl {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[7]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] openDate {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[8]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] profileVersion {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[9]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] mediaCD {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[10]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] reqVersionFarm {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[11]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] maxVeresionFarm {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[12]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] reqVersionRL {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[13]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] maxVersionRL {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[14]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] mediaName {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[15]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] mediaMaterialName {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[16]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] mediaMakerName {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[17]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] maps4Label {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[18]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[19]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[20]));
-            }
         }
     }
     
@@ -2260,75 +1525,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class getSoftwareCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal getSoftwareCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string[] Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] requireVersion {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] updataUrl {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[2]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] versionTitle {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[3]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] infoUrl {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[4]));
-            }
-        }
-        
-        /// <remarks/>
-        public string[] updataSize {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string[])(this.results[5]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[6]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[7]));
-            }
         }
     }
     
@@ -2342,163 +1540,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class getFirmwareCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal getFirmwareCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string GetModelName {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string versionTitle {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
-        }
-        
-        /// <remarks/>
-        public string romUrl {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[3]));
-            }
-        }
-        
-        /// <remarks/>
-        public string romSize {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[4]));
-            }
-        }
-        
-        /// <remarks/>
-        public string prmUrl {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[5]));
-            }
-        }
-        
-        /// <remarks/>
-        public string prmSize {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[6]));
-            }
-        }
-        
-        /// <remarks/>
-        public string converterUrl {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[7]));
-            }
-        }
-        
-        /// <remarks/>
-        public string converterSize {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[8]));
-            }
-        }
-        
-        /// <remarks/>
-        public string converterReqMaxVersion {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[9]));
-            }
-        }
-        
-        /// <remarks/>
-        public string paramBackupTime {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[10]));
-            }
-        }
-        
-        /// <remarks/>
-        public string paramTransmitTime {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[11]));
-            }
-        }
-        
-        /// <remarks/>
-        public string firmwareTransmitTime {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[12]));
-            }
-        }
-        
-        /// <remarks/>
-        public string firmwareUpdateTime {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[13]));
-            }
-        }
-        
-        /// <remarks/>
-        public string DownReqVersion {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[14]));
-            }
-        }
-        
-        /// <remarks/>
-        public string infoUrl {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[15]));
-            }
-        }
-        
-        /// <remarks/>
-        public string latestVersion {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[16]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[17]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[18]));
-            }
         }
     }
     
@@ -2512,107 +1555,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class getFirmwareVerInfoCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal getFirmwareVerInfoCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string romUrl {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string romSize {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
-        }
-        
-        /// <remarks/>
-        public string prmUrl {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[3]));
-            }
-        }
-        
-        /// <remarks/>
-        public string prmSize {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[4]));
-            }
-        }
-        
-        /// <remarks/>
-        public string prmBuckuptime {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[5]));
-            }
-        }
-        
-        /// <remarks/>
-        public string paramTransmitTime {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[6]));
-            }
-        }
-        
-        /// <remarks/>
-        public string firmwareTransmitTime {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[7]));
-            }
-        }
-        
-        /// <remarks/>
-        public string firmwareUpdateTime {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[8]));
-            }
-        }
-        
-        /// <remarks/>
-        public string CorreStep {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[9]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorID {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[10]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[11]));
-            }
         }
     }
     
@@ -2626,27 +1570,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class setFirmwareLogCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal setFirmwareLogCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
         }
     }
     
@@ -2660,27 +1585,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class createUserFileByXMLCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal createUserFileByXMLCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
         }
     }
     
@@ -2694,27 +1600,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class athUserInfoCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal athUserInfoCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
         }
     }
     
@@ -2728,27 +1615,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class athAgencyUserInfoCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal athAgencyUserInfoCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
         }
     }
     
@@ -2762,91 +1630,8 @@ namespace TelriVik.License.miws {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class getUserInfoCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal getUserInfoCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string errorMsg {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
-        }
-        
-        /// <remarks/>
-        public string userid {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[2]));
-            }
-        }
-        
-        /// <remarks/>
-        public string mailaddress {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[3]));
-            }
-        }
-        
-        /// <remarks/>
-        public string companyname {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[4]));
-            }
-        }
-        
-        /// <remarks/>
-        public string divisionname {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[5]));
-            }
-        }
-        
-        /// <remarks/>
-        public string address {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[6]));
-            }
-        }
-        
-        /// <remarks/>
-        public string prnplotter {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[7]));
-            }
-        }
-        
-        /// <remarks/>
-        public string identifycode {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[8]));
-            }
-        }
-        
-        /// <remarks/>
-        public string accountflag {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[9]));
-            }
         }
     }
 }
