@@ -52,6 +52,7 @@ namespace Tests
             Directory.CreateDirectory(ProductInfo);
             File.WriteAllText(Path.Combine(ProductInfo, "ProductCode"), "RIPPRODUCT01");
             File.WriteAllText(Path.Combine(ProductInfo, "RipVersion"), "5");
+            // The dialogs of the first start are closed too.
             Dialogs.Clear();
             Resume();
             Type resource = typeof(PropResource);
@@ -86,20 +87,18 @@ namespace Tests
         /// <summary>Starts NorreRa, or makes it the log instance again and starts its log, on this machine.</summary>
         private static void Resume()
         {
-            string[] args = { "/nohklm", "/prodinfo=" + ProductInfo };
-            if (app == null)
+            bool first = app == null;
+            if (first)
             {
                 app = new Application();
                 app.setModuleName();
-                InitData.Instance.LogOutInstance = app;
-                if (!app.ArgNativeInitilize(AbComConst.NT_LOG_ST_LISE, args) || !app.InitilizeClientApp())
-                {
-                    throw new InvalidOperationException("NorreRa did not start: " + string.Join(" // ", Dialogs.Shown));
-                }
             }
             // A program run in this process ends the log and takes over the log instance.
             InitData.Instance.LogOutInstance = app;
-            app.ArgNativeInitilize(AbComConst.NT_LOG_ST_LISE, args);
+            if (!app.ArgNativeInitilize(AbComConst.NT_LOG_ST_LISE, new[] { "/nohklm", "/prodinfo=" + ProductInfo }) || first && !app.InitilizeClientApp())
+            {
+                throw new InvalidOperationException("NorreRa did not start: " + string.Join(" // ", Dialogs.Shown));
+            }
         }
 
         /// <summary>Runs a program's Main in this process, then ends its console log and restarts NorreRa's.</summary>
