@@ -2,12 +2,16 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Security.Principal;
 using System.Text;
+using System.Threading;
 using Ionic.Zip;
 using NorreRa.Archive;
 using NorreRa.Code;
 using NorreRa.ComConst;
 using NorreRa.ConsoleLog;
+using NorreRa.Env.Locale;
 using NorreRa.FileFolder.Confirm;
 using NorreRa.Initialize;
 using NorreRa.License.Confirm;
@@ -148,6 +152,52 @@ namespace Tests
             }
         }
 
+        // The rights argument of the RIP setup's start: a principal that is no Windows principal is
+        // no administrator.
+        [Fact]
+        public void IsAdmin_APrincipalThatIsNoWindowsPrincipal_IsNoAdministrator()
+        {
+            Library.Start();
+            bool admin = true;
+            Thread other = new Thread(() =>
+            {
+                Thread.CurrentPrincipal = new GenericPrincipal(new GenericIdentity("user"), new string[0]);
+                admin = new RegFileAccess().IsAdmin();
+            });
+            other.Start();
+            other.Join();
+            Assert.False(admin);
+        }
+
+        // The locale lists come from the settings file in the install folder; its key and file
+        // names are the hidden table's member names.
+        [Fact]
+        public void LocaleLists_ReadFromTheSettingsFile_ALineWithoutAValueAddsNothing()
+        {
+            Library.Start();
+            string install = Library.NewFolder() + "/";
+            File.WriteAllLines(install + "lhli", new[] { "lklcen-USldja", "ll", "lmlc", "lnlcfr" });
+            FieldInfo instance = typeof(LocaleID).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+            instance.SetValue(null, null);
+            NtComDllCtrl.SetSzEntry(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegWeb, AbComConst.REG_KEY_INSTALLDIR, install);
+            InitData.Instance.AcsHKLM = true;
+            try
+            {
+                LocaleID.getInstance.propRegKey = InitData.Instance.RegWeb;
+                Assert.Equal(new[] { "en-US", "ja" }, LocaleID.getInstance.GetRocaleIDList(LocaleID.programList.License).Cast<string>());
+                Assert.Empty(LocaleID.getInstance.GetRocaleIDList(LocaleID.programList.Program));
+                Assert.Empty(LocaleID.getInstance.GetRocaleIDList(LocaleID.programList.Profile));
+                Assert.Equal(new[] { "fr" }, LocaleID.getInstance.GetRocaleIDList(LocaleID.programList.firmware).Cast<string>());
+                Assert.Empty(Dialogs.Shown);
+            }
+            finally
+            {
+                InitData.Instance.AcsHKLM = false;
+                NtComDllCtrl.DelEntry(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegWeb, AbComConst.REG_KEY_INSTALLDIR);
+                instance.SetValue(null, null);
+            }
+        }
+
         [Fact]
         public void LogLines_LandInTheLogFile_ByLevel()
         {
@@ -191,6 +241,13 @@ namespace Tests
                 Assert.Equal("me", proxy.propUser);
                 Assert.Equal("secret", proxy.propPassword);
             }
+            // A proxy given by host name is resolved without a dialog.
+            XmlParamProxy byName = new XmlParamProxy();
+            byName.Init(dir, false);
+            byName.propUse = true; byName.propAddress = "localhost"; byName.propPortNumber = 3128;
+            Dialogs.Clear();
+            Assert.NotNull(byName.GetProxyInfo());
+            Assert.Empty(Dialogs.Shown);
             AbXmlParam missing = new XmlParamProxy();
             ((XmlParamProxy)missing).Init(Library.NewFolder(), false);
             int none = 0;

@@ -64,7 +64,7 @@ namespace NorreRa.Initialize
 		public virtual void FinalizeClientApp()
 		{
 			/* ログファイルに記録 */
-			MiwsException miwsException = new MiwsException(this._appName + AbActionInfo.StrClsLLTLNameWeb);
+			MiwsException miwsException = new MiwsException(this._appName + StrAppCInil.StrFinalizeClientAppLogNamePre);
 			// Logged before the native libraries are shut down, because logging goes through the
 			// log library finalized last.
 			miwsException.NtLogOut(1, AbActionInfo.StrFuncLLTL0014);

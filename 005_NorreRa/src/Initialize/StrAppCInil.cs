@@ -22,6 +22,7 @@ namespace NorreRa.Initialize
         /// <summary>{0}: 製品フォルダ</summary>
         public static string StrZENRAVIKWorkFilePathCreate = "{0}\\work.ini";
         public static string StrProSetLogNamePre = ".PropSetup";
+        public static string StrFinalizeClientAppLogNamePre = ".FinalizeClientApp";
         /// <summary>リテラルシートのキー：エラーダイアログの見出し</summary>
         public static string StrErrorMessageBox = "ErrorMessageBox";
         /// <summary>リテラルシートのキー：警告ダイアログの見出し</summary>

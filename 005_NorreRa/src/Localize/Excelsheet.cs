@@ -14,8 +14,8 @@ namespace NorreRa.Localize
     {
         /// <summary>
         /// Opens the file read-only and keeps it open for the MultiLoad and JPLoad calls that
-        /// follow. Call ExcelClose when done. A missing sheet is logged here and the document
-        /// closed, not thrown, so later reads then fail on a null worksheetPart.
+        /// follow. Call ExcelClose when done. A missing sheet is logged here, the document closed
+        /// and the error thrown on to the caller.
         /// </summary>
         public void Load(string fileName, string sheetName)
         {
@@ -31,8 +31,7 @@ namespace NorreRa.Localize
 
                 if (targetSheet == null)
                 {
-                    // Thrown only to reach the catch below, which logs the message and closes the
-                    // document; it never leaves Load.
+                    // The catch below logs the message, closes the document and throws it on.
                     throw new ArgumentException(NorreRa.ActionInfo.ApplicationCast.Items["$B$exl_to_sheetIsNone"]);
                 }
 
@@ -47,9 +46,8 @@ namespace NorreRa.Localize
                 + ex.Message
                 + NorreRa.ActionInfo.ApplicationCast.Items["$B$exl_to_failed_last"]);
 
-                // After this the document is closed but workbookPart may still be set, so callers
-                // can't tell success from failure by the return.
                 xmlDoc.Close();
+                throw;
             }
         }
         /// <summary>

@@ -366,11 +366,12 @@ namespace NorreRa.ProfileMDB
                         throw mx;
                     }
                     // Connectionを作成
-                    _cnn = new OleDbConnection(_connectStr);
-                    // The command is created before Open; if Open throws, both fields stay set and
-                    // later calls skip the setup because _cnn is not null.
+                    OleDbConnection cnn = new OleDbConnection(_connectStr);
+                    // The fields are set only once Open succeeds, so a failed open leaves _cnn null
+                    // and the next call tries the setup again.
+                    cnn.Open();
+                    _cnn = cnn;
                     _command = (OleDbCommand)_cnn.CreateCommand();
-                    _cnn.Open(); 
                 }
                 ret = true;
             }
@@ -413,8 +414,7 @@ namespace NorreRa.ProfileMDB
                 /// Connectionを閉じる
                 if (_cnn != null)
                 {
-                    // Close on an OleDbConnection can be called more than once without error, so a
-                    // connection that failed to open can still be released here.
+                    // Close on an OleDbConnection can be called more than once without error.
                     _cnn.Close();
                     _cnn = null;
                 }

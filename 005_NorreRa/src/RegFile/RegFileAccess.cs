@@ -33,9 +33,9 @@ namespace NorreRa.RegFile
         public bool IsAdmin()
         {
             WindowsPrincipal who;
-            // Starts true, so a non-MiwsException failure in the role check reports the caller as
-            // administrator after the error dialog.
-            bool isAdmin = true;
+            // Starts false, so a failure in the role check reports the caller as no administrator
+            // after the error dialog.
+            bool isAdmin = false;
 
             // Log
             MiwsException mne = new MiwsException(mLogTitle + ActionInfo.u.iw());
@@ -43,11 +43,11 @@ namespace NorreRa.RegFile
             try
             {
                 // Throws InvalidCastException if the thread principal is not a WindowsPrincipal;
-                // that lands in the general catch below and leaves isAdmin true.
+                // that lands in the general catch below and leaves isAdmin false.
                 who = (WindowsPrincipal)Thread.CurrentPrincipal;
-                if (!who.IsInRole(WindowsBuiltInRole.Administrator))
+                if (who.IsInRole(WindowsBuiltInRole.Administrator))
                 {
-                    isAdmin = false;
+                    isAdmin = true;
                 }
 
             }
@@ -346,8 +346,8 @@ namespace NorreRa.RegFile
         {
             // Define 
             int iAdminChk;
-            // Starts true, so an exception in either branch makes the entry look present.
-            bool rc = true;
+            // Starts false, so an exception in either branch makes the entry look absent.
+            bool rc = false;
             //Log
             MiwsException mne = new MiwsException(mLogTitle + ActionInfo.u.iq());
 
@@ -608,10 +608,9 @@ namespace NorreRa.RegFile
 
                     //閉じる
                     sw.Close();
-                }
 
-                // Also set when dataLine is null and nothing was written.
-                isSuccess = true;
+                    isSuccess = true;
+                }
             }
             catch (MiwsException pme)
             {

@@ -310,7 +310,11 @@ namespace NorreRa.XmlParam
                 miwsExcept.SetParameter(e.Message);
                 miwsExcept.NtErrOutWithDialog();
                 // Any exception, including one from ToString on a value, ends the save here. The
-                // file may be partly written.
+                // file may be partly written; it is closed.
+                if (l_writer != null)
+                {
+                    l_writer.Close();
+                }
                 return (AbComConst.RET_XMLPM_ERROR);
             }
         }

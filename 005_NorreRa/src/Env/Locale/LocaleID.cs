@@ -218,6 +218,12 @@ namespace NorreRa.Env.Locale
                                     // The split is at the first separator only, so the value part
                                     // may itself contain the separator.
                                     string[] spLine = line.Split(stritionSep, 2, StringSplitOptions.RemoveEmptyEntries);
+                                    // A line without a value (no separator, or nothing after it)
+                                    // adds nothing.
+                                    if (spLine.Length < 2)
+                                    {
+                                        continue;
+                                    }
                                     if (spLine[0] == ActionInfo.u.lk())
                                     {
                                         // Values are split on the list separator with empty items

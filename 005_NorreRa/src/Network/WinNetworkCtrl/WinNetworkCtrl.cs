@@ -406,10 +406,9 @@ namespace NorreRa.Network.WinNetworkCtrl
             {
                 miwsLog.NtLogOut(1, ActionInfo.ActionInformation.PROC_BLOCK_START);
 
-                // A string that does not parse throws; the general catch reports it with a dialog
-                // and false is returned, so passing a host name also shows that dialog.
-                IPAddress.Parse(word);
-                IpSearch = true;
+                // A string that does not parse, such as a host name, gives false without a dialog.
+                IPAddress ipAddress;
+                IpSearch = IPAddress.TryParse(word, out ipAddress);
             }
             catch (MiwsExcept.MiwsException miwse)
             {
