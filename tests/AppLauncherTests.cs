@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
 using AppLauncher;
 using Ionic.Zip;
 using NorreRa.ComConst;
@@ -77,6 +79,37 @@ namespace Tests
         {
             List<string> records = Launcher.Run(mode, "/bat=setup");
             Assert.StartsWith(Launcher.ClientPath + "GetText011GetText031 ", Assert.Single(records));
+        }
+
+        [DllImport("libc")]
+        private static extern int dup(int fd);
+        [DllImport("libc")]
+        private static extern int dup2(int fd, int fd2);
+
+        // A program the launcher waits for may write more than a pipe holds before it exits. Its
+        // output goes where the launcher's goes: here, for the test's output, nowhere.
+        [Fact]
+        public void RunProcess_WaitsForAProgramThatWritesMuch_AndGivesItsExitCode()
+        {
+            Library.Start();
+            int output = dup(1);
+            using (FileStream nowhere = new FileStream("/dev/null", FileMode.Open, FileAccess.Write))
+            {
+                dup2(nowhere.SafeFileHandle.DangerousGetHandle().ToInt32(), 1);
+                try
+                {
+                    // Stopped after 40 seconds, should it hang.
+                    Task<int> run = Task.Run(() => new WebLauncher().RunProcess("/bin/sh", "-c \"timeout 40 head -c 300000 /dev/zero; exit 3\"", null, true, true));
+                    bool inTime = run.Wait(30000);
+                    run.Wait();
+                    Assert.True(inTime);
+                    Assert.Equal(3, run.Result);
+                }
+                finally
+                {
+                    dup2(output, 1);
+                }
+            }
         }
 
         [Fact]

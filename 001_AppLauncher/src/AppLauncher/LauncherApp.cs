@@ -254,8 +254,7 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
                 excep.NtLogOut( 1 , (string)StringTable.GetText002() );    // (ログファイル出力)
 
                 args = pr_ArgBat.Split( sepArg , StringSplitOptions.None );
-                // Sized for every entry, so the slot left for a removed exec-name entry stays
-                // null.
+                // Sized for every entry; a removed exec-name entry leaves the last slot unused.
                 otherArgs = new string[args.Length];
                 for ( int idx = 0 ; idx < args.Length ; idx++ ) {
                     // The split stops at the first key separator, so a value may itself contain
@@ -272,9 +271,9 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
                     }
                 }
                 if ( argCnt > 0 ) {
-                    // Join covers the whole array, so null slots are joined as empty strings. When
-                    // no other entries exist, execArgs stays null.
-                    execArgs = string.Join( (string)StringTable.GetText039() , otherArgs );
+                    // Only the filled slots are joined. When no other entries exist, execArgs stays
+                    // null.
+                    execArgs = string.Join( (string)StringTable.GetText039() , otherArgs , 0 , argCnt );
                 }
                 ret = true;
             } catch( MiwsException wrexp ) {

@@ -62,7 +62,7 @@ namespace TelriVik.Launcher
             // Stays 0 when anything throws, so callers that do not wait can tell a failed start
             // (0) from a launched one (1).
             int res = 0; //戻り値   //デフォルトでエラー。正常終了ならば下記で1にする
-            Process p;
+            Process p = null;
             MiwsException moex = null;   //MIWSで出力する例外処理
 
             moex = new MiwsException(M_errModuleName + (string)StringTable.GetText127());
@@ -71,10 +71,10 @@ namespace TelriVik.Launcher
             {
                 moex.NtLogOut(1, (string)StringTable.GetText002());
                 p = new Process();
-                // Redirecting standard output requires UseShellExecute to be false; with these
-                // settings fp must be an executable file, not a document or URL.
+                // The child writes to the launcher's own output, so no pipe fills up unread; with
+                // UseShellExecute false, fp must be an executable file, not a document or URL.
                 p.StartInfo.UseShellExecute = false;
-                p.StartInfo.RedirectStandardOutput = true;
+                p.StartInfo.RedirectStandardOutput = false;
 
                 p.StartInfo.FileName = fp;//実行プログラムのファイル名
                 p.StartInfo.Arguments = argument; //起動時に与える引数
@@ -84,9 +84,7 @@ namespace TelriVik.Launcher
                 p.Start();//起動
                 if (waitExit)
                 {
-                    // Blocks the launcher until the child exits; the child's stdout is redirected
-                    // but never read, so a child writing a lot of output could fill the pipe and
-                    // never exit.
+                    // Blocks the launcher until the child exits.
                     p.WaitForExit();
                     // When waiting, the child's own exit code is returned unchanged, so a child
                     // exiting with 0 looks the same as the error value 0 above.
@@ -111,6 +109,11 @@ namespace TelriVik.Launcher
             }
             finally
             {
+                // The process handle is released; a child started without waiting runs on.
+                if (p != null)
+                {
+                    p.Dispose();
+                }
                 // The end-of-run log entry is written whether the start succeeded or failed.
                 moex.NtLogOut(1, (string)StringTable.GetText003());
             }
