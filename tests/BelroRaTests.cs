@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using BelroRa;
+using BelroRa.DataGridView;
 using Xunit;
 
 namespace Tests
@@ -58,6 +61,42 @@ namespace Tests
 
         private class FormCtrl : AbWzdMainFormCtrl
         {
+        }
+
+        private class Grid : MiwsDataGridView, IfMiwsDataGridViewEvents
+        {
+            public readonly List<int> Clicked = new List<int>();
+
+            public Grid() : base(460, 150)
+            {
+            }
+
+            public void doLinkClickEvent(int index)
+            {
+                Clicked.Add(index);
+            }
+
+            public void ClickCell(int column, int row)
+            {
+                OnCellContentClick(new DataGridViewCellEventArgs(column, row));
+            }
+        }
+
+        // The grid for other programs, set up a second time: a row with fewer values than columns
+        // fills the last columns, and a click on a link is reported once.
+        [Fact]
+        public void Grid_ShortRowFillsTheLastColumns_AndALinkClickIsReportedOnce()
+        {
+            Library.Start();
+            Grid grid = new Grid();
+            grid.SetupDataGridView(grid, 2, new[] { "Name", "Version" });
+            grid.SetupDataGridView(grid, 5, new[] { "Name", "Version", "Date", "Size", "Note" });
+            grid.SetupLinkColumn("Details", "open", Color.Blue);
+            grid.AddData(new[] { "2026-12-01", "12 KB", "new", "open" });
+            Assert.Equal(new object[] { null, null, "2026-12-01", "12 KB", "new", "open" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+            grid.ClickCell(5, 0);
+            grid.ClickCell(0, 0);
+            Assert.Equal(new[] { 0 }, grid.Clicked);
         }
 
         [Fact]

@@ -489,14 +489,14 @@ public abstract class AbWzdCtrlManager
             backPanelRoute();
 
             intWzdPageNo = intWzdPageNo - 1;
-            // Keeps popping, and lowering progress, until the top step allows redisplay on Back.
-            // For example, with the route [0, 1, 2, 3] where step 2 is not redisplayable, Back
-            // from 3 pops 3, then pops 2, shows step 1, and lowers progress by 2.
+            // Keeps popping, and lowering progress, until the top step allows redisplay on Back or
+            // is the only one left. For example, with the route [0, 1, 2, 3] where step 2 is not
+            // redisplayable, Back from 3 pops 3, then pops 2, shows step 1, and lowers progress by 2.
             while (alWzdCtrl.Count != 0)
             {
                 wzcCtrlNow = getPanelRoute();
 
-                if (wzcCtrlNow.propIsDisplayBackCtrl)
+                if (wzcCtrlNow.propIsDisplayBackCtrl || alWzdCtrl.Count == 1)
                 {
                     break;
                 }
@@ -505,7 +505,7 @@ public abstract class AbWzdCtrlManager
                 intWzdPageNo = intWzdPageNo - 1;
             }
 
-            // If the loop emptied the route, this still uses the last step examined in the loop.
+            // The first step stays on the route and is shown when no later step is redisplayable.
             up = wzcCtrlNow.getPanelPageInstance();
         }
         catch (MiwsException me1) {

@@ -69,8 +69,8 @@ namespace BelroRa
         /// <since> Ver.6.1.0 </since>
         protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, System.Windows.Forms.Keys keyData)
         {
-            // 貼り付けキーの範囲内であればtrue
-            if ((keyData | PasteKEY) == PasteKEY)
+            // 貼り付けキー(Ctrl+V、Shift+Insert)であればtrue
+            if (keyData == PasteKEY || keyData == (System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.Insert))
             {
                 return true;
             }

@@ -113,10 +113,13 @@ namespace BelroRa.DataGridView
                 Columns[cnt].DisplayIndex = cnt;
             }
 
+            // Each handler is taken off first, so a second setup does not subscribe it twice.
             //並び替えイベント
+            SortCompare -= new DataGridViewSortCompareEventHandler(this.dataGridViewExample_SortCompare);
             SortCompare += new DataGridViewSortCompareEventHandler(this.dataGridViewExample_SortCompare);
 
             //クリックイベント
+            CellContentClick -= new DataGridViewCellEventHandler(this.dataGridViewExample_CellContentClick);
             CellContentClick += new DataGridViewCellEventHandler(this.dataGridViewExample_CellContentClick);
         }
 
@@ -259,7 +262,7 @@ namespace BelroRa.DataGridView
                 this.Rows.Add(1);
 
                 int src = 0;
-                for (int cnt = lastCol; cnt <= lastOrgCol; cnt++)
+                for (int cnt = lastCol; cnt < this.ColumnCount; cnt++)
                 {
                     //データ更新
                     this.Rows[lastOrgRow].Cells[cnt].Value = rowValue[src];
