@@ -91,6 +91,7 @@ namespace Tests
         public void LoadSheet_ChoosesTheLanguageColumn()
         {
             Assert.Equal("konnichiwa", Text(Load("First", "ja", "JP"), "hello"));   // language and country
+            Assert.Equal("konnichiwa", Text(Load("First", "jp", ""), "hello"));     // jp: Japanese
             Assert.Equal("Bonjour", Text(Load("First", "fr", "CA"), "hello"));      // language, column without a country
             Assert.Equal("Hello", Text(Load("First", "de", "AT"), "hello"));        // no match: English
             Assert.Equal("Hello", Text(Load("First", "es", "ES"), "hello"));
@@ -107,11 +108,15 @@ namespace Tests
         }
 
         [Fact]
-        public void LoadSheet_ASheetTheWorkbookLacks_GivesNoTexts()
+        public void LoadSheet_ASheetOrWorkbookThatIsMissing_GivesNoTexts()
         {
             object localize = Activator.CreateInstance(CoLocalize);
             CoLocalize.GetMethod("LoadSheet").Invoke(localize, new object[] { Workbook(), "NoSuchSheet", "en", "" });
+            CoLocalize.GetMethod("LoadSheet").Invoke(localize, new object[] { Path.Combine(Library.NewFolder(), "none.xlsx"), "First", "en", "" });
             Assert.Equal("[Undefined character]", Text(localize, "hello"));
+            // The literal sheet's workbook is not found here either: it gives no texts.
+            object literal = Activator.CreateInstance(CoLocalize.Assembly.GetType("NorreRa.Localize.LiteralLocalizer"));
+            Assert.Equal("[Undefined character]", literal.GetType().GetMethod("getString").Invoke(literal, new object[] { "btnNext" }));
         }
     }
 }

@@ -112,7 +112,7 @@ namespace NorreRa.Localize
 
                     getCon = japanese ? Msg.JPLoad(Col1 + jpNull.ToString()) : Msg.MultiLoad(Col1 + jpNull.ToString());
                     //firstwordのIDとwordを結び付けた部分
-                    this._table.Add(getID, getCon);
+                    this._table[getID] = getCon;
 
                     jpNull = jpNull + 1;
                 }

@@ -91,11 +91,11 @@ namespace NorreRa.Localize
                 return;
             }
 
-            // Only the full name is mapped. twoLangID keeps "jp", so row 2 of the sheet is
-            // compared with "jp", not "ja".
+            // "jp" stands for Japanese: row 2 of the sheet is compared with "ja".
             if ("jp" == strLanguage)
             {
                 langID = "ja-JP";
+                strLanguage = "ja";
             }
             else if ("" == strCulture)
             {
@@ -210,6 +210,12 @@ namespace NorreRa.Localize
 
             string twoLang = this.propTwoLang;
 
+            // A missing workbook leaves the table empty, so every key answers the marker.
+            if (filePath == null || !File.Exists(filePath))
+            {
+                return false;
+            }
+
             Excelsheet Msg = new Excelsheet();
             Msg.Load(filePath,SheetName);
 
@@ -292,7 +298,7 @@ namespace NorreRa.Localize
                         addressID = Col1 + jpNull.ToString();//共通言語
                         getCon = Msg.JPLoad(addressID);
                         //firstwordのIDとwordを結び付けた部分
-                        msgKey.Add(getID, getCon);
+                        msgKey[getID] = getCon;
 
                         jpNull = jpNull + 1;
                     }
@@ -313,7 +319,7 @@ namespace NorreRa.Localize
                         addressID = Col1 + jpNull.ToString();//共通言語
                         getCon = Msg.MultiLoad(addressID);
                         //firstwordのIDとwordを結び付けた部分
-                        msgKey.Add(getID, getCon);
+                        msgKey[getID] = getCon;
 
                         jpNull = jpNull + 1;
                     }
