@@ -66,7 +66,7 @@ namespace NorreRa.Env.Locale
         /// each list gets the single default entry instead, so a list is empty only if the file was
         /// read but held no entries for that function. Errors are reported here, not rethrown.
         /// </summary>
-        private void c()
+        private void LoadRocaleIDLists()
         {
             EllerenException log = new EllerenException(this.programName + ActionInfo.u.lq());
             try
@@ -82,10 +82,10 @@ namespace NorreRa.Env.Locale
 
                 // The culture must be read before the lists, because ConvertRocaleID matches both
                 // of its forms against them.
-                this.C();
+                this.ReadCulture();
 
                 // MsXmlからROCALEIDを取得
-                if (!this.d())
+                if (!this.ReadRocaleIDFile())
                 {
                     // 取得できない場合、既定のROCALEIDを使用する
                     this.rocaleid.Add(this.rocaleSetting);
@@ -112,7 +112,7 @@ namespace NorreRa.Env.Locale
         /// <summary>
         /// Reads the current UI culture. For example, ja-JP gives locale "ja-JP" and lang "ja".
         /// </summary>
-        private void C()
+        private void ReadCulture()
         {
             EllerenException log = new EllerenException(this.programName + ActionInfo.u.lp());
             try
@@ -143,7 +143,7 @@ namespace NorreRa.Env.Locale
         /// MsXmlからROCALEIDを取得
         /// </summary>
         /// <returns></returns>
-        private bool d()
+        private bool ReadRocaleIDFile()
         {
             bool blRtn = false;
 
@@ -151,8 +151,8 @@ namespace NorreRa.Env.Locale
             string detailPath = null;  // [in]     運用管理支援ソフトのインストール先
             string xmlPath = null;
 
-            string[] stritionSep = new string[] { ActionInfo.u.lc() };
-            string[] spSp = new string[] { ActionInfo.u.ld() };
+            string[] keySep = new string[] { ActionInfo.u.lc() };
+            string[] listSep = new string[] { ActionInfo.u.ld() };
             string line = null;
 
             EllerenException log = new EllerenException(this.programName + ActionInfo.u.le());
@@ -217,7 +217,7 @@ namespace NorreRa.Env.Locale
                                 {
                                     // The split is at the first separator only, so the value part
                                     // may itself contain the separator.
-                                    string[] spLine = line.Split(stritionSep, 2, StringSplitOptions.RemoveEmptyEntries);
+                                    string[] spLine = line.Split(keySep, 2, StringSplitOptions.RemoveEmptyEntries);
                                     // A line without a value (no separator, or nothing after it)
                                     // adds nothing.
                                     if (spLine.Length < 2)
@@ -229,7 +229,7 @@ namespace NorreRa.Env.Locale
                                         // Values are split on the list separator with empty items
                                         // dropped. Duplicates are kept, and so is file order,
                                         // which decides the fallback in ConvertRocaleID.
-                                        string[] program = spLine[1].Split(spSp, StringSplitOptions.RemoveEmptyEntries);
+                                        string[] program = spLine[1].Split(listSep, StringSplitOptions.RemoveEmptyEntries);
 
                                         for (int i = 0; i < program.Length; i++)
                                         {
@@ -238,7 +238,7 @@ namespace NorreRa.Env.Locale
                                     }
                                     else if (spLine[0] == ActionInfo.u.ll())
                                     {
-                                        string[] program = spLine[1].Split(spSp, StringSplitOptions.RemoveEmptyEntries);
+                                        string[] program = spLine[1].Split(listSep, StringSplitOptions.RemoveEmptyEntries);
 
                                         for (int i = 0; i < program.Length; i++)
                                         {
@@ -247,7 +247,7 @@ namespace NorreRa.Env.Locale
                                     }
                                     else if (spLine[0] == ActionInfo.u.lm())
                                     {
-                                        string[] program = spLine[1].Split(spSp, StringSplitOptions.RemoveEmptyEntries);
+                                        string[] program = spLine[1].Split(listSep, StringSplitOptions.RemoveEmptyEntries);
 
                                         for (int i = 0; i < program.Length; i++)
                                         {
@@ -256,7 +256,7 @@ namespace NorreRa.Env.Locale
                                     }
                                     else if (spLine[0] == ActionInfo.u.ln())
                                     {
-                                        string[] program = spLine[1].Split(spSp, StringSplitOptions.RemoveEmptyEntries);
+                                        string[] program = spLine[1].Split(listSep, StringSplitOptions.RemoveEmptyEntries);
 
                                         for (int i = 0; i < program.Length; i++)
                                         {
@@ -322,7 +322,7 @@ namespace NorreRa.Env.Locale
             // The lists load lazily on the first call. Loading again also reads the culture again.
             if (this.rocaleid == null || this.rocaleidProgram == null || this.rocaleidProfile == null || this.rocaleidFirmware == null)
             {
-                this.c();
+                this.LoadRocaleIDLists();
             }
 
             if (info == programList.License)
@@ -418,11 +418,11 @@ namespace NorreRa.Env.Locale
         {
             get
             {
-                // Because the constructor sets locale to "", this getter returns whatever C() last
-                // stored, or "" before any load.
+                // Because the constructor sets locale to "", this getter returns whatever
+                // ReadCulture() last stored, or "" before any load.
                 if (this.locale == null)
                 {
-                    this.c();
+                    this.LoadRocaleIDLists();
                 }
                 return this.locale;
             }
@@ -438,7 +438,7 @@ namespace NorreRa.Env.Locale
             {
                 if (this.lang == null)
                 {
-                    this.c();
+                    this.LoadRocaleIDLists();
                 }
                 return this.lang;
             }
