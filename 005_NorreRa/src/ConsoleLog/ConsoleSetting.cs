@@ -10,7 +10,7 @@ namespace NorreRa.ConsoleLog
 {
     public class ConsoleSetting
     {
-        private static string CONSOLE_LOG_FILE = (string)EllerenSeal.mb();
+        private static string CONSOLE_LOG_FILE = EllerenSeal.mb();
 
         /*
          * コンストラクタ
@@ -38,7 +38,7 @@ namespace NorreRa.ConsoleLog
                 // The application ID is put into the file name, so each application writes its own
                 // log.
                 string clFileName = string.Format(CONSOLE_LOG_FILE, pr_appID);
-                string consoleDataPath = string.Format((string)EllerenSeal.ij(), curDir, clFileName);
+                string consoleDataPath = string.Format(EllerenSeal.ij(), curDir, clFileName);
                 // Any existing log file at this path is overwritten.
                 StreamWriter writer = new StreamWriter(consoleDataPath);
                 // Each write is flushed at once, so lines are already on disk if the process ends
@@ -54,7 +54,7 @@ namespace NorreRa.ConsoleLog
             {
                 // If setup fails, console output is not redirected, so this message goes to the
                 // previous console.
-                Console.WriteLine((string)EllerenSeal.lz() + ex.Message + (string)EllerenSeal.lg());
+                Console.WriteLine(EllerenSeal.lz() + ex.Message + EllerenSeal.lg());
             }
             
             return ret;

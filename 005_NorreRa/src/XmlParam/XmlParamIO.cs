@@ -96,7 +96,7 @@ namespace NorreRa.XmlParam
             string l_err;
             Hashtable l_Element = null;
             XmlTextReader l_reader = null;
-            string l_strDummy = null;
+            string l_strText = null;
             string l_strConv = null;
 
             MiwsException miwsExcept = new MiwsException(r_classname + AbComConst.MT_EXEC_LOADXMLPARAM);
@@ -151,17 +151,17 @@ namespace NorreRa.XmlParam
                                 // neither fail the load nor add entries.
                                 if (l_Element.ContainsKey(l_reader.LocalName))
                                 {
-                                    l_strDummy = (String)l_reader.ReadString();
+                                    l_strText = l_reader.ReadString();
 
                                     // Empty or missing text is stored as it is and never goes
                                     // through CodeString. For example, <tag/> stores "" over the
                                     // default.
-                                    if (l_strDummy != null && !l_strDummy.Equals(""))
+                                    if (l_strText != null && !l_strText.Equals(""))
                                     {
                                         // A value that cannot be decoded aborts the whole load
                                         // with ERROR. Entries already updated before it keep their
                                         // new values.
-                                        if (!CodeCtrl.CodeString(false, AbComConst.CODE_FLG3_PARAM, l_strDummy, out l_strConv))
+                                        if (!CodeCtrl.CodeString(false, AbComConst.CODE_FLG3_PARAM, l_strText, out l_strConv))
                                         {
                                             //コードに見つからない場合は、メッセージを返す。
 
@@ -171,7 +171,7 @@ namespace NorreRa.XmlParam
                                     }
                                     else
                                     {
-                                        l_strConv = l_strDummy;
+                                        l_strConv = l_strText;
                                     }
 
                                     // A repeated tag overwrites the earlier value, so the last

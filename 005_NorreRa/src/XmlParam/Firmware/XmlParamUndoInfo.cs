@@ -9,22 +9,22 @@ using NorreRa.ActionInfo;
 namespace NorreRa.XmlParam.Firmware {
 	/// <summary>
 	/// Stores every field in the inherited Hashtable ht, keyed by the string constants below, with
-	/// XmlParamName set to the ROM version key constant.
+	/// XmlRootName set to the ROM version key constant.
 	/// </summary>
 	public class XmlParamUndoInfo : AbXmlParam {
-		private static string XP_UNDOINFO_ROM = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_ROMVER;
-		private static string XP_UNDOINFO_ROMSTEP = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_ROMSTEP;
-		private static string XP_UNDOINFO_ROMNAME = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_ROMNAME;
-		private static string XP_UNDOINFO_PRMNAME = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_PRMNAME;
-		private static string XP_UNDOINFO_PRMADECNT = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_PRMADECNT;
-		private static string XP_UNDOINFO_PRMTIME = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_PRMTIME;
-		private static string XP_UNDOINFO_NEWROM = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_NEWROMVER;
-		private static string XP_UNDOINFO_NEWROMUP = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_NEWROMUP;
-		private static string XP_UNDOINFO_NEWPRM = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_NEWPRMNAME;
-		private static string XP_UNDOINFO_NEWPRMUP = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_NEWPRMDLTIME;
-		private static string XP_UNDOINFO_OLDROMSTP = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_OLDROMUS;
-		private static string XP_UNDOINFO_OLDPRMSTP = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_OLDPRMUS;
-		private static string XP_UNDOINFO_OLDTRMSTP = (string)ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_OLDTRMUS;
+		private static string XP_UNDOINFO_ROM = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_ROMVER;
+		private static string XP_UNDOINFO_ROMSTEP = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_ROMSTEP;
+		private static string XP_UNDOINFO_ROMNAME = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_ROMNAME;
+		private static string XP_UNDOINFO_PRMNAME = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_PRMNAME;
+		private static string XP_UNDOINFO_PRMADECNT = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_PRMADECNT;
+		private static string XP_UNDOINFO_PRMTIME = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_PRMTIME;
+		private static string XP_UNDOINFO_NEWROM = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_NEWROMVER;
+		private static string XP_UNDOINFO_NEWROMUP = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_NEWROMUP;
+		private static string XP_UNDOINFO_NEWPRM = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_NEWPRMNAME;
+		private static string XP_UNDOINFO_NEWPRMUP = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_NEWPRMDLTIME;
+		private static string XP_UNDOINFO_OLDROMSTP = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_OLDROMUS;
+		private static string XP_UNDOINFO_OLDPRMSTP = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_OLDPRMUS;
+		private static string XP_UNDOINFO_OLDTRMSTP = ActionInfoWeb.XmlParamDef.Firmware.XPF_UNDOINFO_OLDTRMUS;
 		private string clFuncName;
 
 		/// <summary>
@@ -34,9 +34,9 @@ namespace NorreRa.XmlParam.Firmware {
 		{
 			// clFuncName prefixes the function name in every log and error message raised by
 			// _Init.
-			clFuncName = (string)ActionInfoWeb.XmlStrInfo.XmlParam;
-			filename = (string)ActionInfoWeb.XmlParamDef.DefOthers.XPF_UNDOINFO_XML;
-			XmlParamName = XP_UNDOINFO_ROM;
+			clFuncName = ActionInfoWeb.XmlStrInfo.XmlParam;
+			filename = ActionInfoWeb.XmlParamDef.DefOthers.XPF_UNDOINFO_XML;
+			XmlRootName = XP_UNDOINFO_ROM;
 			// The table must exist before _AddHashtableItems runs, since that method calls Add on
 			// it.
 			ht = new Hashtable();
@@ -158,9 +158,9 @@ namespace NorreRa.XmlParam.Firmware {
 		private bool _Init(string filePath) {
 			bool db_result = false;
 			MiwsException clException
-			= new MiwsException(clFuncName + (string)ActionInfoMsg.MsgLog.FuncNameInit);
+			= new MiwsException(clFuncName + ActionInfoMsg.MsgLog.FuncNameInit);
 			try {
-				clException.NtLogOut(1, (string)ActionInfoMsg.MsgLog.LogStart);
+				clException.NtLogOut(1, ActionInfoMsg.MsgLog.LogStart);
 				// Only the path is stored here; the file is not read or checked, so a missing file
 				// still yields true.
 				XmlFilePath = filePath;
@@ -173,7 +173,7 @@ namespace NorreRa.XmlParam.Firmware {
 			} finally {
 				// The end log is written in finally, so it appears even when an exception was
 				// caught.
-				clException.NtLogOut(1, (string)ActionInfoMsg.MsgLog.LogEnd);
+				clException.NtLogOut(1, ActionInfoMsg.MsgLog.LogEnd);
 			}
 			// Returns false only if an exception was caught before the flag was set.
 			return db_result;
