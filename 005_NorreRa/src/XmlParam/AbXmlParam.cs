@@ -20,10 +20,10 @@ namespace NorreRa.XmlParam
         /// <summary>バージョン値:本番</summary>
         protected static string sVersion_value_PROD = ErrorInfo.GET_VERSION_VALUE_PROD();
 
+        /// <summary>XMLパラメータ : 開始要素（ルート名）</summary>
+        protected string mStartElement;
         /// <summary>XMLパラメータ : ファイルパス</summary>
         protected string mFilePath;
-        /// <summary>XMLパラメータ : ファイル名</summary>
-        protected string mFileName;
         /// <summary>XMLパラメータ : 要素データのハッシュテーブル</summary>
         protected Hashtable mElementData;
         /// <summary>XMLパラメータ : 現在のバージョン</summary>
@@ -74,14 +74,9 @@ namespace NorreRa.XmlParam
         /// <summary>XMLパラメータ : 値の頭文字</summary>
         protected string mStartQuart;
 
-        // 派生クラスの呼び名：開始要素（ルート名）は mFilePath
-        protected string XmlRootName { get { return mFilePath; } set { mFilePath = value; } }
-        protected string rootNodeName { get { return mFilePath; } set { mFilePath = value; } }
-        protected string XmlParamName { get { return mFilePath; } set { mFilePath = value; } }
-        protected string p_strFilePath { get { return mFilePath; } set { mFilePath = value; } }
-        // 派生クラスの呼び名：ファイルパスは mFileName
-        protected string XmlFilePathName { get { return mFileName; } set { mFileName = value; } }
-        protected string XmlFilePath { get { return mFileName; } set { mFileName = value; } }
+        // 派生クラスの呼び名：開始要素（ルート名）とファイルパス
+        protected string XmlRootName { get { return mStartElement; } set { mStartElement = value; } }
+        protected string XmlFilePath { get { return mFilePath; } set { mFilePath = value; } }
         // 派生クラスの呼び名：要素データのハッシュテーブルは mElementData
         protected Hashtable XmlHashTable { get { return mElementData; } set { mElementData = value; } }
         protected Hashtable hashTable { get { return mElementData; } set { mElementData = value; } }
@@ -114,9 +109,26 @@ namespace NorreRa.XmlParam
         }
 
         /// <summary>
-        /// XMLパラメータ : ファイルパス 参照処理
+        /// XMLパラメータ : 開始要素 参照処理
         /// </summary>
         public string propStartElement
+        {
+            // 開始要素参照
+            get
+            {
+                return mStartElement;
+            }
+            // 開始要素登録
+            set
+            {
+                mStartElement = value;
+            }
+        }
+
+        /// <summary>
+        /// XMLパラメータ : ファイルパス 参照処理
+        /// </summary>
+        public string propFilePath
         {
             // ファイルパス参照
             get
@@ -127,23 +139,6 @@ namespace NorreRa.XmlParam
             set
             {
                 mFilePath = value;
-            }
-        }
-
-        /// <summary>
-        /// XMLパラメータ : ファイル名 参照処理
-        /// </summary>
-        public string propFilePath
-        {
-            // ファイル名参照
-            get
-            {
-                return mFileName;
-            }
-            // ファイル名登録
-            set
-            {
-                mFileName = value;
             }
         }
 

@@ -117,7 +117,7 @@ namespace NorreRa.XmlParam.EllerenProxy
                         clsModuleId + ActionDefine.NTWEBC_FUNC_INIT
                         );
 
-            // Only returns true once XmlFilePathName is set. Any failure is logged or shown, and
+            // Only returns true once XmlFilePath is set. Any failure is logged or shown, and
             // false is returned.
             try
             {
@@ -166,7 +166,7 @@ namespace NorreRa.XmlParam.EllerenProxy
                 //------------------------------------------------------------------------
                 // プロキシ設定ファイルのパスをクラスへ設定
                 //------------------------------------------------------------------------
-                XmlFilePathName = pathname;
+                XmlFilePath = pathname;
 
                 // When reguse is false, regkey is taken as a folder, not a registry subkey. No
                 // check is made that the file exists.

@@ -52,8 +52,8 @@ namespace NorreRa.XmlParam.License
             this.XML_ROOTNAME = ActionInfo.ActionInformation.NAME_XML_ROOT_AGENCY_AUTH;
 
             assemblyName = ActionInfo.ActionInformation.NAME_ASSEMBLY;
-            rootNodeName = XML_ROOTNAME;
-            // The table must exist before setDefNode runs, and rootNodeName takes its value from
+            XmlRootName = XML_ROOTNAME;
+            // The table must exist before setDefNode runs, and XmlRootName takes its value from
             // XML_ROOTNAME, which is assigned above.
             hashTable = new Hashtable();
 

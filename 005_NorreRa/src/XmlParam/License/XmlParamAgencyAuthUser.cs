@@ -58,7 +58,7 @@ namespace NorreRa.XmlParam.License
             SetStartSingleQuart(P_STR_SINGLEQUART);
             // The root name is used as the file path, so the file sits beside whatever directory
             // relative paths resolve against.
-            p_strFilePath = XML_ROOTNAME;
+            XmlRootName = XML_ROOTNAME;
             //要素を保存するHashtableを新規作成
             p_elementData = new Hashtable();
             //デフォルトの要素を設定

@@ -37,7 +37,7 @@ namespace NorreRa.XmlParam.Notify
             //デフォルト頭文字設定 ' 
             SetStartSingleQuart(P_STR_SINGLEQUART);
             // The root name is used as a relative file path, as in the licence settings class.
-            p_strFilePath = XML_ROOTNAME;
+            XmlRootName = XML_ROOTNAME;
             //要素を保存するHashtableを新規作成
             p_elementData = new Hashtable();
             //デフォルトの要素を設定
