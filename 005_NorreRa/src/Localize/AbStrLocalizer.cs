@@ -163,11 +163,7 @@ namespace NorreRa.Localize
 		/// <returns>TrueならＯＫ、FalseならＮＧ</returns>
         public Boolean setLocalizeID(String filePath, String SheetName)
 		{
-			Boolean ret = false;
-
-			ret = ConstructLocalizeID(filePath, SheetName);
-
-			return ret;
+			return ConstructLocalizeID(filePath, SheetName);
 		}
 
 

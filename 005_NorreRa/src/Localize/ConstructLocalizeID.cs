@@ -18,7 +18,7 @@ namespace NorreRa.Localize
             // texts from row 5 on. Language columns start at E (5). Without any en column in row
             // 2, English is taken from column F (6).
             int wordInt = 5;
-            int jpNull = 5;
+            int row = 5;
             int enInt = 6; //"英"
 
             string Col1 = null;
@@ -37,10 +37,10 @@ namespace NorreRa.Localize
                 return false;
             }
 
-            Excelsheet Msg = new Excelsheet();
+            Excelsheet excel = new Excelsheet();
             try
             {
-                Msg.Load(filePath, SheetName);
+                excel.Load(filePath, SheetName);
 
                 try
                 {
@@ -58,28 +58,28 @@ namespace NorreRa.Localize
                         //Excelから定義した対象の国を入れた変数
                         Col3 = Col1 + "3";
                         //en-USが二つになった時は保険
-                        if (Msg.MultiLoad(Col2) == "en")
+                        if (excel.MultiLoad(Col2) == "en")
                         {
                             // Every en column passed updates this, so the last one before the scan
                             // stops becomes the fallback.
                             enInt = wordInt;
                         }
-                        if (Msg.MultiLoad(Col2) == this.propTwoLang)
+                        if (excel.MultiLoad(Col2) == this.propTwoLang)
                         {
                             // A column with a matching language and no country is taken at once,
                             // even when the requested country differs.
-                            if ((Msg.MultiLoad(Col3) == "") || (Msg.MultiLoad(Col3) == null))
+                            if ((excel.MultiLoad(Col3) == "") || (excel.MultiLoad(Col3) == null))
                             {
                                 break;
                             }
-                            wordLang = Msg.MultiLoad(Col2) + "-" + Msg.MultiLoad(Col3);
+                            wordLang = excel.MultiLoad(Col2) + "-" + excel.MultiLoad(Col3);
                             if (wordLang == this.propLang)//Excelの列が対象言語にあっているか。
                             {
                                 break;
                             }
                         }
                         //Excelに何もなかったら英文を入れて処理終了
-                        if (null == Msg.MultiLoad(Col2))
+                        if (null == excel.MultiLoad(Col2))
                         {
                             wordInt = enInt;
                             break;
@@ -98,11 +98,11 @@ namespace NorreRa.Localize
 
                 // JPLoad reads only the first part of a shared string, which leaves out the
                 // phonetic reading of Japanese texts.
-                bool japanese = (Msg.MultiLoad(Col2) == "ja");
+                bool japanese = (excel.MultiLoad(Col2) == "ja");
                 while (true)
                 {
-                    cell = "D" + jpNull.ToString();
-                    getID = japanese ? Msg.JPLoad(cell) : Msg.MultiLoad(cell);
+                    cell = "D" + row.ToString();
+                    getID = japanese ? excel.JPLoad(cell) : excel.MultiLoad(cell);
                     // Keys run down column D from row 5. The first missing or empty key ends the
                     // table, so rows after a gap are never read.
                     if ((null == getID) || ("" == getID))
@@ -110,11 +110,11 @@ namespace NorreRa.Localize
                         break;
                     }
 
-                    getCon = japanese ? Msg.JPLoad(Col1 + jpNull.ToString()) : Msg.MultiLoad(Col1 + jpNull.ToString());
+                    getCon = japanese ? excel.JPLoad(Col1 + row.ToString()) : excel.MultiLoad(Col1 + row.ToString());
                     //firstwordのIDとwordを結び付けた部分
                     this._table[getID] = getCon;
 
-                    jpNull = jpNull + 1;
+                    row = row + 1;
                 }
                 ret = true;
             }
@@ -128,7 +128,7 @@ namespace NorreRa.Localize
                 // Load has already closed the document when the sheet was missing.
                 try
                 {
-                    Msg.ExcelClose();
+                    excel.ExcelClose();
                 }
                 catch (Exception)
                 {
