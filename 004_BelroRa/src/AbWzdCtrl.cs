@@ -8,8 +8,8 @@ using NorreRa.MiwsExcept;
 namespace BelroRa
 {
     /// <summary>
-    /// Base for one wizard page. Subclasses supply the page's initialization (bxeBE) and
-    /// post-processing. The wizard form reads the button flags and labels below to set its
+    /// Base for one wizard page. Subclasses supply the page's initialization (createPanelPage)
+    /// and post-processing. The wizard form reads the button flags and labels below to set its
     /// Next/Back/Close buttons.
     /// </summary>
     public abstract class AbWzdCtrl

@@ -115,19 +115,19 @@ namespace BelroRa.DataGridView
 
             // Each handler is taken off first, so a second setup does not subscribe it twice.
             //並び替えイベント
-            SortCompare -= new DataGridViewSortCompareEventHandler(this.dataGridViewExample_SortCompare);
-            SortCompare += new DataGridViewSortCompareEventHandler(this.dataGridViewExample_SortCompare);
+            SortCompare -= new DataGridViewSortCompareEventHandler(this.MiwsDataGridView_SortCompare);
+            SortCompare += new DataGridViewSortCompareEventHandler(this.MiwsDataGridView_SortCompare);
 
             //クリックイベント
-            CellContentClick -= new DataGridViewCellEventHandler(this.dataGridViewExample_CellContentClick);
-            CellContentClick += new DataGridViewCellEventHandler(this.dataGridViewExample_CellContentClick);
+            CellContentClick -= new DataGridViewCellEventHandler(this.MiwsDataGridView_CellContentClick);
+            CellContentClick += new DataGridViewCellEventHandler(this.MiwsDataGridView_CellContentClick);
         }
 
         /// <summary>
         /// Link Button Event
-        ///  (this.dataGridViewExample.CellContentClick)
+        ///  (this.CellContentClick)
         /// </summary>
-        private void dataGridViewExample_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        private void MiwsDataGridView_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {            
             System.Windows.Forms.DataGridView items = (System.Windows.Forms.DataGridView)sender;
             // RowIndex is -1 for a header click, so only data rows trigger the event. The column
@@ -139,9 +139,9 @@ namespace BelroRa.DataGridView
         }
 
         /// <summary>
-        /// セル並び替えイベント(dataGridViewExample.SortCompare)
+        /// セル並び替えイベント(this.SortCompare)
         /// </summary>
-        private void dataGridViewExample_SortCompare(
+        private void MiwsDataGridView_SortCompare(
             object sender, DataGridViewSortCompareEventArgs e)
         {
             // A null cell compares as "" in both branches, so empty cells sort before any
