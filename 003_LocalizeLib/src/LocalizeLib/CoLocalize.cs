@@ -66,14 +66,14 @@ namespace LocalizeLib
         ///---------------------
         public bool LoadSheet(string strPath, string strSheet, string strLanguage, string strCountry )
         {
-            MsgLocalizer DummySheet = new MsgLocalizer( strPath, strSheet, strLanguage, strCountry );
+            MsgLocalizer sheet = new MsgLocalizer( strPath, strSheet, strLanguage, strCountry );
             if( null == SheetList )
             {
                 return false;
             }
 
             // True only means the sheet was appended; a sheet that yielded no keys still counts.
-            SheetList.Add(DummySheet);
+            SheetList.Add(sheet);
             
             return true;
         }

@@ -188,15 +188,13 @@ namespace NorreRa.Localize
         public bool setLocalizeID(string filePath, string SheetName)
         {
             bool ret = false;
-            string[] delimiterChars = { "=" };
-
 
             string addressID = "";
             // Sheet layout: language codes in row 2, country codes in row 3, keys in column D and
             // texts from row 5 on. Language columns start at E (5). Without any en column in row
             // 2, English is taken from column F (6).
             int wordInt = 5;
-            int jpNull = 5;
+            int row = 5;
             int enInt = 6; //"英"
 
             string Col1 = null;
@@ -207,17 +205,14 @@ namespace NorreRa.Localize
             string getID = null;
             string getCon = null;
 
-
-            string twoLang = this.propTwoLang;
-
             // A missing workbook leaves the table empty, so every key answers the marker.
             if (filePath == null || !File.Exists(filePath))
             {
                 return false;
             }
 
-            Excelsheet Msg = new Excelsheet();
-            Msg.Load(filePath,SheetName);
+            Excelsheet excel = new Excelsheet();
+            excel.Load(filePath,SheetName);
 
             try
             {
@@ -235,22 +230,22 @@ namespace NorreRa.Localize
                     //Excelから定義した対象の国を入れた変数
                     Col3 = Col1 + "3";
                     //en-USが二つになった時は保険
-                    if (Msg.MultiLoad(Col2) == "en")
+                    if (excel.MultiLoad(Col2) == "en")
                     {
                         // Every en column passed updates this, so the last one before the scan
                         // stops becomes the fallback.
                         enInt = wordInt;
 
                     }
-                    if (Msg.MultiLoad(Col2) == this.propTwoLang)
+                    if (excel.MultiLoad(Col2) == this.propTwoLang)
                     {
                         // A column with a matching language and no country is taken at once, even
                         // when the requested country differs.
-                        if ((Msg.MultiLoad(Col3) == "") || (Msg.MultiLoad(Col3) == null))
+                        if ((excel.MultiLoad(Col3) == "") || (excel.MultiLoad(Col3) == null))
                         {
                             break;
                         }
-                        wordLang = Msg.MultiLoad(Col2) + "-" + Msg.MultiLoad(Col3);
+                        wordLang = excel.MultiLoad(Col2) + "-" + excel.MultiLoad(Col3);
                         // The language matches but the country does not, so scanning continues in
                         // search of an exact match.
                         if (wordLang == this.propLang)//Excelの列が対象言語にあっているか。
@@ -259,7 +254,7 @@ namespace NorreRa.Localize
                         }
                     }
                     //Excelに何もなかったら英文を入れて処理終了
-                    if (null == Msg.MultiLoad(Col2))
+                    if (null == excel.MultiLoad(Col2))
                     {
                         wordInt = enInt;
                         Col1 = wordInt.ToAlphabet();
@@ -277,17 +272,17 @@ namespace NorreRa.Localize
 
             try
             {
-                cell = "D" + jpNull.ToString();
-                addressID = Col1 + jpNull.ToString();
+                cell = "D" + row.ToString();
+                addressID = Col1 + row.ToString();
                 // JPLoad and MultiLoad read a cell the same way, so both branches fill msgKey
                 // identically.
-                if (Msg.MultiLoad(Col2) == "ja")//日本語の場所にD列から見て行って日本語が入っていたらその横の列を入れる。
+                if (excel.MultiLoad(Col2) == "ja")//日本語の場所にD列から見て行って日本語が入っていたらその横の列を入れる。
                 {
-                    jpNull = 5;//処理の共通として５列目を読み込む
+                    row = 5;//処理の共通として５行目を読み込む
                     while (true)
                     {
-                        cell = "D" + jpNull.ToString();
-                        getID = Msg.JPLoad(cell);
+                        cell = "D" + row.ToString();
+                        getID = excel.JPLoad(cell);
                         // Keys run down column D from row 5. The first missing or empty key ends
                         // the table, so rows after a gap are never read.
                         if ((null == getID) || ("" == getID))
@@ -295,33 +290,33 @@ namespace NorreRa.Localize
                             break;
                         }
 
-                        addressID = Col1 + jpNull.ToString();//共通言語
-                        getCon = Msg.JPLoad(addressID);
+                        addressID = Col1 + row.ToString();//共通言語
+                        getCon = excel.JPLoad(addressID);
                         //firstwordのIDとwordを結び付けた部分
                         msgKey[getID] = getCon;
 
-                        jpNull = jpNull + 1;
+                        row = row + 1;
                     }
                     ret = true;
                 }
                 else
                 {
-                    jpNull = 5;//処理の共通として５列目を読み込む
+                    row = 5;//処理の共通として５行目を読み込む
                     while (true)
                     {
-                        cell = "D" + jpNull.ToString();
-                        getID = Msg.MultiLoad(cell);
+                        cell = "D" + row.ToString();
+                        getID = excel.MultiLoad(cell);
                         if ((null == getID) || ("" == getID))
                         {
                             break;
                         }
 
-                        addressID = Col1 + jpNull.ToString();//共通言語
-                        getCon = Msg.MultiLoad(addressID);
+                        addressID = Col1 + row.ToString();//共通言語
+                        getCon = excel.MultiLoad(addressID);
                         //firstwordのIDとwordを結び付けた部分
                         msgKey[getID] = getCon;
 
-                        jpNull = jpNull + 1;
+                        row = row + 1;
                     }
                     ret = true;
                 }
@@ -333,7 +328,7 @@ namespace NorreRa.Localize
             finally
             {
                 // Closes the document on every path, after success or error.
-                Msg.ExcelClose();
+                excel.ExcelClose();
             }
 
             return ret;
@@ -627,7 +622,7 @@ namespace NorreRa.Localize
         /// <summary>Excelシートの記述するためのシート</summary>
         private String SheetName = "WebLiteral";
 
-        private AbStrLocalizer Path = new AbStrLocalizer();
+        private AbStrLocalizer pathLocalizer = new AbStrLocalizer();
         ///---------------------
         ///<summary>コンストラクタ</summary>
         ///---------------------
@@ -637,7 +632,7 @@ namespace NorreRa.Localize
             // against propLang and propTwoLang.
             getLang();
 
-            string folderpath = Path.getFilePath();
+            string folderpath = pathLocalizer.getFilePath();
             setLocalizeID(folderpath, SheetName);
         }
     }
@@ -650,7 +645,7 @@ namespace NorreRa.Localize
         /// <summary>Excelシートの記述するためのシート</summary>
         private string SheetName = "";
 
-        private AbStrLocalizer Path = new AbStrLocalizer();
+        private AbStrLocalizer pathLocalizer = new AbStrLocalizer();
         ///---------------------
         ///<summary>コンストラクタ</summary>
         ///---------------------
