@@ -137,7 +137,7 @@ namespace TelriVik.License
                 registerWzdCtrls(wzdCtrlSerialKey);
                 registerWzdCtrls(wzdCtrlProgress);
                 registerWzdCtrls(wzdCtrlAuthFinish);
-                registerWzdCtrls((AbWzdCtrl)OptionProxy);
+                registerWzdCtrls(OptionProxy);
                 registerWzdCtrls(wzdCtrlAgStart);
                 registerWzdCtrls(wzdCtrlAgSerialKey);
                 registerWzdCtrls(wzdCtrlAgProgress);

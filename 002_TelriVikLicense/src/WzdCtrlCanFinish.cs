@@ -136,7 +136,7 @@ namespace TelriVik.License
 
                 // The control built in createPanelPage is always a WzdPanelPageFinish, so this
                 // cast holds only if createPanelPage ran first and succeeded.
-                oWzdPanelPageFinish = (WzdPanelPageFinish)(object)this.objUserControl;
+                oWzdPanelPageFinish = (WzdPanelPageFinish)this.objUserControl;
                 // Any mode other than FINISH_MODE_ERROR shows the success message; only the error
                 // mode shows CAN_FinishErr1.
                 if (ActionInfoLicense.Instance.FinishPanelPageMode != ActionInfoLicense.FINISH_MODE_ERROR)

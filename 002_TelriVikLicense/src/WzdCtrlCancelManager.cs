@@ -74,7 +74,7 @@ namespace TelriVik.License
                 //前生成パネルページ番号をセット(スタート画面から)
                 OptionProxy.setPageNo(((int)panelPageNo.pnOptionProxy),((int)panelPageNo.pnStart));
                 //ウィザードコントローラの登録
-                registerWzdCtrls((AbWzdCtrl)OptionProxy);
+                registerWzdCtrls(OptionProxy);
 
                 //代理店モード＆認証
                 //スタートウィザードページ
