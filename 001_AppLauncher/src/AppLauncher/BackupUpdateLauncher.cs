@@ -29,11 +29,11 @@ namespace AppLauncher
 
         public BackupUpdateLauncher()
         {
-            this.title = (string)StringTable.GetText059();
+            this.title = StringTable.GetText059();
         }
         static BackupUpdateLauncher()
         {
-            BackupUpdateLauncher.searchPattern = (string)StringTable.GetText058();
+            BackupUpdateLauncher.searchPattern = StringTable.GetText058();
         }
 
         internal partial class Runner
@@ -43,77 +43,77 @@ namespace AppLauncher
             }
             internal static DateTime GetNow()
             { return System.DateTime.Now; }
-            internal static string ConcatPair(string x, string y)
-            { return x + y; }
+            internal static string ConcatPair(string first, string second)
+            { return first + second; }
             internal static string GetBackupProgramFolder()
             { return NorreRa.ComConst.AbComConst.BACKUP_PROGRAM_FOLDER; }
-            internal static string ConcatFour(string x, string y, string z, string b)
-            { return x + y + z + b; }
-            internal static object CreateFolder(string x)
-            { return System.IO.Directory.CreateDirectory(x); }
-            internal static string GetFileNameOf(string x)
-            { return System.IO.Path.GetFileName(x); }
-            internal static string ConcatThree(string x, string y, string z)
-            { return x + y + z; }
-            internal static void CopyFile(string x, string y)
-            { System.IO.File.Copy(x, y); }
-            internal static System.Windows.Forms.DialogResult ShowModeDialog(object x)
-            { return ((NorreRa.MiwsExcept.MiwsException)x).NtOutwithMode(); }
-            internal static string GetErrorMessage(object x)
-            { return ((Exception)x).Message; }
-            internal static void SetExceptionParam(object m, string x)
-            { ((NorreRa.MiwsExcept.MiwsException)m).SetParameter(x); }
-            internal static System.Windows.Forms.DialogResult ShowErrorDialog(object x)
-            { return ((NorreRa.MiwsExcept.MiwsException)x).NtErrOutWithDialog(); }
-            internal static void LogBackup(object m, int y, string x)
-            { ((NorreRa.MiwsExcept.MiwsException)m).NtLogOut(y, x); }
-            internal static string BuildCaption(string x, string y)
-            { return x + y; }
-            internal static void LogBackupException(object m, int num, string x)
-            { ((NorreRa.MiwsExcept.MiwsException)m).NtLogOut(num, x); }
-            internal static object GetEntryAssemblyRef()
+            internal static string ConcatFour(string first, string second, string third, string fourth)
+            { return first + second + third + fourth; }
+            internal static object CreateFolder(string path)
+            { return System.IO.Directory.CreateDirectory(path); }
+            internal static string GetFileNameOf(string path)
+            { return System.IO.Path.GetFileName(path); }
+            internal static string ConcatThree(string first, string second, string third)
+            { return first + second + third; }
+            internal static void CopyFile(string source, string destination)
+            { System.IO.File.Copy(source, destination); }
+            internal static System.Windows.Forms.DialogResult ShowModeDialog(NorreRa.MiwsExcept.MiwsException log)
+            { return log.NtOutwithMode(); }
+            internal static string GetErrorMessage(Exception error)
+            { return error.Message; }
+            internal static void SetExceptionParam(NorreRa.MiwsExcept.MiwsException log, string message)
+            { log.SetParameter(message); }
+            internal static System.Windows.Forms.DialogResult ShowErrorDialog(NorreRa.MiwsExcept.MiwsException log)
+            { return log.NtErrOutWithDialog(); }
+            internal static void LogBackup(NorreRa.MiwsExcept.MiwsException log, int level, string message)
+            { log.NtLogOut(level, message); }
+            internal static string BuildCaption(string title, string suffix)
+            { return title + suffix; }
+            internal static void LogBackupStart(NorreRa.MiwsExcept.MiwsException log, int level, string message)
+            { log.NtLogOut(level, message); }
+            internal static System.Reflection.Assembly GetEntryAssemblyRef()
             { return System.Reflection.Assembly.GetEntryAssembly(); }
-            internal static string GetAssemblyLocation(object x)
-            { return ((System.Reflection.Assembly)x).Location; }
+            internal static string GetAssemblyLocation(System.Reflection.Assembly assembly)
+            { return assembly.Location; }
             internal static string GetTempFolder()
             { return System.IO.Path.GetTempPath(); }
             internal static string GetUnzipTempFolder()
             { return NorreRa.ComConst.AbComConst.UNZIP_TEMP_FOLDER; }
-            internal static string JoinTempPath(string x, string y)
-            { return x + y; }
-            internal static string[] FindFiles(string x, string y, System.IO.SearchOption z)
-            { return System.IO.Directory.GetFiles(x, y, z); }
+            internal static string JoinTempPath(string folder, string subFolder)
+            { return folder + subFolder; }
+            internal static string[] FindFiles(string folder, string pattern, System.IO.SearchOption option)
+            { return System.IO.Directory.GetFiles(folder, pattern, option); }
             internal static int GetErrOutMode()
             { return NorreRa.MiwsExcept.MiwsException.OUT_MODE_ERROUT; }
-            internal static void SetExceptionModeParam(object m, int x, string y)
-            { ((NorreRa.MiwsExcept.MiwsException)m).SetParameter(x, y); }
+            internal static void SetExceptionModeParam(NorreRa.MiwsExcept.MiwsException log, int mode, string message)
+            { log.SetParameter(mode, message); }
             internal static string GetRipExeMode()
             { return NorreRa.ComConst.AbComConst.MODE_RIPEXE; }
-            internal static string JoinRegArgs(string x, string y)
-            { return x + y; }
-            internal static string FormatArg(string x, object y)
-            { return string.Format(x, y); }
-            internal static string ConcatAll(string[] x)
-            { return string.Concat(x); }
-            internal static System.Windows.Forms.DialogResult ShowExceptionModeDialog(object x)
-            { return ((NorreRa.MiwsExcept.MiwsException)x).NtOutwithMode(); }
-            internal static string GetExceptionMessage(object x)
-            { return ((Exception)x).Message; }
-            internal static void SetExceptionText(object m, string x)
-            { ((NorreRa.MiwsExcept.MiwsException)m).SetParameter(x); }
-            internal static System.Windows.Forms.DialogResult ShowErrorOutDialog(object x)
-            { return ((NorreRa.MiwsExcept.MiwsException)x).NtErrOutWithDialog(); }
-            internal static void LogBackupFinish(object m, int y, string x)
-            { ((NorreRa.MiwsExcept.MiwsException)m).NtLogOut(y, x); }
-            internal static bool FileExists(string x)
-            { return System.IO.File.Exists(x); }
-            internal static void DeleteFile(string x)
-            { System.IO.File.Delete(x); }
+            internal static string JoinRegArgs(string first, string second)
+            { return first + second; }
+            internal static string FormatArg(string format, object value)
+            { return string.Format(format, value); }
+            internal static string ConcatAll(string[] parts)
+            { return string.Concat(parts); }
+            internal static System.Windows.Forms.DialogResult ShowExceptionModeDialog(NorreRa.MiwsExcept.MiwsException log)
+            { return log.NtOutwithMode(); }
+            internal static string GetExceptionMessage(Exception error)
+            { return error.Message; }
+            internal static void SetExceptionText(NorreRa.MiwsExcept.MiwsException log, string message)
+            { log.SetParameter(message); }
+            internal static System.Windows.Forms.DialogResult ShowErrorOutDialog(NorreRa.MiwsExcept.MiwsException log)
+            { return log.NtErrOutWithDialog(); }
+            internal static void LogBackupFinish(NorreRa.MiwsExcept.MiwsException log, int level, string message)
+            { log.NtLogOut(level, message); }
+            internal static bool FileExists(string path)
+            { return System.IO.File.Exists(path); }
+            internal static void DeleteFile(string path)
+            { System.IO.File.Delete(path); }
             /// <summary>
             /// Runs the first unpacked file matching the pattern, passing this program's own path
             /// so the updater can act on it.
             /// </summary>
-            internal static bool RunBackupUpdate(object x)
+            internal static bool RunBackupUpdate(BackupUpdateLauncher launcher)
             {
                 string DLEXE;
                 string DLdstFileName;
@@ -129,20 +129,19 @@ namespace AppLauncher
 
                 NorreRa.MiwsExcept.MiwsException mwe =
                  new NorreRa.MiwsExcept.MiwsException(
-                  BuildCaption(((BackupUpdateLauncher)x).title, (string)StringTable.у()));
+                  BuildCaption(launcher.title, StringTable.у()));
 
                 try
                 {
 
-                    LogBackupException((object)mwe, 1, (string)StringTable.GetText002());
+                    LogBackupStart(mwe, 1, StringTable.GetText002());
                     System.Reflection.Assembly assemThis =
-                     (System.Reflection.Assembly)
                      GetEntryAssemblyRef();
 
                     // The entry assembly's location is this running executable, passed on as the
                     // path argument.
                     DLdstFileName =
-                     GetAssemblyLocation((object)assemThis);
+                     GetAssemblyLocation(assemThis);
 
                     DLsrcTempPath =
                      JoinTempPath(
@@ -153,16 +152,16 @@ namespace AppLauncher
                     string[] files =
                      FindFiles(
                       DLsrcTempPath,
-                      (string)BackupUpdateLauncher.searchPattern,
+                      BackupUpdateLauncher.searchPattern,
                       System.IO.SearchOption.AllDirectories);
 
                     // With no match, an error-output exception is thrown and lands in the first
                     // catch, which shows its message.
                     if (files.Length <= 0)
                     {
-                        SetExceptionModeParam((object)mwe,
+                        SetExceptionModeParam(mwe,
                                GetErrOutMode(),
-                               (string)StringTable.GetText060());
+                               StringTable.GetText060());
 
                         throw mwe;
                     }
@@ -190,12 +189,12 @@ namespace AppLauncher
 
                     DLKeyWord =
                      AppSettings.Instance.getArgKeyWord(
-                      (string)StringTable.GetText061());
+                      StringTable.GetText061());
 
                     args =
                      FormatArg(
                       AppSettings.ARG_THISPATH_ARG,
-                      (object)DLdstFileName);
+                      DLdstFileName);
 
                     // Concatenated with no separators, so each setting string must carry its own
                     // spacing; the hide argument always comes last.
@@ -213,7 +212,7 @@ namespace AppLauncher
                       }
                      );
 
-                    val = ((AbAppExecute)x).RunProcess(
+                    val = launcher.RunProcess(
                  DLEXE,
                  args,
                  null,
@@ -223,17 +222,17 @@ namespace AppLauncher
                 }
                 catch (NorreRa.MiwsExcept.MiwsException mwe1)
                 {
-                    ShowExceptionModeDialog((object)mwe1);
+                    ShowExceptionModeDialog(mwe1);
                 }
                 catch (Exception ex)
                 {
-                    SetExceptionText((object)mwe, GetExceptionMessage((object)ex));
-                    ShowErrorOutDialog((object)mwe);
+                    SetExceptionText(mwe, GetExceptionMessage(ex));
+                    ShowErrorOutDialog(mwe);
                 }
                 finally
                 {
                     // Logged on every path, including when no updater was found.
-                    LogBackupFinish((object)mwe, 1, (string)StringTable.GetText003());
+                    LogBackupFinish(mwe, 1, StringTable.GetText003());
                 }
 
                 if (val != 1)
@@ -245,7 +244,7 @@ namespace AppLauncher
             /// <summary>
             /// Does nothing when the package is already gone, so running it twice is harmless.
             /// </summary>
-            internal static void CleanupDownloadedProgram(object x)
+            internal static void CleanupDownloadedProgram(BackupUpdateLauncher launcher)
             {
                 if (FileExists(AppSettings.Instance.DLProgramPath))
                 {

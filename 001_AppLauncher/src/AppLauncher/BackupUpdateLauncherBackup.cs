@@ -10,7 +10,7 @@ namespace AppLauncher
             /// Copies the downloaded package into the program backup folder under the client
             /// folder, named by the time of the copy, before the updater runs.
             /// </summary>
-            internal static bool PrepareBackup(object x)
+            internal static bool PrepareBackup(BackupUpdateLauncher launcher)
             {
                 string backupFolder;
                 string backupFile;
@@ -18,11 +18,11 @@ namespace AppLauncher
 
                 NorreRa.MiwsExcept.MiwsException mwe =
                  new NorreRa.MiwsExcept.MiwsException(
-                  BuildCaption(((BackupUpdateLauncher)x).title, (string)StringTable.у()));
+                  BuildCaption(launcher.title, StringTable.у()));
 
                 try
                 {
-                    LogBackup((object)mwe, 1, (string)StringTable.GetText002());
+                    LogBackup(mwe, 1, StringTable.GetText002());
 
                     backupFolder =
                      ConcatThree(
@@ -47,16 +47,16 @@ namespace AppLauncher
                 }
                 catch (NorreRa.MiwsExcept.MiwsException mwe1)
                 {
-                    ShowModeDialog((object)mwe1);
+                    ShowModeDialog(mwe1);
                 }
                 catch (Exception ex)
                 {
-                    SetExceptionParam((object)mwe, GetErrorMessage((object)ex));
-                    ShowErrorDialog((object)mwe);
+                    SetExceptionParam(mwe, GetErrorMessage(ex));
+                    ShowErrorDialog(mwe);
                 }
                 finally
                 {
-                    LogBackup((object)mwe, 1, (string)StringTable.GetText003());
+                    LogBackup(mwe, 1, StringTable.GetText003());
                 }
 
                 return ret;

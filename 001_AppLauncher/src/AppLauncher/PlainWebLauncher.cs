@@ -21,11 +21,11 @@ namespace AppLauncher
         }
         public PlainWebLauncher()
         {
-            this.title = (string)StringTable.GetText063();
+            this.title = StringTable.GetText063();
         }
         static PlainWebLauncher()
         {
-            PlainWebLauncher.exeFileName = (string)StringTable.GetText062();
+            PlainWebLauncher.exeFileName = StringTable.GetText062();
         }
 
         internal class Runner
@@ -33,40 +33,40 @@ namespace AppLauncher
             public Runner()
             {
             }
-            internal static string BuildCaption(string x, string y)
-            { return x + y; }
-            internal static void LogStart(object x, int y, string z)
-            { ((NorreRa.MiwsExcept.MiwsException)x).NtLogOut(y, z); }
-            internal static string BuildClientPath(string x, string y, string z)
-            { return x + y + z; }
-            internal static object GetInitData()
+            internal static string BuildCaption(string title, string suffix)
+            { return title + suffix; }
+            internal static void LogStart(NorreRa.MiwsExcept.MiwsException log, int level, string message)
+            { log.NtLogOut(level, message); }
+            internal static string BuildClientPath(string folder, string subPath, string fileName)
+            { return folder + subPath + fileName; }
+            internal static NorreRa.Initialize.InitData GetInitData()
             { return NorreRa.Initialize.InitData.Instance; }
-            internal static string GetRegRipArg(object x)
-            { return ((NorreRa.Initialize.InitData)x).ArgRegRLP; }
-            internal static string FormatRipArg(string x, object y)
-            { return string.Format(x, y); }
-            internal static object GetInitDataForWeb()
+            internal static string GetRegRipArg(NorreRa.Initialize.InitData initData)
+            { return initData.ArgRegRLP; }
+            internal static string FormatRipArg(string format, object value)
+            { return string.Format(format, value); }
+            internal static NorreRa.Initialize.InitData GetInitDataForWeb()
             { return NorreRa.Initialize.InitData.Instance; }
-            internal static string GetRegWebArg(object x)
-            { return ((NorreRa.Initialize.InitData)x).ArgRegWeb; }
-            internal static string FormatWebArg(string x, object y)
-            { return string.Format(x, y); }
-            internal static string ConcatPair(string x, string y)
-            { return x + y; }
-            internal static System.Windows.Forms.DialogResult ShowModeDialog(object x)
-            { return ((NorreRa.MiwsExcept.MiwsException)x).NtOutwithMode(); }
-            internal static string GetErrorMessage(object x)
-            { return ((Exception)x).Message; }
-            internal static void SetExceptionParam(object x, string y)
-            { ((NorreRa.MiwsExcept.MiwsException)x).SetParameter(y); }
-            internal static System.Windows.Forms.DialogResult ShowErrorDialog(object x)
-            { return ((NorreRa.MiwsExcept.MiwsException)x).NtErrOutWithDialog(); }
-            internal static void LogException(object x, int y, string z)
-            { ((NorreRa.MiwsExcept.MiwsException)x).NtLogOut(y, z); }
+            internal static string GetRegWebArg(NorreRa.Initialize.InitData initData)
+            { return initData.ArgRegWeb; }
+            internal static string FormatWebArg(string format, object value)
+            { return string.Format(format, value); }
+            internal static string ConcatPair(string first, string second)
+            { return first + second; }
+            internal static System.Windows.Forms.DialogResult ShowModeDialog(NorreRa.MiwsExcept.MiwsException log)
+            { return log.NtOutwithMode(); }
+            internal static string GetErrorMessage(Exception error)
+            { return error.Message; }
+            internal static void SetExceptionParam(NorreRa.MiwsExcept.MiwsException log, string message)
+            { log.SetParameter(message); }
+            internal static System.Windows.Forms.DialogResult ShowErrorDialog(NorreRa.MiwsExcept.MiwsException log)
+            { return log.NtErrOutWithDialog(); }
+            internal static void LogEnd(NorreRa.MiwsExcept.MiwsException log, int level, string message)
+            { log.NtLogOut(level, message); }
             /// <summary>
             /// Failures are shown and swallowed; the caller gets true only when the run reports 1.
             /// </summary>
-            internal static bool RunPlainRegistration(object x)
+            internal static bool RunPlainRegistration(PlainWebLauncher launcher)
             {
                 string app;
                 string arg;
@@ -75,36 +75,36 @@ namespace AppLauncher
                 // Built before the try so the finally block can log the finish.
                 NorreRa.MiwsExcept.MiwsException mwe =
                  new NorreRa.MiwsExcept.MiwsException(
-                  BuildCaption(((PlainWebLauncher)x).title, (string)StringTable.у()));
+                  BuildCaption(launcher.title, StringTable.у()));
                 try
                 {
                     try
                     {
-                        LogStart((object)mwe, 1, (string)StringTable.GetText002());
+                        LogStart(mwe, 1, StringTable.GetText002());
 
                         // Plain concatenation, so the pieces must already contain their path
                         // separators.
                         app = BuildClientPath(
                          AppSettings.Instance.ZenravikClientPath
-                         , (string)StringTable.GetText011()
-                         , (string)PlainWebLauncher.exeFileName);
+                         , StringTable.GetText011()
+                         , PlainWebLauncher.exeFileName);
 
                         // The two formatted pieces are joined with no spacing added.
                         arg = ConcatPair(
                          FormatRipArg(
                           AppSettings.ARG_REG_RIP
-                          , (object)GetRegRipArg(
+                          , GetRegRipArg(
                            GetInitData()
                            ))
                          , FormatWebArg(
                           AppSettings.ARG_REG_WEB
-                          , (object)GetRegWebArg(
+                          , GetRegWebArg(
                            GetInitDataForWeb()
                           )
                         ));
 
 
-                        val = ((AbAppExecute)x).RunProcess(
+                        val = launcher.RunProcess(
                                     app
                                     , arg
                                     , null
@@ -113,20 +113,20 @@ namespace AppLauncher
                     }
                     catch (NorreRa.MiwsExcept.MiwsException mwe1)
                     {
-                        ShowModeDialog((object)mwe1);
+                        ShowModeDialog(mwe1);
                     }
                     catch (Exception ex)
                     {
                         // Other exceptions are reported under this launcher's caption with the
                         // original message.
-                        SetExceptionParam((object)mwe, GetErrorMessage((object)ex));
-                        ShowErrorDialog((object)mwe);
+                        SetExceptionParam(mwe, GetErrorMessage(ex));
+                        ShowErrorDialog(mwe);
                     }
                 }
                 finally
                 {
                     // Always logs the finish, on success or failure.
-                    LogException((object)mwe, 1, (string)StringTable.GetText003());
+                    LogEnd(mwe, 1, StringTable.GetText003());
                 }
 
                 if (val != 1)

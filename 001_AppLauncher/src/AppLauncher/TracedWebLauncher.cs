@@ -23,11 +23,11 @@ namespace AppLauncher
         }
         public TracedWebLauncher()
         {
-            this.title = (string)StringTable.GetText067();
+            this.title = StringTable.GetText067();
         }
         static TracedWebLauncher()
         {
-            TracedWebLauncher.exeFileName = (string)StringTable.GetText066();
+            TracedWebLauncher.exeFileName = StringTable.GetText066();
         }
 
         internal class Runner
@@ -35,50 +35,50 @@ namespace AppLauncher
             public Runner()
             {
             }
-            internal static string BuildCaption(string x, string y)
-            { return x + y; }
-            internal static void LogStart(object x, int y, string z)
-            { ((NorreRa.MiwsExcept.MiwsException)x).NtLogOut(y, z); }
-            internal static string BuildClientPath(string x, string y, string z)
-            { return x + y + z; }
-            internal static void TracePath(string x)
-            { System.Diagnostics.Trace.WriteLine(x); }
-            internal static object GetInitData()
+            internal static string BuildCaption(string title, string suffix)
+            { return title + suffix; }
+            internal static void LogStart(NorreRa.MiwsExcept.MiwsException log, int level, string message)
+            { log.NtLogOut(level, message); }
+            internal static string BuildClientPath(string folder, string subPath, string fileName)
+            { return folder + subPath + fileName; }
+            internal static void TracePath(string path)
+            { System.Diagnostics.Trace.WriteLine(path); }
+            internal static NorreRa.Initialize.InitData GetInitData()
             { return NorreRa.Initialize.InitData.Instance; }
-            internal static string GetRegRipArg(object x)
-            { return ((NorreRa.Initialize.InitData)x).ArgRegRLP; }
-            internal static string FormatRipArg(string x, object y)
-            { return string.Format(x, y); }
-            internal static object GetInitDataForWeb()
+            internal static string GetRegRipArg(NorreRa.Initialize.InitData initData)
+            { return initData.ArgRegRLP; }
+            internal static string FormatRipArg(string format, object value)
+            { return string.Format(format, value); }
+            internal static NorreRa.Initialize.InitData GetInitDataForWeb()
             { return NorreRa.Initialize.InitData.Instance; }
-            internal static string GetRegWebArg(object x)
-            { return ((NorreRa.Initialize.InitData)x).ArgRegWeb; }
-            internal static string FormatWebArg(string x, object y)
-            { return string.Format(x, y); }
-            internal static object GetInitDataForMode()
+            internal static string GetRegWebArg(NorreRa.Initialize.InitData initData)
+            { return initData.ArgRegWeb; }
+            internal static string FormatWebArg(string format, object value)
+            { return string.Format(format, value); }
+            internal static NorreRa.Initialize.InitData GetInitDataForMode()
             { return NorreRa.Initialize.InitData.Instance; }
-            internal static string GetMiwsModeArg(object x)
-            { return ((NorreRa.Initialize.InitData)x).ModeMiws; }
-            internal static string FormatModeArg(string x, object y)
-            { return string.Format(x, y); }
-            internal static string JoinArgs(string x, string y, string z)
-            { return x + y + z; }
-            internal static void WriteTraceLine(string x)
-            { System.Diagnostics.Trace.WriteLine(x); }
-            internal static System.Windows.Forms.DialogResult ShowModeDialog(object x)
-            { return ((NorreRa.MiwsExcept.MiwsException)x).NtOutwithMode(); }
-            internal static string GetErrorMessage(object x)
-            { return ((Exception)x).Message; }
-            internal static void SetExceptionParam(object x, string y)
-            { ((NorreRa.MiwsExcept.MiwsException)x).SetParameter(y); }
-            internal static System.Windows.Forms.DialogResult ShowErrorDialog(object x)
-            { return ((NorreRa.MiwsExcept.MiwsException)x).NtErrOutWithDialog(); }
-            internal static void LogException(object x, int y, string z)
-            { ((NorreRa.MiwsExcept.MiwsException)x).NtLogOut(y, z); }
+            internal static string GetMiwsModeArg(NorreRa.Initialize.InitData initData)
+            { return initData.ModeMiws; }
+            internal static string FormatModeArg(string format, object value)
+            { return string.Format(format, value); }
+            internal static string JoinArgs(string first, string second, string third)
+            { return first + second + third; }
+            internal static void WriteTraceLine(string line)
+            { System.Diagnostics.Trace.WriteLine(line); }
+            internal static System.Windows.Forms.DialogResult ShowModeDialog(NorreRa.MiwsExcept.MiwsException log)
+            { return log.NtOutwithMode(); }
+            internal static string GetErrorMessage(Exception error)
+            { return error.Message; }
+            internal static void SetExceptionParam(NorreRa.MiwsExcept.MiwsException log, string message)
+            { log.SetParameter(message); }
+            internal static System.Windows.Forms.DialogResult ShowErrorDialog(NorreRa.MiwsExcept.MiwsException log)
+            { return log.NtErrOutWithDialog(); }
+            internal static void LogEnd(NorreRa.MiwsExcept.MiwsException log, int level, string message)
+            { log.NtLogOut(level, message); }
             /// <summary>
             /// Failures are shown and swallowed here, so the caller sees only true or false.
             /// </summary>
-            internal static bool RunTracedRegistration(object x)
+            internal static bool RunTracedRegistration(TracedWebLauncher launcher)
             {
                 string app;
                 string arg;
@@ -88,17 +88,17 @@ namespace AppLauncher
                 // fails.
                 NorreRa.MiwsExcept.MiwsException mwe =
                  new NorreRa.MiwsExcept.MiwsException(
-                  BuildCaption(((TracedWebLauncher)x).title, (string)StringTable.у()));
+                  BuildCaption(launcher.title, StringTable.у()));
                 try
                 {
                     try
                     {
-                        LogStart((object)mwe, 1, (string)StringTable.GetText002());
+                        LogStart(mwe, 1, StringTable.GetText002());
 
                         app = BuildClientPath(
                          AppSettings.Instance.ZenravikClientPath
-                         , (string)StringTable.GetText011()
-                         , (string)TracedWebLauncher.exeFileName);
+                         , StringTable.GetText011()
+                         , TracedWebLauncher.exeFileName);
                         // Output appears only because this file defines the trace symbol; without
                         // it the trace calls would not be compiled.
                         TracePath(app);
@@ -108,17 +108,17 @@ namespace AppLauncher
                         arg = JoinArgs(
                          FormatRipArg(
                           AppSettings.ARG_REG_RIP
-                          , (object)GetRegRipArg(
+                          , GetRegRipArg(
                            GetInitData()
                            ))
                          , FormatWebArg(
                           AppSettings.ARG_REG_WEB
-                          , (object)GetRegWebArg(
+                          , GetRegWebArg(
                            GetInitDataForWeb()
                           ))
                          , FormatModeArg(
                           AppSettings.ARG_MIWS_MODE
-                          , (object)GetMiwsModeArg(
+                          , GetMiwsModeArg(
                            GetInitDataForMode()
                           )
                         ));
@@ -126,7 +126,7 @@ namespace AppLauncher
                         // process fails to start.
                         WriteTraceLine(arg);
 
-                        val = ((AbAppExecute)x).RunProcess(
+                        val = launcher.RunProcess(
                          app
                          , arg
                          , null
@@ -135,20 +135,20 @@ namespace AppLauncher
                     }
                     catch (NorreRa.MiwsExcept.MiwsException mwe1)
                     {
-                        ShowModeDialog((object)mwe1);
+                        ShowModeDialog(mwe1);
                     }
                     catch (Exception ex)
                     {
                         // Other exceptions are reported under this launcher's caption with the
                         // original message as parameter.
-                        SetExceptionParam((object)mwe, GetErrorMessage((object)ex));
-                        ShowErrorDialog((object)mwe);
+                        SetExceptionParam(mwe, GetErrorMessage(ex));
+                        ShowErrorDialog(mwe);
                     }
                 }
                 finally
                 {
                     // Always logs the finish, whether the run succeeded or threw.
-                    LogException((object)mwe, 1, (string)StringTable.GetText003());
+                    LogEnd(mwe, 1, StringTable.GetText003());
                 }
 
                 if (val != 1)

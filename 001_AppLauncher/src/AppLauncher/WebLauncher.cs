@@ -23,11 +23,11 @@ namespace AppLauncher
         }
         public WebLauncher()
         {
-            this.title = (string)StringTable.GetText068();
+            this.title = StringTable.GetText068();
         }
         static WebLauncher()
         {
-            WebLauncher.exeFileName = (string)StringTable.GetText031();
+            WebLauncher.exeFileName = StringTable.GetText031();
         }
 
         internal class Runner
@@ -35,47 +35,47 @@ namespace AppLauncher
             public Runner()
             {
             }
-            internal static string BuildCaption(string x, string y)
-            { return x + y; }
-            internal static void LogStart(object x, int y, string z)
-            { ((NorreRa.MiwsExcept.MiwsException)x).NtLogOut(y, z); }
-            internal static string BuildClientPath(string x, string y, string z)
-            { return x + y + z; }
-            internal static object GetInitData()
+            internal static string BuildCaption(string title, string suffix)
+            { return title + suffix; }
+            internal static void LogStart(NorreRa.MiwsExcept.MiwsException log, int level, string message)
+            { log.NtLogOut(level, message); }
+            internal static string BuildClientPath(string folder, string subPath, string fileName)
+            { return folder + subPath + fileName; }
+            internal static NorreRa.Initialize.InitData GetInitData()
             { return NorreRa.Initialize.InitData.Instance; }
-            internal static string GetRegRipArg(object x)
-            { return ((NorreRa.Initialize.InitData)x).ArgRegRLP; }
-            internal static string FormatRipArg(string x, object y)
-            { return string.Format(x, y); }
-            internal static object GetInitDataForWeb()
+            internal static string GetRegRipArg(NorreRa.Initialize.InitData initData)
+            { return initData.ArgRegRLP; }
+            internal static string FormatRipArg(string format, object value)
+            { return string.Format(format, value); }
+            internal static NorreRa.Initialize.InitData GetInitDataForWeb()
             { return NorreRa.Initialize.InitData.Instance; }
-            internal static string GetRegWebArg(object x)
-            { return ((NorreRa.Initialize.InitData)x).ArgRegWeb; }
-            internal static string FormatWebArg(string x, object y)
-            { return string.Format(x, y); }
-            internal static object GetInitDataForMode()
+            internal static string GetRegWebArg(NorreRa.Initialize.InitData initData)
+            { return initData.ArgRegWeb; }
+            internal static string FormatWebArg(string format, object value)
+            { return string.Format(format, value); }
+            internal static NorreRa.Initialize.InitData GetInitDataForMode()
             { return NorreRa.Initialize.InitData.Instance; }
-            internal static string GetMiwsModeArg(object x)
-            { return ((NorreRa.Initialize.InitData)x).ModeMiws; }
-            internal static string FormatModeArg(string x, object y)
-            { return string.Format(x, y); }
-            internal static string JoinArgs(string x, string y, string z)
-            { return x + y + z; }
-            internal static System.Windows.Forms.DialogResult ShowModeDialog(object x)
-            { return ((NorreRa.MiwsExcept.MiwsException)x).NtOutwithMode(); }
-            internal static string GetErrorMessage(object x)
-            { return ((Exception)x).Message; }
-            internal static void SetExceptionParam(object x, string y)
-            { ((NorreRa.MiwsExcept.MiwsException)x).SetParameter(y); }
-            internal static System.Windows.Forms.DialogResult ShowErrorDialog(object x)
-            { return ((NorreRa.MiwsExcept.MiwsException)x).NtErrOutWithDialog(); }
-            internal static void LogException(object x, int y, string z)
-            { ((NorreRa.MiwsExcept.MiwsException)x).NtLogOut(y, z); }
+            internal static string GetMiwsModeArg(NorreRa.Initialize.InitData initData)
+            { return initData.ModeMiws; }
+            internal static string FormatModeArg(string format, object value)
+            { return string.Format(format, value); }
+            internal static string JoinArgs(string first, string second, string third)
+            { return first + second + third; }
+            internal static System.Windows.Forms.DialogResult ShowModeDialog(NorreRa.MiwsExcept.MiwsException log)
+            { return log.NtOutwithMode(); }
+            internal static string GetErrorMessage(Exception error)
+            { return error.Message; }
+            internal static void SetExceptionParam(NorreRa.MiwsExcept.MiwsException log, string message)
+            { log.SetParameter(message); }
+            internal static System.Windows.Forms.DialogResult ShowErrorDialog(NorreRa.MiwsExcept.MiwsException log)
+            { return log.NtErrOutWithDialog(); }
+            internal static void LogEnd(NorreRa.MiwsExcept.MiwsException log, int level, string message)
+            { log.NtLogOut(level, message); }
             /// <summary>
             /// Every failure is shown to the user and swallowed here, so the caller only ever sees
             /// false, never an exception.
             /// </summary>
-            internal static bool RunRegistration(object x)
+            internal static bool RunRegistration(WebLauncher launcher)
             {
                 string app;
                 string arg;
@@ -86,41 +86,41 @@ namespace AppLauncher
                 // entry through it.
                 NorreRa.MiwsExcept.MiwsException mwe =
                  new NorreRa.MiwsExcept.MiwsException(
-                  BuildCaption(((WebLauncher)x).title, (string)StringTable.у()));
+                  BuildCaption(launcher.title, StringTable.у()));
                 try
                 {
                     try
                     {
-                        LogStart((object)mwe, 1, (string)StringTable.GetText002());
+                        LogStart(mwe, 1, StringTable.GetText002());
 
                         // Plain concatenation with no separator logic, so the settings path and
                         // the middle text must supply any path separators themselves.
                         app = BuildClientPath(
                          AppSettings.Instance.ZenravikClientPath
-                         , (string)StringTable.GetText011()
-                         , (string)WebLauncher.exeFileName);
+                         , StringTable.GetText011()
+                         , WebLauncher.exeFileName);
 
                         // The three formatted pieces are joined with no spaces in between, so each
                         // format string must carry its own leading or trailing spacing.
                         arg = JoinArgs(
                          FormatRipArg(
                           AppSettings.ARG_REG_RIP
-                          , (object)GetRegRipArg(
+                          , GetRegRipArg(
                            GetInitData()
                            ))
                          , FormatWebArg(
                           AppSettings.ARG_REG_WEB
-                          , (object)GetRegWebArg(
+                          , GetRegWebArg(
                            GetInitDataForWeb()
                           ))
                          , FormatModeArg(
                           AppSettings.ARG_MIWS_MODE
-                          , (object)GetMiwsModeArg(
+                          , GetMiwsModeArg(
                            GetInitDataForMode()
                           )
                         ));
 
-                        val = ((AbAppExecute)x).RunProcess(
+                        val = launcher.RunProcess(
                          app
                          , arg
                          , null
@@ -129,21 +129,21 @@ namespace AppLauncher
                     }
                     catch (NorreRa.MiwsExcept.MiwsException mwe1)
                     {
-                        ShowModeDialog((object)mwe1);
+                        ShowModeDialog(mwe1);
                     }
                     catch (Exception ex)
                     {
                         // Any other exception has its message copied into the prepared exception,
                         // so the dialog uses this launcher's caption.
-                        SetExceptionParam((object)mwe, GetErrorMessage((object)ex));
-                        ShowErrorDialog((object)mwe);
+                        SetExceptionParam(mwe, GetErrorMessage(ex));
+                        ShowErrorDialog(mwe);
                     }
                 }
                 finally
                 {
                     // Runs on success and on every failure, so the closing log line always follows
                     // the starting one.
-                    LogException((object)mwe, 1, (string)StringTable.GetText003());
+                    LogEnd(mwe, 1, StringTable.GetText003());
                 }
 
                 if (val != 1)
