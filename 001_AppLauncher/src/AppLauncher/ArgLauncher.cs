@@ -25,7 +25,7 @@ namespace AppLauncher
 	/// </summary>
 	class ArgLauncher :AbAppExecute 
 	{
-		string box;
+		string moduleName;
 		/// <summary>
 		/// Static, so the file name is read once for every instance in the static constructor.
 		/// </summary>
@@ -34,7 +34,7 @@ namespace AppLauncher
 		public override bool processStart()
 		{
 			int l_flgret = 0;
-			MiwsException afInitEx = new MiwsException(box + Msg.NTLOG_MSGSTR0020_STAR);
+			MiwsException afInitEx = new MiwsException(moduleName + Msg.NTLOG_MSGSTR0020_STAR);
             try
             {
                 afInitEx.NtLogOut(1, Msg.NTLOG_MSGSTR0011);
@@ -90,7 +90,7 @@ namespace AppLauncher
 
 		public ArgLauncher()
 		{
-			box = "NtUsersLauncher::";
+			moduleName = "NtUsersLauncher::";
 		}
 
 		static ArgLauncher()

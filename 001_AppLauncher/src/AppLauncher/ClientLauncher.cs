@@ -18,12 +18,12 @@ namespace AppLauncher
 		/// <summary>
 		/// Prefix put in front of every log and error message from this class.
 		/// </summary>
-		string box;
+		string moduleName;
 		bool checkLicense;
 
 		public ClientLauncher()
 		{
-			box = Msg.NTLOG_STR0030;
+			moduleName = Msg.NTLOG_STR0030;
 			this.checkLicense = true;
 		}
 
@@ -33,7 +33,7 @@ namespace AppLauncher
 
 			// Made before the try so the catch blocks can report through it and the finally block
 			// can always write the closing log line.
-			MiwsException afInitEx = new MiwsException(box + Msg.NTLOG_STR0000_INIT);
+			MiwsException afInitEx = new MiwsException(moduleName + Msg.NTLOG_STR0000_INIT);
             try
             {
                 afInitEx.NtLogOut(1, Msg.NTLOG_MSGSTR0011);
@@ -78,7 +78,7 @@ namespace AppLauncher
 		public override bool processStart()
 		{
 			int l_flgret = 0;
-			MiwsException afInitEx = new MiwsException(box + Msg.NTLOG_MSGSTR0020_STAR);
+			MiwsException afInitEx = new MiwsException(moduleName + Msg.NTLOG_MSGSTR0020_STAR);
             try
             {
                 afInitEx.NtLogOut(1, Msg.NTLOG_MSGSTR0011);
@@ -117,7 +117,7 @@ namespace AppLauncher
                 String sMainAppli = AppSettings.Instance.RipPath + StringTable.GetText038();
                 String sExpFolder = AppSettings.Instance.RipPath;
 
-                String strArgs = be() + StringTable.GetText039() + InitData.Instance.ModeAdvance;
+                String strArgs = CreateExeCheckArg() + StringTable.GetText039() + InitData.Instance.ModeAdvance;
 
 				l_flgret = this.RunProcess(sMainAppli, strArgs, sExpFolder, false, true);
 			}

@@ -12,7 +12,7 @@ namespace AppLauncher
 		/// 起動確認（EXE_CHECK）の引数を作る：乱数をレジストリに記録し、その冪剰余を引数で渡す
 		/// </summary>
 		/// <returns>起動確認の引数</returns>
-		private string be()
+		private string CreateExeCheckArg()
 		{
 			// The started program compares the value passed with the one stored, through the
 			// same power.

@@ -26,8 +26,8 @@ namespace AppLauncher
 		[STAThread]
 		static void Main(String[] args)
 		{
-			AppInitializer appliRental = null;
-			ConsoleSetting nts = null;
+			AppInitializer appInitializer = null;
+			ConsoleSetting consoleSetting = null;
             AbAppExecute oApplication = null;
 
 			MiwsException afInitEx = new MiwsException(MethodInfo.GetCurrentMethod().DeclaringType.Name + "." +
@@ -36,27 +36,27 @@ namespace AppLauncher
                 /////////////////////////////////////////////////////
                 // Consoleに表示するためのログを設定 
                 /////////////////////////////////////////////////////
-                nts = new ConsoleSetting();
+                consoleSetting = new ConsoleSetting();
                 // Console logging is set up first so every later step can write logs. Its failure
                 // throws a plain Exception, which the catch shows in a MessageBox.
-                if (!nts.SetLogFile(AbComConst.NT_LOG_ST_LANC))
+                if (!consoleSetting.SetLogFile(AbComConst.NT_LOG_ST_LANC))
                 {
                     String strdata = String.Format(PropLocalize.propMessage.getString(StringTable.GetText019()), StringTable.GetText020());
                     throw (new Exception(strdata));
                 }
 
                 /// Appli初期設定    
-                appliRental = new AppInitializer();
-                appliRental.setModuleName();
+                appInitializer = new AppInitializer();
+                appInitializer.setModuleName();
 
                 // Registered before argument parsing so that parsing can already log through this
                 // instance.
-                InitData.Instance.LogOutInstance = appliRental;
+                InitData.Instance.LogOutInstance = appInitializer;
 
                 // From here on the steps run in a fixed order: arguments, client app, resources,
                 // registry, install folders. Each failure throws with its own message, so the
                 // steps after it never run.
-                if (!appliRental.ArgNativeInitilize(AbComConst.NT_LOG_ST_LANC, args))
+                if (!appInitializer.ArgNativeInitilize(AbComConst.NT_LOG_ST_LANC, args))
                 {
                     String strdata = String.Format(PropLocalize.propMessage.getString(StringTable.GetText019()), StringTable.GetText021());
                     throw (new Exception(strdata));
@@ -66,14 +66,14 @@ namespace AppLauncher
                 afInitEx.NtLogOut(1, Msg.NTLOG_STR0001_INITCOMPLATE);
 
                 /// アプリケーション実行前の初期化 
-                if (!appliRental.InitilizeClientApp())
+                if (!appInitializer.InitilizeClientApp())
                 {
                     String strdata = String.Format(PropLocalize.propMessage.getString(StringTable.GetText019()), StringTable.GetText023());
                     afInitEx.SetParameter(MiwsException.OUT_MODE_ERRDIALG, strdata);
                     throw afInitEx;
                 }
 
-                if (!appliRental.ResourceInitiallize())
+                if (!appInitializer.ResourceInitiallize())
                 {
                     String strdata = String.Format(PropLocalize.propMessage.getString(StringTable.GetText019()), StringTable.GetText024());
                     afInitEx.SetParameter(MiwsException.OUT_MODE_ERRDIALG, strdata);
@@ -81,14 +81,14 @@ namespace AppLauncher
                 }
 
                 /// レジストリーの初期化
-                if (!appliRental.RegistryInitialize())
+                if (!appInitializer.RegistryInitialize())
                 {
                     String strdata = String.Format(PropLocalize.propMessage.getString(StringTable.GetText019()), StringTable.GetText025());
                     afInitEx.SetParameter(MiwsException.OUT_MODE_ERRDIALG, strdata);
                     throw afInitEx;
                 }
 
-                if (!appliRental.setupInstallFolderPath())
+                if (!appInitializer.setupInstallFolderPath())
                 {
                     String strdata = String.Format(PropLocalize.propMessage.getString(StringTable.GetText019()), StringTable.GetText026());
                     afInitEx.SetParameter(MiwsException.OUT_MODE_ERRDIALG, strdata);
@@ -96,9 +96,9 @@ namespace AppLauncher
                 }
 
                 /// アプリケーション毎の処理の決定
-                AppModeFactory bca = new AppModeFactory();
+                AppModeFactory appModeFactory = new AppModeFactory();
                 // Returns null when no launch mode applies. That case is reported as an error.
-                oApplication = bca.createAppliMode();
+                oApplication = appModeFactory.createAppliMode();
 
                 if (oApplication == null)
                 {
