@@ -41,7 +41,7 @@ namespace AppLauncher
 		public AppInitializer()
 		{
 			// 起動プログラム名
-            this.__strModuleName = (string)StringTable.GetText098();
+            this.__strModuleName = StringTable.GetText098();
 
 			// One shared registry accessor serves the entry-existence checks and the delete below.
 			_objRegFileAccess = new RegFileAccess();
@@ -80,10 +80,10 @@ namespace AppLauncher
 
             // Each method builds its own exception object whose prefix names this module and the
             // method, so the log shows where a failure happened.
-            MiwsException oMe = new MiwsException(this.__strModuleName + (string)StringTable.GetText094());
+            MiwsException oMe = new MiwsException(this.__strModuleName + StringTable.GetText094());
             try
             {
-                oMe.NtLogOut(1, (string)StringTable.GetText002());
+                oMe.NtLogOut(1, StringTable.GetText002());
 
                 sbValue = new StringBuilder(AbComConst.REG_MAX_KEY_SIZE);
                 // With registry access, both folders come from the registry. Without it, the
@@ -103,7 +103,7 @@ namespace AppLauncher
                     if (NtComDllCtrl.GetSzEntry(AbComConst.REG_LOCAL_MACHINE, strSubKey, AbComConst.REG_KEY_INSTALLDIR, sbValue) != AbComConst.NT_SUCCESS)
                     {
                         // レジストリ操作エラー時
-                        oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetText095() + strSubKey + (string)StringTable.GetText096());
+                        oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetText095() + strSubKey + StringTable.GetText096());
                         throw oMe;
                     }
                     AppSettings.Instance.ZenravikClientPath = sbValue.ToString();
@@ -141,7 +141,7 @@ namespace AppLauncher
                     // The file is read as UTF-8 without a byte-order mark.
                     Encoding objEncoding = new UTF8Encoding(false);
                     objRegFileAccess = new RegFileAccess();
-                    objRegFileAccess.Read1Line(InitData.Instance.ProductsInfoDirPath + (string)StringTable.GetText097(), objEncoding, out strRipPath);
+                    objRegFileAccess.Read1Line(InitData.Instance.ProductsInfoDirPath + StringTable.GetText097(), objEncoding, out strRipPath);
                     AppSettings.Instance.RipPath = strRipPath;
                 }
 
@@ -162,7 +162,7 @@ namespace AppLauncher
             finally
             {
                 // ログ情報の出力
-                oMe.NtLogOut(1, (string)StringTable.GetText003());
+                oMe.NtLogOut(1, StringTable.GetText003());
             }
 
             return bRet;
@@ -181,10 +181,10 @@ namespace AppLauncher
             bool bAsCut = false;
             bool bAsPrn = false;
 
-            MiwsException oMe = new MiwsException(this.__strModuleName + (string)StringTable.GetText092());
+            MiwsException oMe = new MiwsException(this.__strModuleName + StringTable.GetText092());
             try
             {
-                oMe.NtLogOut(1, (string)StringTable.GetText002());
+                oMe.NtLogOut(1, StringTable.GetText002());
 
                 // All four probes run before the check. Each one also loads its add-on's resource
                 // into PropResource, which ResourceInitiallize relies on later.
@@ -198,7 +198,7 @@ namespace AppLauncher
                 // is skipped and initialization succeeds.
                 if (bAsRip && bAsCopyCat && bAsCut && bAsPrn && !this.CheckRipVersion())
                 {
-                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetText093());
+                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetText093());
                     throw oMe;
                 }
 
@@ -216,7 +216,7 @@ namespace AppLauncher
             finally
             {
                 // ログ情報の出力
-                oMe.NtLogOut(1, (string)StringTable.GetText003());
+                oMe.NtLogOut(1, StringTable.GetText003());
             }
 
             // 初期化終了
@@ -233,10 +233,10 @@ namespace AppLauncher
             string strSubKey;
             bool bRet = false;
 
-            MiwsException oMe = new MiwsException(this.__strModuleName + (string)StringTable.GetText091());
+            MiwsException oMe = new MiwsException(this.__strModuleName + StringTable.GetText091());
             try
             {
-                oMe.NtLogOut(1, (string)StringTable.GetText002());
+                oMe.NtLogOut(1, StringTable.GetText002());
 
                 // The engine key comes from configuration as it stands, with no fallback to a
                 // default here.
@@ -262,7 +262,7 @@ namespace AppLauncher
             finally
             {
                 // ログ情報の出力
-                oMe.NtLogOut(1, (string)StringTable.GetText003());
+                oMe.NtLogOut(1, StringTable.GetText003());
             }
 
             return bRet;
@@ -282,10 +282,10 @@ namespace AppLauncher
             bool bAsPrn = false;
             string strError = null;
 
-            MiwsException oMe = new MiwsException(this.__strModuleName + (string)StringTable.GetText087());
+            MiwsException oMe = new MiwsException(this.__strModuleName + StringTable.GetText087());
             try
             {
-                oMe.NtLogOut(1, (string)StringTable.GetText002());
+                oMe.NtLogOut(1, StringTable.GetText002());
 
                 // Each probe runs in turn, even after an earlier one fails, so all three resources
                 // are loaded before the conditions below are tested.
@@ -331,7 +331,7 @@ namespace AppLauncher
                         != AbComConst.NT_SUCCESS)
                     {
                         // レジストリ操作エラー時
-                        strError = (string)StringTable.GetText088();
+                        strError = StringTable.GetText088();
                         oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, strError);
                         throw oMe;
                     }
@@ -351,7 +351,7 @@ namespace AppLauncher
             finally
             {
                 // ログ情報の出力
-                oMe.NtLogOut(1, (string)StringTable.GetText003());
+                oMe.NtLogOut(1, StringTable.GetText003());
             }
 
             // 初期化終了
@@ -368,10 +368,10 @@ namespace AppLauncher
             string strSubKey;
             bool bRet = false;
 
-            MiwsException oMe = new MiwsException(this.__strModuleName + (string)StringTable.GetText086());
+            MiwsException oMe = new MiwsException(this.__strModuleName + StringTable.GetText086());
             try
             {
-                oMe.NtLogOut(1, (string)StringTable.GetText002());
+                oMe.NtLogOut(1, StringTable.GetText002());
 
                 // The settings entry is looked for directly under the product root key.
                 strSubKey = AbComConst.REG_KEY_ROOT;
@@ -395,7 +395,7 @@ namespace AppLauncher
             finally
             {
                 // ログ情報の出力
-                oMe.NtLogOut(1, (string)StringTable.GetText003());
+                oMe.NtLogOut(1, StringTable.GetText003());
             }
 
             return bRet;
@@ -409,10 +409,10 @@ namespace AppLauncher
         {
             bool bRet = false;
 
-            MiwsException oMe = new MiwsException(this.__strModuleName + (string)StringTable.GetText085());
+            MiwsException oMe = new MiwsException(this.__strModuleName + StringTable.GetText085());
             try
             {
-                oMe.NtLogOut(1, (string)StringTable.GetText002());
+                oMe.NtLogOut(1, StringTable.GetText002());
 
                 // オプション環境情報の読み込み
                 PropResourceIO propResource = new PropResourceIO();
@@ -440,7 +440,7 @@ namespace AppLauncher
             finally
             {
                 // ログ情報の出力
-                oMe.NtLogOut(1, (string)StringTable.GetText003());
+                oMe.NtLogOut(1, StringTable.GetText003());
             }
 
             return bRet;
@@ -456,10 +456,10 @@ namespace AppLauncher
             string strError;
             bool bRet = false;
 
-            MiwsException oMe = new MiwsException(this.__strModuleName + (string)StringTable.GetText084());
+            MiwsException oMe = new MiwsException(this.__strModuleName + StringTable.GetText084());
             try
             {
-                oMe.NtLogOut(1, (string)StringTable.GetText002());
+                oMe.NtLogOut(1, StringTable.GetText002());
 
                 PropResourceIO propResourceIO = new PropResourceIO();
                 if (InitData.Instance.AcsHKLM)
@@ -469,7 +469,7 @@ namespace AppLauncher
                     if (!NtComDllCtrl.IsExistKey(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegRLP))
                     {
                         // レジストリ操作エラー時
-                        strError = (string)StringTable.GetText082() + InitData.Instance.RegRLP + (string)StringTable.GetText018();
+                        strError = StringTable.GetText082() + InitData.Instance.RegRLP + StringTable.GetText018();
                         oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, strError);
                         throw oMe;
                     }
@@ -480,14 +480,14 @@ namespace AppLauncher
                     if (NtComDllCtrl.GetSzEntry(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegRLP, AbComConst.REG_KEY_BINDIR, sbBinDir) != AbComConst.NT_SUCCESS)
                     {
                         // レジストリ操作エラー時
-                        strError = (string)StringTable.GetText083() + InitData.Instance.RegRLP + (string)StringTable.GetText039()
-                                 + AbComConst.REG_KEY_BINDIR + (string)StringTable.GetText018();
+                        strError = StringTable.GetText083() + InitData.Instance.RegRLP + StringTable.GetText039()
+                                 + AbComConst.REG_KEY_BINDIR + StringTable.GetText018();
                         oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, strError);
                         throw oMe;
                     }
 
                     // The DLL file name is joined from four constant parts after the separator.
-                    strDllPath = sbBinDir.ToString() + (string)StringTable.GetText048()
+                    strDllPath = sbBinDir.ToString() + StringTable.GetText048()
                                + AbComConst.ZENRAVIK_CUTDLL_NAME1 + AbComConst.ZENRAVIK_CUTDLL_NAME2
                                + AbComConst.ZENRAVIK_CUTDLL_NAME3 + AbComConst.ZENRAVIK_CUTDLL_NAME4;
                 }
@@ -495,7 +495,7 @@ namespace AppLauncher
                 {
                     // Without registry access, the DLL is looked for in the products information
                     // folder instead.
-                    strDllPath = InitData.Instance.ProductsInfoDirPath + (string)StringTable.GetText048()
+                    strDllPath = InitData.Instance.ProductsInfoDirPath + StringTable.GetText048()
                                + AbComConst.ZENRAVIK_CUTDLL_NAME1 + AbComConst.ZENRAVIK_CUTDLL_NAME2
                                + AbComConst.ZENRAVIK_CUTDLL_NAME3 + AbComConst.ZENRAVIK_CUTDLL_NAME4;
                 }
@@ -524,7 +524,7 @@ namespace AppLauncher
             finally
             {
                 // ログ情報の出力
-                oMe.NtLogOut(1, (string)StringTable.GetText003());
+                oMe.NtLogOut(1, StringTable.GetText003());
             }
 
             return bRet;
@@ -540,10 +540,10 @@ namespace AppLauncher
             string strError;
             bool bRet = false;
 
-            MiwsException oMe = new MiwsException(this.__strModuleName + (string)StringTable.GetText081());
+            MiwsException oMe = new MiwsException(this.__strModuleName + StringTable.GetText081());
             try
             {
-                oMe.NtLogOut(1, (string)StringTable.GetText002());
+                oMe.NtLogOut(1, StringTable.GetText002());
 
                 PropResourceIO propResourceIO = new PropResourceIO();
                 if (InitData.Instance.AcsHKLM)
@@ -552,7 +552,7 @@ namespace AppLauncher
                     if (!NtComDllCtrl.IsExistKey(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegRLP))
                     {
                         // レジストリ操作エラー時
-                        strError = (string)StringTable.GetText082() + InitData.Instance.RegRLP + (string)StringTable.GetText018();
+                        strError = StringTable.GetText082() + InitData.Instance.RegRLP + StringTable.GetText018();
                         oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, strError);
                         throw oMe;
                     }
@@ -561,20 +561,20 @@ namespace AppLauncher
                     if (NtComDllCtrl.GetSzEntry(AbComConst.REG_LOCAL_MACHINE, InitData.Instance.RegRLP, AbComConst.REG_KEY_BINDIR, sbBinDir) != AbComConst.NT_SUCCESS)
                     {
                         // レジストリ操作エラー時
-                        strError = (string)StringTable.GetText083() + InitData.Instance.RegRLP + (string)StringTable.GetText039()
-                                 + AbComConst.REG_KEY_BINDIR + (string)StringTable.GetText018();
+                        strError = StringTable.GetText083() + InitData.Instance.RegRLP + StringTable.GetText039()
+                                 + AbComConst.REG_KEY_BINDIR + StringTable.GetText018();
                         oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, strError);
                         throw oMe;
                     }
 
                     // Same layout as the cut DLL, built from the print DLL name parts.
-                    strDllPath = sbBinDir.ToString() + (string)StringTable.GetText048()
+                    strDllPath = sbBinDir.ToString() + StringTable.GetText048()
                                + AbComConst.ZENRAVIK_PRNDLL_NAME1 + AbComConst.ZENRAVIK_PRNDLL_NAME2
                                + AbComConst.ZENRAVIK_PRNDLL_NAME3 + AbComConst.ZENRAVIK_PRNDLL_NAME4;
                 }
                 else
                 {
-                    strDllPath = InitData.Instance.ProductsInfoDirPath + (string)StringTable.GetText048()
+                    strDllPath = InitData.Instance.ProductsInfoDirPath + StringTable.GetText048()
                                + AbComConst.ZENRAVIK_PRNDLL_NAME1 + AbComConst.ZENRAVIK_PRNDLL_NAME2
                                + AbComConst.ZENRAVIK_PRNDLL_NAME3 + AbComConst.ZENRAVIK_PRNDLL_NAME4;
                 }
@@ -602,7 +602,7 @@ namespace AppLauncher
             finally
             {
                 // ログ情報の出力
-                oMe.NtLogOut(1, (string)StringTable.GetText003());
+                oMe.NtLogOut(1, StringTable.GetText003());
             }
 
             return bRet;
@@ -617,10 +617,10 @@ namespace AppLauncher
             string strError;
             bool bRet = false;
 
-            MiwsException oMe = new MiwsException(this.__strModuleName + (string)StringTable.GetText078());
+            MiwsException oMe = new MiwsException(this.__strModuleName + StringTable.GetText078());
             try
             {
-                oMe.NtLogOut(1, (string)StringTable.GetText002());
+                oMe.NtLogOut(1, StringTable.GetText002());
 
                 // The fields below are static on PropResource, so this copy changes the values
                 // seen by every later reader.
@@ -644,14 +644,14 @@ namespace AppLauncher
                 // and the method returns false.
                 if (!propResourceIO.SavePropRipPrn(InitData.Instance.RegRLP))
                 {
-                    strError = (string)StringTable.GetText079();
+                    strError = StringTable.GetText079();
                     oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, strError);
                     throw oMe;
                 }
 
                 if (!propResourceIO.SavePropRipCut(InitData.Instance.RegRLP))
                 {
-                    strError = (string)StringTable.GetText080();
+                    strError = StringTable.GetText080();
                     oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, strError);
                     throw oMe;
                 }
@@ -670,7 +670,7 @@ namespace AppLauncher
             finally
             {
                 // ログ情報の出力
-                oMe.NtLogOut(1, (string)StringTable.GetText003());
+                oMe.NtLogOut(1, StringTable.GetText003());
             }
 
             return bRet;
@@ -684,53 +684,53 @@ namespace AppLauncher
         {
             bool bRet = false;
 
-            MiwsException oMe = new MiwsException(this.__strModuleName + (string)StringTable.GetText069());
+            MiwsException oMe = new MiwsException(this.__strModuleName + StringTable.GetText069());
             try
             {
-                oMe.NtLogOut(1, (string)StringTable.GetText002());
+                oMe.NtLogOut(1, StringTable.GetText002());
 
                 // Any print field that differs from the defaults raises an error and returns
                 // false. That blocks the copy in ResourceInitiallize, and the log or dialog says
                 // which field was already set.
                 if (PropResource.propRipPrn.propAuthDate != PropResource.propResourceDef.propAuthDate)
                 {
-                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetText070());
+                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetText070());
                     throw oMe;
                 }
 
                 if (PropResource.propRipPrn.propCancelKey != PropResource.propResourceDef.propCancelKey)
                 {
-                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetText071());
+                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetText071());
                     throw oMe;
                 }
 
                 if (PropResource.propRipPrn.propLocaleID != PropResource.propResourceDef.propLocaleID)
                 {
-                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetText072());
+                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetText072());
                     throw oMe;
                 }
 
                 if (PropResource.propRipPrn.propPcID != PropResource.propResourceDef.propPcID)
                 {
-                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetText073());
+                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetText073());
                     throw oMe;
                 }
 
                 if (PropResource.propRipPrn.propProductNo != PropResource.propResourceDef.propProductNo)
                 {
-                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetText074());
+                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetText074());
                     throw oMe;
                 }
 
                 if (PropResource.propRipPrn.propRipVersion != PropResource.propResourceDef.propRipVersion)
                 {
-                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetText075());
+                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetText075());
                     throw oMe;
                 }
 
                 if (PropResource.propRipPrn.propSerialKey != PropResource.propResourceDef.propSerialKey)
                 {
-                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetText076());
+                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetText076());
                     throw oMe;
                 }
 
@@ -738,7 +738,7 @@ namespace AppLauncher
                 if (PropResource.propRipCut.propCancelKey != PropResource.propResourceDef.propCancelKey
                     && PropResource.propRipCut.propCancelKey != PropResource.propCopyCat.propCancelKey)
                 {
-                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetText077());
+                    oMe.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetText077());
                     throw oMe;
                 }
 
@@ -758,7 +758,7 @@ namespace AppLauncher
             finally
             {
                 // ログ情報の出力
-                oMe.NtLogOut(1, (string)StringTable.GetText003());
+                oMe.NtLogOut(1, StringTable.GetText003());
             }
 
             return bRet;

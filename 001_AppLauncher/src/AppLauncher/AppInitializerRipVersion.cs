@@ -23,7 +23,7 @@ namespace AppLauncher
             MiwsException oMe = new MiwsException(this.__strModuleName + ".CheckRipVersion");
             try
             {
-                oMe.NtLogOut(1, (string)StringTable.GetText002());
+                oMe.NtLogOut(1, StringTable.GetText002());
 
                 // インストールされている RIP のバージョン
                 if (this._objRegFileAccess.GetDWordEntry(AbComConst.RLP_ADMIN_CHECK_USERS
@@ -58,7 +58,7 @@ namespace AppLauncher
             finally
             {
                 // ログ情報の出力
-                oMe.NtLogOut(1, (string)StringTable.GetText003());
+                oMe.NtLogOut(1, StringTable.GetText003());
             }
 
             return bRet;

@@ -15,7 +15,7 @@ namespace AppLauncher
         private string M_errModuleName;
         public AppModeFactory()
         {
-            M_errModuleName = (string)StringTable.GetText101();
+            M_errModuleName = StringTable.GetText101();
         }
 
 
@@ -31,11 +31,11 @@ namespace AppLauncher
             AbAppExecute appMode = null;
             MiwsException moex = null;   //MIWSで出力する例外処理
 
-            moex = new MiwsException(M_errModuleName+(string)StringTable.GetText099());
+            moex = new MiwsException(M_errModuleName+StringTable.GetText099());
 
             try
             {
-                moex.NtLogOut(1, (string)StringTable.GetText002());
+                moex.NtLogOut(1, StringTable.GetText002());
                 // Each start mode maps to exactly one launcher type; several modes share a type,
                 // and the printer and profile manager modes pass false to LauncherApp.
                 if (InitData.Instance.ModeMiws == AbComConst.MODE_LICENSE)
@@ -93,7 +93,7 @@ namespace AppLauncher
                 }
                 else
                 {
-                    moex.SetParameter(MiwsException.OUT_MODE_ERROUT, (string)StringTable.GetText100());
+                    moex.SetParameter(MiwsException.OUT_MODE_ERROUT, StringTable.GetText100());
                     // An unknown mode is thrown into the MiwsException handler below, which logs
                     // it in OUT_MODE_ERROUT mode.
                     throw moex;
@@ -112,7 +112,7 @@ namespace AppLauncher
             }
             finally
             {
-                moex.NtLogOut(1, (string)StringTable.GetText003());
+                moex.NtLogOut(1, StringTable.GetText003());
             }
 
             // Null whenever the mode was unknown or creating the launcher threw.

@@ -162,26 +162,26 @@ namespace AppLauncher
 
         static AppSettings()
         {
-            ARG_REG_RIP = (string)StringTable.GetText102();
-            ARG_REG_WEB = (string)StringTable.GetText103();
-            ARG_MIWS_MODE = (string)StringTable.GetText104();
-            ARG_BAT_ARG = (string)StringTable.GetText105();
-            ARG_BKFILE_ARG = (string)StringTable.GetText106();
-            ARG_THISPATH_ARG = (string)StringTable.GetText107();
-            ARG_KEYWORD = (string)StringTable.GetText108();
-            ARG_HIDE = (string)StringTable.GetText109();
-            ARG_PF_INST_LIST = (string)StringTable.GetText110();
-            ARG_PRODUCTINFO = (string)StringTable.GetText111();
-            ARG_NOTACSHKLM = (string)StringTable.GetText112();
-            ARG_AUTH_RLP = (string)StringTable.GetText113();
-            ARG_SERIALKEY = (string)StringTable.GetText114();
-            ARG_USERID = (string)StringTable.GetText115();
-            ARG_EXE_CHECK = (string)StringTable.GetText116();
+            ARG_REG_RIP = StringTable.GetText102();
+            ARG_REG_WEB = StringTable.GetText103();
+            ARG_MIWS_MODE = StringTable.GetText104();
+            ARG_BAT_ARG = StringTable.GetText105();
+            ARG_BKFILE_ARG = StringTable.GetText106();
+            ARG_THISPATH_ARG = StringTable.GetText107();
+            ARG_KEYWORD = StringTable.GetText108();
+            ARG_HIDE = StringTable.GetText109();
+            ARG_PF_INST_LIST = StringTable.GetText110();
+            ARG_PRODUCTINFO = StringTable.GetText111();
+            ARG_NOTACSHKLM = StringTable.GetText112();
+            ARG_AUTH_RLP = StringTable.GetText113();
+            ARG_SERIALKEY = StringTable.GetText114();
+            ARG_USERID = StringTable.GetText115();
+            ARG_EXE_CHECK = StringTable.GetText116();
             ZIP_BACKUP_FOLDER = "";
-            dtFormat = (string)StringTable.GetText117();
-            AGENCY_URL_DEV = (string)StringTable.GetText118();
-            AGENCY_URL = (string)StringTable.GetText119();
-            DEFAULT_USERID = (string)StringTable.GetText120();
+            dtFormat = StringTable.GetText117();
+            AGENCY_URL_DEV = StringTable.GetText118();
+            AGENCY_URL = StringTable.GetText119();
+            DEFAULT_USERID = StringTable.GetText120();
             // The singleton is created on first access to Instance, after every static template is
             // already loaded.
             m_instance = null;

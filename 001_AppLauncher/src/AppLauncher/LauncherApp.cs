@@ -24,11 +24,11 @@ namespace AppLauncher {
         bool wk_LicenseCheck = true;
 
         public LauncherApp () : base() {
-            FileName = (string)StringTable.GetText057();
+            FileName = StringTable.GetText057();
         }
 
         public LauncherApp (bool pr_licenseCheck) : base() {
-            FileName = (string)StringTable.GetText057();
+            FileName = StringTable.GetText057();
             wk_LicenseCheck = pr_licenseCheck;
         }
 
@@ -44,10 +44,10 @@ namespace AppLauncher {
 
             // Each method creates its own exception object, tagged with the file and method text,
             // for logging and error output.
-            MiwsException excep = new MiwsException( FileName + (string)StringTable.GetText012() );   // エラー出力用インスタンス生成
+            MiwsException excep = new MiwsException( FileName + StringTable.GetText012() );   // エラー出力用インスタンス生成
 
             try {
-                excep.NtLogOut( 1 , (string)StringTable.GetText002() );    // (ログファイル出力)
+                excep.NtLogOut( 1 , StringTable.GetText002() );    // (ログファイル出力)
 
                 analysisArgBat( InitData.Instance.ArgBat , out execName , out execArgs );
                 wk_ExecName = execName;
@@ -56,15 +56,15 @@ namespace AppLauncher {
                 // Any setup failure throws and leaves ret false, and the licence state is then
                 // never set.
                 if ( !propRio.SetupPropCopyCat() ) {
-                    excep.SetParameter( MiwsException.OUT_MODE_ERROUT , (string)StringTable.GetText006() );
+                    excep.SetParameter( MiwsException.OUT_MODE_ERROUT , StringTable.GetText006() );
                     throw excep;
                 }
                 if ( !propRio.SetupPropRipPrn(InitData.Instance.RegRLP) ) {
-                    excep.SetParameter( MiwsException.OUT_MODE_ERROUT , (string)StringTable.GetText055() );
+                    excep.SetParameter( MiwsException.OUT_MODE_ERROUT , StringTable.GetText055() );
                     throw excep;
                 }
                 if ( !propRio.SetupPropRipCut(InitData.Instance.RegRLP) ) {
-                    excep.SetParameter( MiwsException.OUT_MODE_ERROUT , (string)StringTable.GetText056() );
+                    excep.SetParameter( MiwsException.OUT_MODE_ERROUT , StringTable.GetText056() );
                     throw excep;
                 }
 
@@ -85,7 +85,7 @@ namespace AppLauncher {
                 excep.NtErrOutWithDialog();
             } finally {
                 // The end-of-method log entry is written on success and failure alike.
-                excep.NtLogOut( 1 , (string)StringTable.GetText003() );    // (ログファイル出力)
+                excep.NtLogOut( 1 , StringTable.GetText003() );    // (ログファイル出力)
             }
             return ret;
         }
@@ -107,12 +107,12 @@ namespace AppLauncher {
             string strCodeKey = null;
 
 /**************************/
-MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMethodProcessStart() );   // エラー出力用インスタンス生成
+MiwsException excep = new MiwsException( FileName + StringTable.GetMethodProcessStart() );   // エラー出力用インスタンス生成
 /**************************/
 
             try {
 
-                excep.NtLogOut( 1 , (string)StringTable.GetText002() );
+                excep.NtLogOut( 1 , StringTable.GetText002() );
 
                 OSInfo = Environment.OSVersion;
 
@@ -122,21 +122,21 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
                 if ( !AppSettings.Instance.CheckLicense ) {
                     webLauncher = new WebLauncher();
                     if ( !webLauncher.processStart() ) {
-                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , (string)StringTable.GetText005() );
+                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , StringTable.GetText005() );
                         throw excep;
                     }
 
                     propRio = new PropResourceIO();
                     if ( !propRio.SetupPropCopyCat() ) {
-                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , (string)StringTable.GetText006() );
+                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , StringTable.GetText006() );
                         throw excep;
                     }
                     if ( !propRio.SetupPropRipPrn(InitData.Instance.RegRLP) ) {
-                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , (string)StringTable.GetText007() );
+                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , StringTable.GetText007() );
                         throw excep;
                     }
                     if ( !propRio.SetupPropRipCut(InitData.Instance.RegRLP) ) {
-                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , (string)StringTable.GetText008() );
+                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , StringTable.GetText008() );
                         throw excep;
                     }
                 }
@@ -145,28 +145,28 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
                 if ( checkMiwsMonitor()) {
                     updateLauncher = new BackupUpdateLauncher();
                     if ( !updateLauncher.initializeApp() ) {
-                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , (string)StringTable.GetText053() );
+                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , StringTable.GetText053() );
                         throw excep;
                     }
                     if ( !updateLauncher.processStart() ) {
-                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , (string)StringTable.GetText053() );
+                        excep.SetParameter( MiwsException.OUT_MODE_ERROUT , StringTable.GetText053() );
                         throw excep;
                     }
                 } else {
                     PreAppExec();       //プロセス起動の前処理
 
-                    pa_Exec = AppSettings.Instance.RipPath + (string)StringTable.GetText011() + wk_ExecName;
-                    pa_dir = AppSettings.Instance.RipPath + (string)StringTable.GetText011();
+                    pa_Exec = AppSettings.Instance.RipPath + StringTable.GetText011() + wk_ExecName;
+                    pa_dir = AppSettings.Instance.RipPath + StringTable.GetText011();
                     getRlArgKey( ref rlArgKey );
 
                     string[] argList = new string[5];
                     // wk_ExecArgs may be null. string.Concat treats null as empty, so the command
                     // line then starts at the separator.
                     argList[0] = wk_ExecArgs;
-                    argList[1] = (string)StringTable.GetText039();
+                    argList[1] = StringTable.GetText039();
                     argList[2] = string.Format( AppSettings.ARG_REG_RIP , InitData.Instance.ArgRegRLP );
                     argList[3] = rlArgKey;
-                    argList[4] = (string)StringTable.GetText039();
+                    argList[4] = StringTable.GetText039();
                     // The order is fixed: batch arguments, registry argument, RL key, then a
                     // closing separator. Serial and auth arguments are appended after it.
                     pa_Args = string.Concat( argList );
@@ -175,7 +175,7 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
                     if ( InitData.Instance.ModeMiws == AbComConst.MODE_RIPEXE ) {
                         tracedLauncher = new TracedWebLauncher();
                         if ( !tracedLauncher.processStart() ) {
-                            excep.SetParameter( MiwsException.OUT_MODE_ERROUT , (string)StringTable.GetText054() );
+                            excep.SetParameter( MiwsException.OUT_MODE_ERROUT , StringTable.GetText054() );
                             throw excep;
                         }
 
@@ -221,7 +221,7 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
                 if ( updateLauncher != null ) {
                     updateLauncher.processFinish();
                 }
-                excep.NtLogOut( 1 , (string)StringTable.GetText003() );    // (ログファイル出力)
+                excep.NtLogOut( 1 , StringTable.GetText003() );    // (ログファイル出力)
             }
 
             // Only a RunProcess result of exactly 1 counts as success. The update branch never
@@ -242,16 +242,16 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
             string[] otherArgs;
             string[] keyValue;
             string[] sepArg = new string[1];
-            sepArg[0] = (string)StringTable.GetText039();
+            sepArg[0] = StringTable.GetText039();
             string[] sepKey = new string[1];
-            sepKey[0] = (string)StringTable.GetText050();
+            sepKey[0] = StringTable.GetText050();
             string execName = null;
             string execArgs = null;
 
-            MiwsException excep = new MiwsException( FileName + (string)StringTable.GetText051() );   // エラー出力用インスタンス生成
+            MiwsException excep = new MiwsException( FileName + StringTable.GetText051() );   // エラー出力用インスタンス生成
 
             try {
-                excep.NtLogOut( 1 , (string)StringTable.GetText002() );    // (ログファイル出力)
+                excep.NtLogOut( 1 , StringTable.GetText002() );    // (ログファイル出力)
 
                 args = pr_ArgBat.Split( sepArg , StringSplitOptions.None );
                 // Sized for every entry; a removed exec-name entry leaves the last slot unused.
@@ -262,7 +262,7 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
                     // that entry matches the exec-name key, keyValue[1] throws and ends in the
                     // generic catch.
                     keyValue = args[idx].Split( sepKey , 2 , StringSplitOptions.None );
-                    if ( keyValue[0] == (string)StringTable.GetText052() ) {
+                    if ( keyValue[0] == StringTable.GetText052() ) {
                         // If the exec-name key appears more than once, the last occurrence wins.
                         execName = keyValue[1];
                     } else {
@@ -273,7 +273,7 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
                 if ( argCnt > 0 ) {
                     // Only the filled slots are joined. When no other entries exist, execArgs stays
                     // null.
-                    execArgs = string.Join( (string)StringTable.GetText039() , otherArgs , 0 , argCnt );
+                    execArgs = string.Join( StringTable.GetText039() , otherArgs , 0 , argCnt );
                 }
                 ret = true;
             } catch( MiwsException wrexp ) {
@@ -286,7 +286,7 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
                 // after a failure such as a null pr_ArgBat.
                 pr_ExecName = execName;
                 pr_ExecArgs = execArgs;
-                excep.NtLogOut( 1 , (string)StringTable.GetText003() );    // (ログファイル出力)
+                excep.NtLogOut( 1 , StringTable.GetText003() );    // (ログファイル出力)
             }
             return ret;
         }
@@ -296,10 +296,10 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
             string strArg;
             string unzipPath;
 
-            MiwsException excep = new MiwsException( FileName + (string)StringTable.GetText042() );   // エラー出力用インスタンス生成
+            MiwsException excep = new MiwsException( FileName + StringTable.GetText042() );   // エラー出力用インスタンス生成
 
             try {
-                excep.NtLogOut( 1 , (string)StringTable.GetText002() );    // (ログファイル出力)
+                excep.NtLogOut( 1 , StringTable.GetText002() );    // (ログファイル出力)
 
                 unzipPath = Path.GetTempPath() + AbComConst.UNZIP_TEMP_FOLDER;
                 // A leftover folder from an earlier run is removed with its contents, so the
@@ -309,7 +309,7 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
                 }
 
                 if ( !RLArchive.UnCompress_rlarp( pr_ProgramPath , unzipPath ) ) {
-                    strArg = string.Format( (string)StringTable.GetText043() , pr_ProgramPath , unzipPath );
+                    strArg = string.Format( StringTable.GetText043() , pr_ProgramPath , unzipPath );
                     excep.SetParameter( MiwsException.OUT_MODE_ERROUT , strArg );
                     throw excep;
                 }
@@ -323,7 +323,7 @@ MiwsException excep = new MiwsException( FileName + (string)StringTable.GetMetho
                 excep.SetParameter( exp.Message );
                 excep.NtErrOutWithDialog();
             } finally {
-                excep.NtLogOut( 1 , (string)StringTable.GetText003() );    // (ログファイル出力)
+                excep.NtLogOut( 1 , StringTable.GetText003() );    // (ログファイル出力)
             }
             return ret;
         }

@@ -18,7 +18,7 @@ namespace AppLauncher {
             MiwsException excep = new MiwsException( FileName + ".checkMiwsMonitor" );   // エラー出力用インスタンス生成
 
             try {
-                excep.NtLogOut( 1 , (string)StringTable.GetText002() );    // (ログファイル出力)
+                excep.NtLogOut( 1 , StringTable.GetText002() );    // (ログファイル出力)
 
                 // The program-download tool leaves its package in the download folder under the
                 // client folder.
@@ -40,7 +40,7 @@ namespace AppLauncher {
                 excep.NtErrOutWithDialog();
             } finally {
                 AppSettings.Instance.CheckDLProgram = ret;
-                excep.NtLogOut( 1 , (string)StringTable.GetText003() );    // (ログファイル出力)
+                excep.NtLogOut( 1 , StringTable.GetText003() );    // (ログファイル出力)
             }
             return ret;
         }
@@ -54,7 +54,7 @@ namespace AppLauncher {
             MiwsException excep = new MiwsException( FileName + ".PreAppExec" );   // エラー出力用インスタンス生成
 
             try {
-                excep.NtLogOut( 1 , (string)StringTable.GetText002() );    // (ログファイル出力)
+                excep.NtLogOut( 1 , StringTable.GetText002() );    // (ログファイル出力)
 
                 unzipPath = Path.GetTempPath() + AbComConst.UNZIP_TEMP_FOLDER;
                 if ( Directory.Exists( unzipPath ) ) {
@@ -64,7 +64,7 @@ namespace AppLauncher {
                 excep.SetParameter( exp.Message );
                 excep.NtErrOutWithDialog();
             } finally {
-                excep.NtLogOut( 1 , (string)StringTable.GetText003() );    // (ログファイル出力)
+                excep.NtLogOut( 1 , StringTable.GetText003() );    // (ログファイル出力)
             }
         }
     }

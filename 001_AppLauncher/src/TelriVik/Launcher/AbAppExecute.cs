@@ -28,7 +28,7 @@ namespace TelriVik.Launcher
 
         public AbAppExecute()
         {
-            M_errModuleName = (string)StringTable.GetText128();
+            M_errModuleName = StringTable.GetText128();
         }
 
         /**
@@ -65,11 +65,11 @@ namespace TelriVik.Launcher
             Process p = null;
             MiwsException moex = null;   //MIWSで出力する例外処理
 
-            moex = new MiwsException(M_errModuleName + (string)StringTable.GetText127());
+            moex = new MiwsException(M_errModuleName + StringTable.GetText127());
 
             try
             {
-                moex.NtLogOut(1, (string)StringTable.GetText002());
+                moex.NtLogOut(1, StringTable.GetText002());
                 p = new Process();
                 // The child writes to the launcher's own output, so no pipe fills up unread; with
                 // UseShellExecute false, fp must be an executable file, not a document or URL.
@@ -115,7 +115,7 @@ namespace TelriVik.Launcher
                     p.Dispose();
                 }
                 // The end-of-run log entry is written whether the start succeeded or failed.
-                moex.NtLogOut(1, (string)StringTable.GetText003());
+                moex.NtLogOut(1, StringTable.GetText003());
             }
 
             return res;
@@ -126,7 +126,7 @@ namespace TelriVik.Launcher
             // アプリケーション実行
             MiwsException moex = null;   //MIWSで出力する例外処理
 
-            moex = new MiwsException(M_errModuleName + (string)StringTable.GetText122());
+            moex = new MiwsException(M_errModuleName + StringTable.GetText122());
 
             try
             {
@@ -135,9 +135,9 @@ namespace TelriVik.Launcher
                 if ((InitData.Instance.ModeMiws == AbComConst.MODE_PROFILEDL) ||
                      (InitData.Instance.ModeMiws == AbComConst.MODE_PROGRAMDL))
                 {
-                    string arg = AppSettings.Instance.RipPath + (string)StringTable.GetText123();
-                    string path = AppSettings.Instance.ZenravikClientPath + (string)StringTable.GetText124();
-                    string dir = AppSettings.Instance.ZenravikClientPath + (string)StringTable.GetText125();
+                    string arg = AppSettings.Instance.RipPath + StringTable.GetText123();
+                    string path = AppSettings.Instance.ZenravikClientPath + StringTable.GetText124();
+                    string dir = AppSettings.Instance.ZenravikClientPath + StringTable.GetText125();
                     // Runs without waiting and without a console window; the result is ignored,
                     // because RunProcess has already reported any failure.
                     RunProcess(path, arg, dir, false, true);
@@ -154,13 +154,13 @@ namespace TelriVik.Launcher
             }
             finally
             {
-                moex.NtLogOut(1, (string)StringTable.GetText003());
+                moex.NtLogOut(1, StringTable.GetText003());
             }
         }
 
         static AbAppExecute()
         {
-            m_errModulName = (string)StringTable.GetText121();
+            m_errModulName = StringTable.GetText121();
         }
     }
 }
